@@ -1,0 +1,18 @@
+namespace Elm.Draw
+{
+	/// <summary>
+	/// Summary description for ElementContainer.
+	/// </summary>
+	public interface ICanvas
+	{
+		void Add( IElm element );
+	}
+
+	public interface ICanvasFactory<T>
+	{
+		/// <summary>
+		/// Turns a model Element into the canvas-specific drawable type T.
+		/// </summary>
+		T MakeDraw( Element elm );
+	}
+}

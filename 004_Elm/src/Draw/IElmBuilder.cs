@@ -1,0 +1,13 @@
+namespace Elm.Draw
+{
+	/// <summary>
+	/// Summary description for IBuilderFactory.
+	/// </summary>
+	public interface IElmBuilder
+	{
+		/// <summary>
+		/// Each call creates an element, for example when an item is dropped from a catalog.
+		/// </summary>
+		IElm MakeElement();
+	}
+}

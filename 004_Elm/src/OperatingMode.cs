@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace Elm
+{
+	/// <summary>
+	/// One of four states of operation
+	/// </summary>
+	public enum OperatingMode { Edit, View, PageManager, Cover };
+}

@@ -1,0 +1,10 @@
+namespace Elm
+{
+    public class SBPixID
+    {
+        public SBPixID()
+        {
+        }
+
+    }
+}

@@ -1,0 +1,47 @@
+using System.Drawing;
+using System.IO;
+
+namespace Elm.Tools
+{
+    /// <summary>
+    /// Wraps an image decoded from an in-memory byte array; the thumbnail is the full decoded image
+    /// at its own size, not a scaled copy.
+    /// </summary>
+    class ByteThumbBuilder : ThumbBuilder
+    {
+        private Image _image;
+
+        public ByteThumbBuilder(byte[] dataBytes)
+        {
+            _image = BuildBitmap(dataBytes);
+        }
+
+        public override Image Thumb
+        {
+            get { return _image; }
+        }
+
+        private Image BuildBitmap(byte[] dataBytes)
+        {
+            Image retBmp = null;
+            // Throws if dataBytes is null; Image.FromStream throws ArgumentException when the
+            // bytes are not a recognised image format.
+            using (MemoryStream ms = new MemoryStream(dataBytes, 0, dataBytes.Length))
+            {
+                ms.Write(dataBytes, 0, dataBytes.Length);
+                retBmp = Image.FromStream(ms, true);
+
+                // Cleanup the memory stream
+                ms.Close();
+                ms.Dispose();   
+            }
+
+            // Height and Width are copied from the decoded image so callers see the real pixel
+            // size.
+            this.Height = retBmp.Height;
+            this.Width = retBmp.Width;
+
+            return retBmp;                    
+        }
+    }
+}

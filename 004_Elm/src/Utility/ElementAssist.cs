@@ -1,0 +1,106 @@
+using System;
+using Elm.Draw;
+
+namespace Elm.Utility
+{
+	/// <summary>
+	/// Helpers for filtering and ordering elements.
+	/// </summary>
+	public class ElementAssist
+	{
+		private static ElementAssist _instance;
+		private ElementAssist()
+		{
+		}
+
+		public static Element[] ParseElementsOfType(Element[] elements, Type type)
+		{
+			ElementAssist ea = GetInstance();
+			return ea.DoParse(elements, type);
+		}
+
+		public static Element[] ParseDalnoLios(Element[] elements)
+		{
+			return ParseElementsOfType(elements, typeof(DalnoLio));
+		}
+		public static Element[] ParseElmButtons(Element[] elements)
+		{
+			return ParseElementsOfType(elements, typeof(ElmButton));
+		}
+		public static Element[] OrderNavigationElements(Element[] elements)
+		{
+			ElementAssist ea = GetInstance();
+			return ea.DoOrder(elements);
+		}
+
+
+		private static ElementAssist GetInstance()
+		{
+			if (_instance == null)
+			{
+				_instance = new ElementAssist();
+			}
+			return _instance;
+		}
+
+		private Element[] DoOrder(Element[] elements)
+		{
+			Element[] butt = ParseElmButtons(elements);
+			Element[] butto = MakeOrderedArray(butt);
+
+			Element[] vids = ParseDalnoLios(elements);
+			Element[] vidso = MakeOrderedArray(vids);
+			Element[] newEls = new Element[elements.Length];
+			
+
+			int s = 0;
+			// Needs at least two buttons, or the copy at index 1 throws; any further buttons are
+			// dropped. Unfilled slots stay null, e.g. 2 buttons, 2 videos and 1 other item give B,
+			// V, V, B, null.
+			System.Array.Copy(butto, 0, newEls, s, 1);
+			s++;
+			System.Array.Copy(vidso, 0, newEls, s, vidso.Length);
+			s += vidso.Length;
+			System.Array.Copy(butto, 1, newEls, s, 1);
+
+			return newEls;
+		}
+
+		private Element[] MakeOrderedArray(Element[] elements)
+		{
+			int len = elements.Length;
+			Element[] newArray = new Element[len];
+			// Empty input returns an empty array without calling Order.
+			if (len > 0)
+			{
+				System.Drawing.PointF[] pts = new System.Drawing.PointF[len];
+				for (int x = 0; x < len; x++)
+				{
+					pts[x] = elements[x].LocationF;
+				}
+				// ord[x] is used as the index into elements of the item placed at position x.
+				int[] ord = global::Utility.PointOrder.Order(pts);
+				for (int x = 0; x < len; x++)
+				{
+					newArray[x] = elements[ord[x]];
+				}
+			}
+			return newArray;
+		}
+
+		private Element[] DoParse(Element[] elements, Type type)
+		{
+			System.Collections.ArrayList al = new System.Collections.ArrayList();
+			foreach (Element el in elements)
+			{
+				// Picks an element only when its runtime type is the given type or a base of it,
+				// so instances of classes derived from that type are left out.
+				if (el.GetType().IsAssignableFrom(type))
+				{
+					al.Add(el);
+				}
+			}
+			return (Element[])al.ToArray(typeof(Element));
+		}
+	}
+}

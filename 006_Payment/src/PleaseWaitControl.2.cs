@@ -1,0 +1,61 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Payment
+{
+    public partial class PleaseWaitControl : UserControl
+    {
+
+        public PleaseWaitControl()
+        {
+            InitializeComponent();
+        }
+
+        public void Progress(int total, int done)
+        {
+            // Maximum is set first so that a larger done value fits. done must lie between 0 and
+            // total, or the bar throws ArgumentOutOfRangeException.
+            _progressBar.Maximum = total;
+            _progressBar.Value = done;
+        }
+
+        public void Display()
+        {
+
+            _statusLabel.Text = "Downloading ";
+
+            SetBackImageFromResourceFile();
+        }
+
+        public void AlbumComplete()
+        {
+            _statusLabel.Text = "Installed album ";
+
+            SetBackImageFromResourceFile();
+        }
+
+        private void SetBackImageFromResourceFile()
+        {
+            //// The following line is the ONLY way I could make it work with the resource manager.
+            //// all other means resutled in getting a null image at the end of the operation.
+            //// Specifically accessing the "please_wait2" variable through the resource manager
+            //// would result in a NULL image.
+
+            Bitmap image = new Bitmap(PaymentResource.ResourceManager.GetObject("please_wait2", PaymentResource.Culture) as Bitmap);
+            // A missing resource makes the Bitmap copy throw. The result is sized from the picture
+            // box's Size.
+            Bitmap thumb = ImageTransform.BitmapThumbnail(image, _backgroundPictureBox.Size);
+
+            _backgroundPictureBox.BackColor = Color.White;
+            _backgroundPictureBox.Image = thumb;
+        }
+
+        public void Start() {
+            // The text and image are set before Show, so the control appears already filled.
+            Display();
+            Show();
+        }
+    }
+}
