@@ -14,7 +14,9 @@ namespace Elm.DataLayer
     {
         /// <summary>
         /// DLCurrent means in sync with the database; the save methods set it after they write.
+        /// New, NEW and Added are other names for DLNew, and DIRTY for DLUpdated.
         /// </summary>
-        DLNew,DLUpdated,DLDelete,DLCurrent
+        DLNew,DLUpdated,DLDelete,DLCurrent,
+        New = DLNew, NEW = DLNew, Added = DLNew, DIRTY = DLUpdated
     }
 }

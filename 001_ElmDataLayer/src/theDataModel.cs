@@ -577,8 +577,8 @@ namespace Elm.DataLayer
         }
 
         /// <summary>
-        /// When the database file is not in the application data folder, the fixed path below is
-        /// used instead.
+        /// When the database file is not in the application data folder, it is made there from
+        /// the schema shipped with the program.
         /// </summary>
         private string GetDatabasePath()
         {
@@ -586,7 +586,7 @@ namespace Elm.DataLayer
             System.IO.FileInfo file = new System.IO.FileInfo(rvResult);
             if (!file.Exists)
             {
-                rvResult = _dbPath;
+                DbSchema.CreateDatabase(rvResult);
             }
 
             return rvResult;

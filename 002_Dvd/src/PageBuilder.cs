@@ -15,6 +15,7 @@ using Elm;
 
 namespace Dvd
 {
+	using DalnoLio = Elm.Draw.DalnoLio;
 	/// <summary>
 	/// Summary description for DvdPageBuilder.
 	/// </summary>

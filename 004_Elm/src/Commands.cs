@@ -20,7 +20,7 @@ namespace Elm
 		/// </summary>
 		void Execute( string cmdName );
 		void Execute( string cmdName, object oneArg );
-		void Execute( string cmdName, object[] args );
+		void Execute( string cmdName, params object[] args );
 
 		void Undo();
 		/// <summary>

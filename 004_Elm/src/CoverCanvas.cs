@@ -4,11 +4,9 @@ using System.Drawing.Imaging;
 using Elm.Draw;
 using DalnoLio;
 using System.Windows.Forms;
-using Elm.Catalog.Clipart;
 using Elm.Catalog;
 using Elm.Utility;
 using UMD.HCIL.Piccolo.Nodes;
-using Elm.Utility.Graph;
 using UMD.HCIL.Piccolo;
 using UMD.HCIL.Piccolo.Util;
 using UMD.HCIL.PiccoloX;
@@ -66,6 +64,30 @@ namespace Elm
         public EditModel.CoverModeType GetCoverMode()
         {
             return Display;
+        }
+
+        /// <summary>
+        /// Every album picked in the model gets its case cover and disc pages if it has none.
+        /// </summary>
+        public override void SetEditModel(EditModel editModel)
+        {
+            base.SetEditModel(editModel);
+            editModel.AlbumCollectionTrigger.PickChange +=
+                new PickTrigger<SBPixAlbum>.PickChangeHandler(Album_PickChange);
+        }
+
+        private void Album_PickChange(object sender, PickArgs<SBPixAlbum> args)
+        {
+            EditModel model = GetEditModel();
+            SBPixAlbum album = model.SelectedAlbum;
+            if (album == null)
+                return;
+
+            if (album.CaseCoverPage == null)
+                album.CaseCoverPage = model.AddCoverPage(CreateNewDvdCover("COVER"), "COVER");
+
+            if (album.DVDCoverPage == null)
+                album.DVDCoverPage = model.AddCoverPage(CreateNewDvdDisk("DVD"), "DVD");
         }
 
         /// <summary>

@@ -89,6 +89,8 @@ namespace Elm
 		{
 			InitializeComponent();
 			Initialize();
+			// On the page editor a dropped background becomes the default for new pages.
+			_saveDefaultBackground = true;
 		}
 
 		public ECanvas(int width, int height)
@@ -283,7 +285,7 @@ namespace Elm
 			CrashCheck();
 		}
 
-		public void SetEditModel(EditModel editModel)
+		public virtual void SetEditModel(EditModel editModel)
 		{
 			_editModel = editModel;
 		}
@@ -377,7 +379,7 @@ namespace Elm
 		{
 			if (e.VideoSource.IsSourceAvailable())
 			{
-				PlayVideo(e.VideoSource.Filename, null);
+				PlayVideo(e.VideoSource.Filename, new PlayingDone(PlayAudio));
 			}
 			else
 			{
@@ -745,7 +747,7 @@ namespace Elm
 		protected override void OnModeChange(ModeChangeArgs args)
 		{
 			base.OnModeChange(args);
-			if (args.LastMode == ElmMode.AUTHOR)
+			if (args.LastMode == OperatingMode.Edit)
 			{
 				StopAudio();
 			}
@@ -1119,20 +1121,15 @@ namespace Elm
 			Commander.Execute("AddElement", e);
 		}
 		/// <summary>
-		/// Returns the Element corresponding to the location
-		/// 
-		/// 1. Converts PointF to Point
-		/// 2. Gets the apparent view scale from the Camera
-		/// 3. Get the plane dimensions from the global canvas bounds
-		/// 4. Ratios things up from the device coords to the plane coords
-		/// 5. Find the Element associated with the location
+		/// Returns the node whose bounds hold the location, or null.
+		/// The location is already in page coordinates: OnDrop converts it through the camera.
 		/// </summary>
 		/// <param name="pt"></param>
 		/// <returns></returns>
 		private PNode GetPNodeAtLocation(PointF pt)
 		{
 			Point loc = Point.Ceiling(pt);
-			Point cLoc = ToCanvas(loc);
+			Point cLoc = loc;
 
 			PNode n = null;
 

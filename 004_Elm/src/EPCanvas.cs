@@ -130,6 +130,7 @@ namespace Elm
 		public EPCanvas( bool keepOutLayer, int pixWidth, int pixHeight )
 		{
 			InitializeComponent();
+			InitializeVideoUtil();
 			// InitializeComponent must run first because this setter touches pcanvas.
 			// VideoPlayback is still null here, which the setter allows.
 			CurrentDisplayMode = DisplayMode.Image;
@@ -791,11 +792,11 @@ namespace Elm
 				_resizer.AvailableBoundry = GetCanvasBounds();
 				pcanvas.Size = _resizer.NewBoundry.Size;
 				pcanvas.Location = _resizer.NewBoundry.Location;
-			}
 			PCamera camera = pcanvas.Camera;
 			RectangleF bounds = new RectangleF();
 			bounds.Size = ElementConfig.DefaultPictureSize;
 			camera.ViewScale = _resizer.GetScaleFactor();
+			}
 			Invalidate();
 		}
 
@@ -863,7 +864,7 @@ namespace Elm
 
 		private void PageTrigger_Refresh( object sender, PickArgs<Page> args )
 		{
-			if ( args.Item != null )
+			if ( args.Replacement != null )
 			{
 				if ( Picture != args.Replacement.Picture )
 				{
@@ -991,7 +992,7 @@ namespace Elm
 		{
 			PositionChangedEventArgs args = e as PositionChangedEventArgs;
 			// If state changes to Stop then we want to display picturebox again.
-			if (args.CurrentState == PositionChangedEventArgs.State.Stop)
+			if (args.CurrentState == PositionChangedEventArgs.State.Done)
 				CurrentDisplayMode = DisplayMode.Image;
 			else if (args.CurrentState == PositionChangedEventArgs.State.Error)
 			{
@@ -1002,7 +1003,7 @@ namespace Elm
 			if (MediaStateChange != null)
 				MediaStateChange(sender, e);
 
-			if (MediaStopped != null && args.CurrentState == PositionChangedEventArgs.State.Stop)
+			if (MediaStopped != null && args.CurrentState == PositionChangedEventArgs.State.Done)
 				MediaStopped(sender, new EventArgs());
 		}
 

@@ -4,12 +4,10 @@ using Elm.Utility;
 using Elm.Tools;
 using Elm.DataLayer;
 using System;
-using Elm.CommonDialogs;
 using DalnoLio;
 using System.Drawing;
 using UMD.HCIL.Piccolo.Util;
 using UMD.HCIL.Piccolo;
-using Elm.Payment;
 
 namespace Elm
 {
@@ -188,6 +186,7 @@ namespace Elm
                 CurrentPix.Remove(elm);
                 SelectedAlbum.RemoveReference(elm);
                 _elementCollection.Remove(elm);
+                _elmSelectedList.Remove(elm);
             }
             OnRemoveElements(elms);
             OnPictureChange();
@@ -510,8 +509,20 @@ namespace Elm
         {
             ElmDataModel dm = Elm.DataLayer.ElmDataModel.GetInstance();
             DLAlbum dlNewAlbum = dm.CloneAlbum(name, albumToClone.Id);
-            SBPixAlbum newAlbum = new SBPixAlbum(name);
+            SBPixAlbum newAlbum = new SBPixAlbum(name, dlNewAlbum.AlbumInfoBlob);
             _albumCollection.AddAlbum(newAlbum, dlNewAlbum);
+            return newAlbum;
+        }
+
+        /// <summary>
+        /// Appends an album that ImportAlbum has already added to the album store, so the album
+        /// list keeps the store's order.
+        /// </summary>
+        public SBPixAlbum AddImportedAlbum(DLAlbum dlAlbum)
+        {
+            SBPixAlbum newAlbum = new SBPixAlbum(dlAlbum.Name, dlAlbum.AlbumInfoBlob);
+            newAlbum.Id = dlAlbum.Id;
+            _albumCollection.Add(newAlbum);
             return newAlbum;
         }
 
@@ -645,7 +656,7 @@ namespace Elm
         public void NextPage()
         {
             _pageCollection.SaveChanges();
-            if (_pageCollection.PickIndex < _pageCollection.Count)
+            if (_pageCollection.PickIndex < _pageCollection.Count - 1)
             {
                 ClearSelectedElements();
 

@@ -93,6 +93,7 @@ namespace Elm
                 this.Loading = true;
 
                 DLAlbum dlAlbum = dbAlbums[_currentAlbumIndex];
+                _albums.Pick.ClearPages();
                 foreach (DLAlbumPage dlPage in dlAlbum.Pages)
                 {
                     Page page = new Page(0, dlPage.Name);

@@ -40,7 +40,7 @@ namespace Elm
 
         private void CreateOutputNames()
         {
-            _outDir = FileX.CreateTimeBasedDir(@"c:\EMM-Export\");
+            _outDir = FileX.CreateTimeBasedDir(ApplicationX.ApplicationCommonData + @"EMM-Export\");
             _tempDir = _outDir + "temp\\";
             Directory.CreateDirectory(_tempDir);
             _zipFileName = _outDir + CreateFileName();
@@ -89,6 +89,8 @@ namespace Elm
             foreach (DLAlbumPage page in dlAlbum.Pages)
             {
                 SBPix pd = SBPixConverter.Convert(page.PageData);
+                // Reading the thumbnail loads it too, so the export carries it.
+                byte[] thumb = page.ThumbData;
                 ProcessAllReferenceItems(pd);
             }
         }

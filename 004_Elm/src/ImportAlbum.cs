@@ -15,15 +15,24 @@ namespace Elm
 	public class ImportAlbum
 	{
 
-        string _albumName = "album.dat";
+        string _albumName = "Album.dat";
         int _fileRefCount;
         BackgroundWorker _backgroundWorker;
         StatusFrm _statusFrm;
         ItemMap _itemMap;
+        DLAlbum _album;
 
         public ImportAlbum()
 		{
 		}
+
+        /// <summary>
+        /// The album the last import added to the album store, or null.
+        /// </summary>
+        public DLAlbum Album
+        {
+            get { return _album; }
+        }
 
         /// <summary>
         /// Import a new album. This does NOT update the album. The imported album
@@ -90,6 +99,7 @@ namespace Elm
                 // Add to album store
                 ElmDataModel data = ElmDataModel.GetInstance();
                 data.AddAlbum(dlatemp);
+                _album = dlatemp;
             }
 
             // Clean up all temparary files.
@@ -114,6 +124,9 @@ namespace Elm
             {
                 page.Status = DLStatus.Added;
             }
+            // The cover pages are not stored with the new album; they still name the rows of the
+            // exported album, so they are dropped.
+            album.CoverPages.Clear();
         }
 
         void ConvertFileRefs(DLAlbum dlAlbum, string outDir)

@@ -5,5 +5,5 @@ namespace Elm
 	/// <summary>
 	/// One of four states of operation
 	/// </summary>
-	public enum OperatingMode { Edit, View, PageManager, Cover };
+	public enum OperatingMode { Edit, View, PageManager, CoverEdit };
 }

@@ -156,6 +156,36 @@ namespace Elm
 			trigger.PickChange += new PickTrigger<Element>.PickChangeHandler(trigger_PickChange);
 		}
 
+		/// <summary>
+		/// Shows the picked page with its picked element highlighted, and plays its audio.
+		/// </summary>
+		private void trigger_PageChange(object sender, PickArgs<Page> args)
+		{
+			StopAudio();
+			Picture = (args.Replacement != null) ? args.Replacement.Picture : null;
+			// The model picks the page's element before this canvas has loaded the page.
+			if (_viewModel.Picks.Pick != null)
+			{
+				SelectElement(_viewModel.Picks.Pick, true);
+			}
+			PlayAudio();
+		}
+
+		/// <summary>
+		/// Moves the highlight from the element picked before to the one picked now.
+		/// </summary>
+		private void trigger_PickChange(object sender, PickArgs<Element> args)
+		{
+			if (args.Item != null)
+			{
+				SelectElement(args.Item, false);
+			}
+			if (args.Replacement != null)
+			{
+				SelectElement(args.Replacement, true);
+			}
+		}
+
 		private void SelectElement(Element elm, bool enable)
 		{
 			try

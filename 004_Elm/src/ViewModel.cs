@@ -134,7 +134,7 @@ namespace Elm
             Element elm = this.Picks.Pick;
             if (elm != null)
             {
-                DalnoLio vid = elm as DalnoLio;
+                Draw.DalnoLio vid = elm as Draw.DalnoLio;
                 if (vid != null)
                 {
                     _videoTrigger.OnVideoStart(this, vid.VideoSource);

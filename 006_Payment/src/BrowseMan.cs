@@ -46,9 +46,6 @@ namespace Payment
         private void InitializeBrowser( object objectForScripting)
         {
             
-            // A null instance is kept here and only surfaces later, as InvalidOperationException
-            // from GetElementByName or GetDocumentX.
-            _webBrowserX =  GetActiveXIntance();
             _webBrowser.DocumentCompleted += OnDocumentCompleted;
             _webBrowser.Navigated += OnNavigated;
             _webBrowser.Navigating += OnNavigating;
@@ -233,6 +230,8 @@ namespace Payment
         /// </summary>
         private IHTMLElement GetElementByName(string name)
         {
+            // The IE control exists only once the browser is in use, so it is fetched on first need.
+            _webBrowserX = _webBrowserX ?? GetActiveXIntance();
             if (_webBrowserX == null)
             {
                 var errMsg = "_webBrowserX not initialize";
@@ -253,6 +252,7 @@ namespace Payment
         }
         private HTMLDocument GetDocumentX()
         {
+            _webBrowserX = _webBrowserX ?? GetActiveXIntance();
             if (_webBrowserX == null)
             {
                 var errMsg = "_webBrowserX not initialize";

@@ -37,12 +37,14 @@ namespace Payment
             this._progressBar = new System.Windows.Forms.ProgressBar();
             this._backgroundPictureBox = new System.Windows.Forms.PictureBox();
             this._topLabel = new System.Windows.Forms.Label();
+            this.btnCancel = new System.Windows.Forms.LinkLabel();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this._backgroundPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
             // panel1
             // 
+            this.panel1.Controls.Add(this.btnCancel);
             this.panel1.Controls.Add(this._statusLabel);
             this.panel1.Controls.Add(this._progressBar);
             this.panel1.Controls.Add(this._backgroundPictureBox);
@@ -59,9 +61,21 @@ namespace Payment
             this._statusLabel.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
             this._statusLabel.Location = new System.Drawing.Point(1, 45);
             this._statusLabel.Name = "_statusLabel";
-            this._statusLabel.Size = new System.Drawing.Size(237, 116);
+            this._statusLabel.Size = new System.Drawing.Size(237, 100);
             this._statusLabel.TabIndex = 10;
             this._statusLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // btnCancel
+            // 
+            this.btnCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnCancel.Location = new System.Drawing.Point(2, 146);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(142, 24);
+            this.btnCancel.TabIndex = 12;
+            this.btnCancel.TabStop = true;
+            this.btnCancel.Text = "Cancel";
+            this.btnCancel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.btnCancel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnQuitClicked);
             // 
             // _progressBar
             // 
@@ -109,5 +123,6 @@ namespace Payment
         private System.Windows.Forms.ProgressBar _progressBar;
         private System.Windows.Forms.PictureBox _backgroundPictureBox;
         private System.Windows.Forms.Label _topLabel;
+        private System.Windows.Forms.LinkLabel btnCancel;
     }
 }

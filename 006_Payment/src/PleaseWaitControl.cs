@@ -5,93 +5,9 @@ using System.Windows.Forms;
 
 namespace Payment
 {
-    public class PleaseWaitControl : System.Windows.Forms.UserControl
+    public partial class PleaseWaitControl : System.Windows.Forms.UserControl
     {
-        private System.ComponentModel.IContainer components;
-        private System.Windows.Forms.Label txtMessage;
-        private System.Windows.Forms.LinkLabel btnCancel;
-        private System.Windows.Forms.PictureBox pictureBox1;
-
         public event System.EventHandler Quit = null;
-
-        /// <summary> 
-        /// Clean up any resources being used.
-        /// </summary>
-        protected override void Dispose( bool disposing )
-        {
-            if( disposing )
-            {
-                if (components != null) 
-                {
-                    components.Dispose();
-                }
-            }
-            base.Dispose( disposing );
-        }
-
-        #region Component Designer generated code
-        /// <summary> 
-        /// Required method for Designer support - do not modify 
-        /// the contents of this method with the code editor.
-        /// </summary>
-        private void InitializeComponent()
-        {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PleaseWaitControl));
-            this.txtMessage = new System.Windows.Forms.Label();
-            this.btnCancel = new System.Windows.Forms.LinkLabel();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
-            this.SuspendLayout();
-            // 
-            // txtMessage
-            // 
-            this.txtMessage.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.txtMessage.Location = new System.Drawing.Point(120, 141);
-            this.txtMessage.Name = "txtMessage";
-            this.txtMessage.Size = new System.Drawing.Size(154, 25);
-            this.txtMessage.TabIndex = 1;
-            this.txtMessage.Text = "Internet Required";
-            this.txtMessage.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.btnCancel.Location = new System.Drawing.Point(121, 166);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new System.Drawing.Size(142, 24);
-            this.btnCancel.TabIndex = 3;
-            this.btnCancel.TabStop = true;
-            this.btnCancel.Text = "Cancel";
-            this.btnCancel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            this.btnCancel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OnQuitClicked);
-            // 
-            // pictureBox1
-            // 
-            this.pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
-            this.pictureBox1.Location = new System.Drawing.Point(89, 19);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(222, 107);
-            this.pictureBox1.TabIndex = 4;
-            this.pictureBox1.TabStop = false;
-            // 
-            // PleaseWaitControl
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.BackColor = System.Drawing.SystemColors.Window;
-            this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.Controls.Add(this.pictureBox1);
-            this.Controls.Add(this.btnCancel);
-            this.Controls.Add(this.txtMessage);
-            this.DoubleBuffered = true;
-            this.Name = "PleaseWaitControl";
-            this.Size = new System.Drawing.Size(398, 198);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
-            this.ResumeLayout(false);
-
-        }
-        #endregion
 
         public PleaseWaitControl()
         {
@@ -107,11 +23,11 @@ namespace Payment
         {
             get
             {
-                return this.txtMessage.Text;
+                return this._statusLabel.Text;
             }
             set
             {
-                this.txtMessage.Text = value;
+                this._statusLabel.Text = value;
             }
         }
        
@@ -152,6 +68,51 @@ namespace Payment
             {
                 Quit(this, new System.EventArgs());
             }
+        }
+
+        public void Progress(int total, int done)
+        {
+            // Maximum is set first so that a larger done value fits. done must lie between 0 and
+            // total, or the bar throws ArgumentOutOfRangeException.
+            _progressBar.Maximum = total;
+            _progressBar.Value = done;
+        }
+
+        public void Display()
+        {
+
+            _statusLabel.Text = "Downloading ";
+
+            SetBackImageFromResourceFile();
+        }
+
+        public void AlbumComplete()
+        {
+            _statusLabel.Text = "Installed album ";
+
+            SetBackImageFromResourceFile();
+        }
+
+        private void SetBackImageFromResourceFile()
+        {
+            //// The following line is the ONLY way I could make it work with the resource manager.
+            //// all other means resutled in getting a null image at the end of the operation.
+            //// Specifically accessing the "please_wait2" variable through the resource manager
+            //// would result in a NULL image.
+
+            Bitmap image = new Bitmap(PaymentResource.ResourceManager.GetObject("please_wait2", PaymentResource.Culture) as Bitmap);
+            // A missing resource makes the Bitmap copy throw. The result is sized from the picture
+            // box's Size.
+            Bitmap thumb = ImageTransform.BitmapThumbnail(image, _backgroundPictureBox.Size);
+
+            _backgroundPictureBox.BackColor = Color.White;
+            _backgroundPictureBox.Image = thumb;
+        }
+
+        public void Start() {
+            // The text and image are set before Show, so the control appears already filled.
+            Display();
+            Show();
         }
     }
 }

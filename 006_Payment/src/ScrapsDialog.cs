@@ -378,7 +378,7 @@ namespace Payment
 
             float mega = 1048576.0f;
 
-            float kilo = 1025;
+            float kilo = 1024;
 
             if (size > mega)
             {

@@ -1,5 +1,4 @@
 using System;
-using PayPalDecoding;
 using System.Diagnostics;
 
 namespace Payment

@@ -1,4 +1,6 @@
 using System.Windows.Forms;
+using Elm;
+using Draw = Elm.Draw;
 
 namespace BraneDor
 {

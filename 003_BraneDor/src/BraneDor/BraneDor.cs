@@ -9,18 +9,11 @@ using System.ComponentModel;
 using Elm.Draw;
 using Elm.Catalog.Core;
 using Elm.Catalog.Element;
-using Elm.Draw.Layout;
-using Elm.Draw.Event;
 using Elm.DataLayer;
-using Elm.Catalog.DataLayer;
-using Elm.Layout;
 using DalnoLio;
-using Elm.Utility.Files;
-using Elm.Managers;
-using Elm.ElmTemplate;
-using BraneDor.Bin;
 using System.Security.Cryptography;
 using Elm.Catalog;
+using Elm;
 
 using Dvd;
 using Payment;
@@ -319,7 +312,7 @@ namespace BraneDor
 		/// </summary>
 		private void InitializeApplicationMode()
 		{
-			Mode prop = BraneDor.Properties.Settings.Default.Mode;
+			string prop = global::BraneDor.Properties.Settings.Default.Mode;
 			ApplicationX.SetMode(prop);
 		}
 
@@ -433,16 +426,16 @@ namespace BraneDor
 		/// </summary>
 		private void LoadFormSettings()
 		{
-			if (BraneDor.Properties.Settings.Default.MainFullScreen)
+			if (global::BraneDor.Properties.Settings.Default.MainFullScreen)
 			{
 				this.WindowState = FormWindowState.Maximized;
 			}
 			else
 			{
-				this.Left = BraneDor.Properties.Settings.Default.MainScreenLeft;
-				this.Top = BraneDor.Properties.Settings.Default.MainScreenTop;
-				this.Height = BraneDor.Properties.Settings.Default.MainScreenHeight;
-				this.Width = BraneDor.Properties.Settings.Default.MainScreenWidth;
+				this.Left = global::BraneDor.Properties.Settings.Default.MainScreenLeft;
+				this.Top = global::BraneDor.Properties.Settings.Default.MainScreenTop;
+				this.Height = global::BraneDor.Properties.Settings.Default.MainScreenHeight;
+				this.Width = global::BraneDor.Properties.Settings.Default.MainScreenWidth;
 			}
 
 			// Export, import and their separator start hidden in the designer and are shown only
@@ -469,21 +462,21 @@ namespace BraneDor
 				isMax = true;
 			}
 
-			BraneDor.Properties.Settings.Default.MainFullScreen = isMax;
+			global::BraneDor.Properties.Settings.Default.MainFullScreen = isMax;
 
 			if (this.WindowState == FormWindowState.
 				Normal)
 			{
-				BraneDor.Properties.Settings.Default.MainScreenLeft = this.Left;
-				BraneDor.Properties.Settings.Default.MainScreenTop = this.Top;
-				BraneDor.Properties.Settings.Default.MainScreenHeight = this.Height;
-				BraneDor.Properties.Settings.Default.MainScreenWidth = this.Width;
+				global::BraneDor.Properties.Settings.Default.MainScreenLeft = this.Left;
+				global::BraneDor.Properties.Settings.Default.MainScreenTop = this.Top;
+				global::BraneDor.Properties.Settings.Default.MainScreenHeight = this.Height;
+				global::BraneDor.Properties.Settings.Default.MainScreenWidth = this.Width;
 			}
 
 			// The selected album's name is stored as LastAlbum.
 			string AlbumName = _config.Model.SelectedAlbum.Name;
-			BraneDor.Properties.Settings.Default.LastAlbum = AlbumName;
-			BraneDor.Properties.Settings.Default.Save();
+			global::BraneDor.Properties.Settings.Default.LastAlbum = AlbumName;
+			global::BraneDor.Properties.Settings.Default.Save();
 		}
 
 		#endregion
@@ -766,6 +759,16 @@ namespace BraneDor
             createPanelControl.LoadAudio();
 		}
 
+		private void DownloadScrapsMenuItem_Click(object sender, EventArgs e)
+		{
+			CatalogManager.GetInstance().DownLoadScraps();
+		}
+
+		private void DownloadAudioMenuItem_Click(object sender, EventArgs e)
+		{
+			CatalogManager.GetInstance().DownLoadAudio();
+		}
+
 		#region BraneDor_FormClosing
 		/// <summary>
 		/// Returns true only if the user confirmed the dialog. The loop body runs at most once.
@@ -994,7 +997,8 @@ namespace BraneDor
 					string path = dlg.FileName;
 
 					ImportAlbum importer = new ImportAlbum();
-					importer.Import(path);
+					if (importer.Import(path))
+						_config.Model.AddImportedAlbum(importer.Album);
 				}
 				catch
 				{
@@ -1511,12 +1515,14 @@ namespace BraneDor
 			this.DownloadAudioMenuItem.Name = "DownloadAudioMenuItem";
 			this.DownloadAudioMenuItem.Size = new System.Drawing.Size(202, 22);
 			this.DownloadAudioMenuItem.Text = "Download Audio Clips ...";
+			this.DownloadAudioMenuItem.Click += new System.EventHandler(this.DownloadAudioMenuItem_Click);
 			// 
 			// DownloadScrapsMenuItem
 			// 
 			this.DownloadScrapsMenuItem.Name = "DownloadScrapsMenuItem";
 			this.DownloadScrapsMenuItem.Size = new System.Drawing.Size(202, 22);
 			this.DownloadScrapsMenuItem.Text = "Download Scraps ...";
+			this.DownloadScrapsMenuItem.Click += new System.EventHandler(this.DownloadScrapsMenuItem_Click);
 			// 
 			// toolStripMenuItem1
 			// 
@@ -1629,7 +1635,7 @@ namespace BraneDor
 			// 
 			// CopyElementStripMenuItem
 			// 
-			this.CopyElementStripMenuItem.Image = BraneDor.Properties.Resources.Copy;
+			this.CopyElementStripMenuItem.Image = global::BraneDor.Properties.Resources.Copy;
 			this.CopyElementStripMenuItem.Name = "CopyElementStripMenuItem";
 			this.CopyElementStripMenuItem.ShortcutKeyDisplayString = "Ctrl+C";
 			this.CopyElementStripMenuItem.Size = new System.Drawing.Size(160, 22);
@@ -1638,7 +1644,7 @@ namespace BraneDor
 			// 
 			// PasteElementStripMenuItem
 			// 
-			this.PasteElementStripMenuItem.Image = BraneDor.Properties.Resources.Paste;
+			this.PasteElementStripMenuItem.Image = global::BraneDor.Properties.Resources.Paste;
 			this.PasteElementStripMenuItem.Name = "PasteElementStripMenuItem";
 			this.PasteElementStripMenuItem.ShortcutKeyDisplayString = "Ctrl+V";
 			this.PasteElementStripMenuItem.Size = new System.Drawing.Size(160, 22);

@@ -1,10 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Elm.DesignElement;
-using Elm.Photoshow;
-using Elm.PhotoMovie;
 using DevComponents.DotNetBar;
+using Elm;
 
 namespace BraneDor
 {

@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Elm.Catalog.Core;
 using Elm.Catalog.Element;
+using Elm;
+using Draw = Elm.Draw;
 
 namespace BraneDor
 {

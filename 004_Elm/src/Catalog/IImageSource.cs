@@ -7,6 +7,9 @@ namespace Elm.Catalog
 	/// </summary>
 	public interface IImageSource
 	{
+		/// <summary>
+		/// Supplies an image on demand rather than storing one.
+		/// </summary>
 		Image GetImage();
 	}
 }

@@ -25,7 +25,7 @@ namespace Elm.Draw
 	/// </summary>
 	public enum NavCommand { None, Next, Prev, Up, Down, ShowVideo };
 
-	public enum NavigateLayer { Main, Clear, Focus, Select };
+	public enum NavigateLayer { Main, Clear, Focus, Select, None, Normal = Main };
 }
 
 namespace Elm

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Serialization;
 using System.IO;
 using Elm.Piccolo;
 using System.Xml.Serialization;

@@ -1,8 +1,6 @@
 using UMD.HCIL.Piccolo;
 using UMD.HCIL.Piccolo.Nodes;
 using System.Drawing;
-using ElmBaseLib;
-using Elm.Utility.Graph;
 
 namespace Elm.Draw
 {

@@ -8,6 +8,7 @@ using System.Diagnostics;
 
 namespace Elm.Piccolo
 {
+    using DalnoLio = Elm.Draw.DalnoLio;
     /// <summary>
     /// Applies each proposed move, resize or rotation of a dragged video node. It tests the node
     /// against the other navigable nodes and the camera view bounds, and undoes the change when

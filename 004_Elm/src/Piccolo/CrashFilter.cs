@@ -32,7 +32,7 @@ namespace Elm.Piccolo
 			bool crash = false;
 
 			Element elem = _map[theNode] as Element;
-			DalnoLio dalnoLio = elem as DalnoLio;
+			Draw.DalnoLio dalnoLio = elem as Draw.DalnoLio;
 
 				if (theNode != _dragNode &&
 					!(theNode is PLayer) &&

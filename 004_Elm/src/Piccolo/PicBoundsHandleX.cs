@@ -14,6 +14,7 @@ using Elm.Draw;
 
 namespace Elm.Piccolo
 {
+    using DalnoLio = Elm.Draw.DalnoLio;
     public class PicBoundsHandleX : PBoundsHandle
     {
         private EPCanvas _canvas;

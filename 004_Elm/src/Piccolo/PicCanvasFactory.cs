@@ -49,7 +49,7 @@ namespace Elm.Piccolo
 
         public virtual PNode MakeElmText(ElmText elm)
         {
-            PText pt = new PText(elm.Text);
+            PText pt = NewText(elm.Text);
             if (elm.Font != null)
                 pt.Font = elm.Font;
 
@@ -62,6 +62,11 @@ namespace Elm.Piccolo
 
             pt.TextAlignment = elm.Alignment;
             return pt;
+        }
+
+        protected virtual PText NewText(string text)
+        {
+            return new PText(text);
         }
 
         public virtual PNode MakeElmImage(ElmImage elm)
@@ -133,7 +138,7 @@ namespace Elm.Piccolo
         /// </summary>
         /// <param name="elm"></param>
         /// <returns></returns>
-        public virtual PNode MakeDalnoLio(DalnoLio elm)
+        public virtual PNode MakeDalnoLio(Elm.Draw.DalnoLio elm)
         {
             return new PicVideo(elm.VideoSource);
         }
@@ -189,5 +194,60 @@ namespace Elm.Piccolo
             return _canvas.CanvasSize;
         }
 
+    }
+
+    /// <summary>
+    /// Factory of the edit canvas: buttons are shown as PicEditButton, a double-click on a video
+    /// plays it and a double-click on a text opens the text dialog.
+    /// </summary>
+    class PicEditFactory : PicCanvasFactory
+    {
+        ECanvas _canvas;
+        public PicEditFactory(ECanvas canvas)
+            : base(canvas.PCanvas)
+        {
+            _canvas = canvas;
+        }
+
+        public override PNode MakeElmButton(ElmButton elm)
+        {
+            return new PicEditButton(elm.NavigateSet, _canvas);
+        }
+
+        public override PNode MakeDalnoLio(Elm.Draw.DalnoLio elm)
+        {
+            PicVideo video = (PicVideo)base.MakeDalnoLio(elm);
+            video.VideoDoubleClick += new PicVideo.VideoDoubleClickHandler(_canvas.OnVideoDoubleClick);
+            return video;
+        }
+
+        protected override PText NewText(string text)
+        {
+            return new PicEditText(text, _canvas);
+        }
+
+        protected override System.Drawing.Size GetCanvasSize()
+        {
+            return _canvas.CanvasSize;
+        }
+    }
+
+    /// <summary>
+    /// Text node of the edit canvas; a double-click edits its element.
+    /// </summary>
+    class PicEditText : PText
+    {
+        ECanvas _canvas;
+        public PicEditText(string text, ECanvas canvas)
+            : base(text)
+        {
+            _canvas = canvas;
+        }
+
+        public override void OnDoubleClick(PInputEventArgs e)
+        {
+            base.OnDoubleClick(e);
+            _canvas.EditText(this);
+        }
     }
 }

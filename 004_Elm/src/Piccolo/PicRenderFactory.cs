@@ -10,6 +10,7 @@ using UMD.HCIL.Piccolo.Util;
 
 namespace Elm.Piccolo
 {
+    using DalnoLio = Elm.Draw.DalnoLio;
     public class PicRenderFactory : PicCanvasFactory
     {
         public PicRenderFactory(PCanvas canvas) : base(canvas) 

@@ -21,7 +21,7 @@ namespace Elm.Utility
 
 		public static Element[] ParseDalnoLios(Element[] elements)
 		{
-			return ParseElementsOfType(elements, typeof(DalnoLio));
+			return ParseElementsOfType(elements, typeof(Draw.DalnoLio));
 		}
 		public static Element[] ParseElmButtons(Element[] elements)
 		{

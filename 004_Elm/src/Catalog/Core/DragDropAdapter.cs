@@ -4,6 +4,7 @@ using Elm.Tools;
 
 namespace Elm.Catalog.Core
 {
+	using TypeX = Elm.Tools.TypeX;
 	/// <summary>
 	/// Turns mouse gestures on a control into drag start and drop callbacks; source and target
 	/// roles are switched on separately through the protected properties.

@@ -6,7 +6,6 @@ using System.Drawing;
 using Elm.Utility;
 using Elm.Draw;
 using Elm.Catalog.Element;
-using Elm.Catalog.FamilyPortrait;
 
 namespace Elm.Catalog.Core
 {

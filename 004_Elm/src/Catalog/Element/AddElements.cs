@@ -112,7 +112,7 @@ namespace Elm.Catalog.Element
         /// it is given, otherwise from location. An empty thumbFile means use the source file
         /// itself.
         /// </summary>
-        private DLItem BuildDLItem(Element element, string name, 
+        private DLItem BuildDLItem(Draw.Element element, string name, 
             string location, string thumbFile)
         {
             int size;
@@ -211,7 +211,15 @@ namespace Elm.Catalog.Element
             if (item == null)
             {
 
-                item = BuildItem(itemName, type, location, thumbNail);
+                try
+                {
+                    item = BuildItem(itemName, type, location, thumbNail);
+                }
+                catch (Exception)
+                {
+                    // A file that can't be read as its type is reported below like an unknown type.
+                    item = null;
+                }
                 if (item != null)
                 {
                     // The map key is name + type. For example, "Star" with "image" gives
@@ -363,7 +371,7 @@ namespace Elm.Catalog.Element
                 vSource.Image = null;
                 image.Dispose();
 
-                DalnoLio element = new DalnoLio(vSource);
+                Draw.DalnoLio element = new Draw.DalnoLio(vSource);
 
                 if (_loadToDB)
                 {

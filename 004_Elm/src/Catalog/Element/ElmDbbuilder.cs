@@ -11,6 +11,7 @@ using PImage = UMD.HCIL.Piccolo.Nodes.PImage;
 
 namespace Elm.Catalog.Element
 {
+    using DalnoLio = Elm.Draw.DalnoLio;
     /// <summary>
     /// Rebuilds an element from the serialized data of a stored database item.
     /// </summary>
