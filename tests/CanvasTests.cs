@@ -161,42 +161,23 @@ namespace BraneDor.Tests
 		}
 
 		/// <summary>
-		/// Runs the test on a UI thread with the main window built (not shown) and a new album
+		/// Runs the test on the UI thread with the main window and a new album
 		/// whose page holds a 120x80 image at (100,100), added as the image library adds it.
 		/// </summary>
 		private static void OnEditCanvas(Action<BraneDorConfig, ECanvas, ElmImage> test)
 		{
-			TestEnv.NewDataFolder();
-			Exception failure = null;
-			Thread thread = new Thread(() =>
+			TestEnv.MainWindow window = TestEnv.Window();
+			TestEnv.OnUi(() =>
 			{
-				try
-				{
-					using (global::BraneDor.BraneDor window = new global::BraneDor.BraneDor())
-					{
-						SplashScreen.Splasher.Close();
-						BraneDorConfig config = BraneDorConfig.GetInstance();
-						config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
-						ElmImage element = new ElmImage(Blank(120, 80, Color.Red));
-						Image read = element.Image;
-						element.LocationF = new PointF(100, 100);
-						element.SizeF = new SizeF(120, 80);
-						config.Commander.Execute("AddElement", element);
-						test(config, config.EditCanvas, element);
-					}
-				}
-				catch (Exception e)
-				{
-					failure = e;
-				}
+				BraneDorConfig config = window.Config;
+				config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
+				ElmImage element = new ElmImage(Blank(120, 80, Color.Red));
+				Image read = element.Image;
+				element.LocationF = new PointF(100, 100);
+				element.SizeF = new SizeF(120, 80);
+				config.Commander.Execute("AddElement", element);
+				test(config, config.EditCanvas, element);
 			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (failure != null)
-			{
-				throw new Exception("UI thread failed: " + failure.Message, failure);
-			}
 		}
 
 		private static IEnumerable<PNode> Children(PNode node)

@@ -24,7 +24,7 @@ namespace BraneDor.Tests
 		[Fact]
 		public void LoadPictures_TwoPictureFiles_AreInMyPhotosCatalogAndDatabase()
 		{
-			RunOnUiThread(() =>
+			TestEnv.OnUi(() =>
 			{
 				string folder = TestEnv.NewFolder("photos");
 				string first = NewPicture(folder);
@@ -52,7 +52,7 @@ namespace BraneDor.Tests
 		[Fact]
 		public void LoadPictures_FileOfAnotherKind_LeavesCatalogAsItWasAndShowsErrorList()
 		{
-			RunOnUiThread(() =>
+			TestEnv.OnUi(() =>
 			{
 				string folder = TestEnv.NewFolder("notpicture");
 				string notes = Path.Combine(folder, "notes-" + Guid.NewGuid().ToString("N") + ".txt");
@@ -75,7 +75,7 @@ namespace BraneDor.Tests
 		[Fact]
 		public void DoubleClickOnCatalogItem_ExecutesAddNewElementWithItsElement()
 		{
-			RunOnUiThread(() =>
+			TestEnv.OnUi(() =>
 			{
 				string folder = TestEnv.NewFolder("activate");
 				string picture = NewPicture(folder);
@@ -96,7 +96,7 @@ namespace BraneDor.Tests
 					// Shown panels read their catalog from the database.
 					control.RefreshControl();
 
-					ListView list = Find<ListView>(control);
+					ListView list = TestEnv.Find<ListView>(control);
 					ListViewItem item = list.Items.Cast<ListViewItem>().Single(i => i.Text == name);
 					item.Selected = true;
 					typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -204,29 +204,6 @@ namespace BraneDor.Tests
 			}
 		}
 
-		private static void RunOnUiThread(Action action)
-		{
-			Exception failure = null;
-			Thread thread = new Thread(() =>
-			{
-				try
-				{
-					action();
-				}
-				catch (Exception e)
-				{
-					failure = e;
-				}
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (failure != null)
-			{
-				throw new Exception("UI thread failed: " + failure.Message, failure);
-			}
-		}
-
 		private static ElmSubCategory _myPhotos;
 
 		/// <summary>
@@ -263,19 +240,6 @@ namespace BraneDor.Tests
 				bitmap.Save(path, ImageFormat.Png);
 			}
 			return path;
-		}
-
-		private static T Find<T>(Control parent) where T : Control
-		{
-			foreach (Control child in parent.Controls)
-			{
-				T found = child as T ?? Find<T>(child);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
 		}
 
 		#endregion

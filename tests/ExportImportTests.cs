@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Elm;
 using Elm.Catalog.Element;
 using Elm.DataLayer;
@@ -62,11 +63,11 @@ namespace BraneDor.Tests
 			DLAlbum source = NewThreePageAlbum(NewAudioFile());
 			string zip = Export(source);
 			EditModel editor = null;
-			OnUiThread(() => editor = new EditModel());
+			TestEnv.OnUi(() => editor = new EditModel());
 
 			ImportAlbum importer = Import(zip);
 			// As the File menu does after an import.
-			OnUiThread(() => editor.AddImportedAlbum(importer.Album));
+			TestEnv.OnUi(() => editor.AddImportedAlbum(importer.Album));
 
 			Assert.Equal(importer.Album.Id, editor.Albums.Last().Id);
 			Assert.Equal(ElmDataModel.GetInstance().Albums.Select(a => a.Id), editor.Albums.Select(a => a.Id));
@@ -157,7 +158,7 @@ namespace BraneDor.Tests
 			string exportRoot = Path.Combine(TestEnv.NewDataFolder(), "EMM-Export");
 			HashSet<string> before = new HashSet<string>(Zips(exportRoot));
 			bool done = false;
-			OnUiThread(() => done = new ExportAlbum().Export("CCC", ElmDataModel.GetInstance().GetAlbum(album.Id)));
+			TestEnv.OnUi(() => done = new ExportAlbum().Export("CCC", ElmDataModel.GetInstance().GetAlbum(album.Id)));
 			Assert.True(done);
 			return Zips(exportRoot).Single(z => !before.Contains(z));
 		}
@@ -166,7 +167,7 @@ namespace BraneDor.Tests
 		{
 			ImportAlbum importer = new ImportAlbum();
 			bool done = false;
-			OnUiThread(() => done = importer.Import(zip));
+			TestEnv.OnUi(() => done = importer.Import(zip));
 			Assert.True(done);
 			return importer;
 		}
@@ -197,30 +198,6 @@ namespace BraneDor.Tests
 			DLAlbum stored = albums.FindItem(id);
 			Assert.NotNull(stored);
 			return stored;
-		}
-
-		/// <summary>Runs the action on an STA thread, where the progress window can be shown.</summary>
-		private static void OnUiThread(Action action)
-		{
-			Exception failure = null;
-			Thread thread = new Thread(() =>
-			{
-				try
-				{
-					action();
-				}
-				catch (Exception e)
-				{
-					failure = e;
-				}
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (failure != null)
-			{
-				throw new Exception("UI thread failed: " + failure.Message, failure);
-			}
 		}
 
 		#endregion

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Elm;
 using Elm.DataLayer;
 using Elm.Draw;
@@ -102,11 +103,16 @@ namespace BraneDor.Tests
 		public void EditCanvas_ShowsTheFirstPagePicked()
 		{
 			string name = AlbumMaker.Make(2);
-			AlbumMaker.RunOnUiThread(() =>
+			TestEnv.OnUi(() =>
 			{
+				// What the main window sets up before it builds its canvases.
 				if (ElementConfig.Mode == null)
 				{
 					ElementConfig.Mode = new ModeController();
+				}
+				if (FormInformation.GetInstance() == null)
+				{
+					FormInformation.InitializeInstance(new Form(), new DevComponents.DotNetBar.DotNetBarManager());
 				}
 				EditModel model = new EditModel();
 				PageCanvas canvas = new PageCanvas();
@@ -201,29 +207,6 @@ namespace BraneDor.Tests
 			page.ThumbDataSize = size;
 			page.Status = DLStatus.DLNew;
 			return page;
-		}
-
-		public static void RunOnUiThread(Action action)
-		{
-			Exception failure = null;
-			Thread thread = new Thread(() =>
-			{
-				try
-				{
-					action();
-				}
-				catch (Exception e)
-				{
-					failure = e;
-				}
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (failure != null)
-			{
-				throw new Exception("UI thread failed: " + failure.Message, failure);
-			}
 		}
 	}
 }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using DalnoLio;
 using DevComponents.DotNetBar;
@@ -19,7 +18,7 @@ namespace BraneDor.Tests
 	/// <summary>
 	/// The panels and canvas parts the main window joins: the element menu, the text dialog, the
 	/// audio icon, the View tab's remote and page manager, the cover pages and Order DVD. The
-	/// tests share one real main window and each works on a new album of its own.
+	/// tests run in the program's main window, each on a new album of its own.
 	/// </summary>
 	public class PanelTests
 	{
@@ -99,6 +98,48 @@ namespace BraneDor.Tests
 				title.OnDeleteAudio(icon, EventArgs.Empty);
 				Assert.False(icon.Enabled);
 				Assert.Empty(PageElements(config).OfType<ElmAudio>());
+			});
+		}
+
+		[Fact]
+		public void DropImageOnFrame_PutsItInTheFrame()
+		{
+			OnWindow((window, config) =>
+			{
+				ElmNFrame frame = new ElmNFrame(Blank(100, Color.Gray), Blank(100, Color.White), Blank(100, Color.White));
+				frame.LocationF = new PointF(200, 150);
+				frame.SizeF = new SizeF(200, 150);
+				config.Commander.Execute("AddElement", frame);
+				ElmImage image = new ElmImage(Blank(30, Color.Red));
+
+				config.EditCanvas.OnDrop(config.EditCanvas.ToClient(new Point(300, 225)), Dragged(image));
+
+				Assert.Same(image.Image, frame.Photo);
+				Assert.DoesNotContain(image, PageElements(config));
+			});
+		}
+
+		[Fact]
+		public void DropBackground_BecomesTheBackgroundOfNewPages()
+		{
+			OnWindow((window, config) =>
+			{
+				DefaultPictureInfo defaults = config.EditCanvas.DefaultPictureInfo;
+				try
+				{
+					ElmBackImage background = new ElmBackImage(Blank(50, Color.Yellow));
+					config.EditCanvas.OnDrop(new Point(10, 10), Dragged(background));
+					Assert.NotNull(DefaultPictureInfo.FromFile(defaults.FullPathName).Background);
+
+					config.Commander.Execute("AddNewPage", -1);
+					Assert.Single(PageElements(config).OfType<ElmBackImage>());
+				}
+				finally
+				{
+					// The data folder is shared by the tests: later pages start plain again.
+					defaults.Background = null;
+					defaults.ToFile();
+				}
 			});
 		}
 
@@ -266,6 +307,29 @@ namespace BraneDor.Tests
 			}
 		}
 
+		/// <summary>A catalog item whose element is the given one, as a drag from a catalog brings it.</summary>
+		private static Elm.Catalog.Element.ElmSubCategoryItem Dragged(Elm.Draw.Element element)
+		{
+			Elm.Catalog.Element.ElmSubCategoryItem item = new Elm.Catalog.Element.ElmSubCategoryItem();
+			item.ElmBuilder = new OneElement(element);
+			return item;
+		}
+
+		private class OneElement : IElmBuilder
+		{
+			private readonly Elm.Draw.Element _element;
+
+			public OneElement(Elm.Draw.Element element)
+			{
+				_element = element;
+			}
+
+			public IElm MakeElement()
+			{
+				return _element;
+			}
+		}
+
 		/// <summary>
 		/// Fills in the text dialog when it opens (its text, and the alignment by list index) and
 		/// presses OK.
@@ -298,73 +362,27 @@ namespace BraneDor.Tests
 			}
 		}
 
-		private static global::BraneDor.BraneDor _window;
-		private static readonly object _windowLock = new object();
-
 		/// <summary>
-		/// Runs the test on the main window's UI thread, in the editor, on a new album of its own.
+		/// Runs the test on the UI thread in the program's main window, in the editor and on a new
+		/// album of the test's own; the window is left in the editor again.
 		/// </summary>
 		private static void OnWindow(Action<global::BraneDor.BraneDor, BraneDorConfig> test)
 		{
-			global::BraneDor.BraneDor window = Window();
-			Exception failure = null;
-			window.Invoke((MethodInvoker)delegate
+			TestEnv.MainWindow window = TestEnv.Window();
+			TestEnv.OnUi(() =>
 			{
+				ITabGroup tabs = window.Form;
+				tabs.SelectTabPage("Scraps");
 				try
 				{
-					BraneDorConfig config = BraneDorConfig.GetInstance();
-					((ITabGroup)window).SelectTabPage("Scraps");
-					NewAlbum(config);
-					test(window, config);
+					NewAlbum(window.Config);
+					test(window.Form, window.Config);
 				}
-				catch (Exception e)
+				finally
 				{
-					failure = e;
+					tabs.SelectTabPage("Scraps");
 				}
 			});
-			if (failure != null)
-			{
-				throw new Exception("UI thread failed: " + failure.Message, failure);
-			}
-		}
-
-		/// <summary>
-		/// The program's main window, started once as the program starts it and shown.
-		/// </summary>
-		private static global::BraneDor.BraneDor Window()
-		{
-			lock (_windowLock)
-			{
-				if (_window == null)
-				{
-					TestEnv.NewDataFolder();
-					Exception failure = null;
-					ManualResetEvent shown = new ManualResetEvent(false);
-					Thread thread = new Thread(() =>
-					{
-						try
-						{
-							global::BraneDor.BraneDor window = new global::BraneDor.BraneDor();
-							window.Shown += delegate { _window = window; shown.Set(); };
-							Application.Run(window);
-						}
-						catch (Exception e)
-						{
-							failure = e;
-							shown.Set();
-						}
-					});
-					thread.SetApartmentState(ApartmentState.STA);
-					thread.IsBackground = true;
-					thread.Start();
-					shown.WaitOne(TimeSpan.FromMinutes(2));
-					if (_window == null)
-					{
-						throw new Exception("The main window did not start", failure);
-					}
-				}
-				return _window;
-			}
 		}
 
 		private static SBPixAlbum NewAlbum(BraneDorConfig config)

@@ -1,6 +1,13 @@
 using System;
 using System.IO;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using System.Collections.Generic;
+using Elm;
 using Elm.DataLayer;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BraneDor.Tests
 {
@@ -34,6 +41,117 @@ namespace BraneDor.Tests
 			string dir = Path.Combine(NewDataFolder(), name + "-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			return dir;
+		}
+	
+		static Control _invoker;
+
+		/// <summary>
+		/// Runs the action on the test run's one UI thread, as the program runs everything on its
+		/// one UI thread. Under Mono every BackgroundWorker reports its progress and completion to
+		/// the first thread that made a control, so that thread must be this one and stay alive.
+		/// </summary>
+		public static void OnUi(Action action)
+		{
+			lock (_lock)
+			{
+				if (_invoker == null)
+				{
+					ManualResetEvent ready = new ManualResetEvent(false);
+					Thread thread = new Thread(() =>
+					{
+						_invoker = new Control();
+						_invoker.CreateControl();
+						ready.Set();
+						Application.Run();
+					});
+					thread.SetApartmentState(ApartmentState.STA);
+					thread.IsBackground = true;
+					thread.Start();
+					ready.WaitOne();
+				}
+			}
+			Exception failure = null;
+			_invoker.Invoke((MethodInvoker)(() =>
+			{
+				try { action(); }
+				catch (Exception e) { failure = e; }
+			}));
+			if (failure != null)
+				ExceptionDispatchInfo.Capture(failure).Throw();
+		}
+
+		public static T OnUi<T>(Func<T> func)
+		{
+			T result = default(T);
+			OnUi(() => { result = func(); });
+			return result;
+		}
+	
+		static MainWindow _window;
+
+		/// <summary>
+		/// The main window, built once on the UI thread as Program.Main builds it, on a data folder
+		/// that holds no album yet, and kept open for the rest of the run: a process has one main
+		/// window.
+		/// </summary>
+		public static MainWindow Window()
+		{
+			lock (_lock)
+			{
+				if (_window == null)
+				{
+					NewDataFolder();
+					ElmDataModel data = ElmDataModel.GetInstance();
+					foreach (DLAlbum a in new List<DLAlbum>(data.Albums))
+					{
+						data.DeleteAlbum(a.Id);
+					}
+					global::BraneDor.Properties.Settings.Default.LastAlbum = "";
+					MainWindow window = new MainWindow();
+					OnUi(() =>
+					{
+						window.Form = new BraneDor();
+						window.Form.Show();
+						window.Config = BraneDorConfig.GetInstance();
+						window.StartAlbum = window.Config.Model.SelectedAlbum;
+						window.SameModeController = ElementConfig.Mode == window.Config.Mode;
+						CreatePanelControl create = Find<CreatePanelControl>(window.Form);
+						window.StartCatalog = create.Visible ? create.GetActiveControlName() : null;
+						Page page = window.Config.Model.SelectedAlbumPage;
+						window.StartPageOnEditCanvas = page != null && window.Config.EditCanvas.Visible &&
+							typeof(EPCanvas).GetProperty("Picture", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+								.GetValue(window.Config.EditCanvas, null) == page.Picture;
+					});
+					_window = window;
+				}
+				return _window;
+			}
+		}
+
+		public class MainWindow
+		{
+			public BraneDor Form;
+			public BraneDorConfig Config;
+			/// <summary>The album the window came up on.</summary>
+			public SBPixAlbum StartAlbum;
+			public bool SameModeController;
+			/// <summary>The catalog the Create tab showed at start, null where the tab was hidden.</summary>
+			public string StartCatalog;
+			public bool StartPageOnEditCanvas;
+		}
+
+		/// <summary>The first control of the type under the parent, depth first.</summary>
+		public static T Find<T>(Control parent) where T : Control
+		{
+			foreach (Control c in parent.Controls)
+			{
+				T found = c as T ?? Find<T>(c);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
 		}
 	}
 }

@@ -80,7 +80,7 @@ namespace BraneDor.Tests
 				// The canvases hand their players to VideoUtil when they start.
 				Assert.NotNull(VideoUtil.GetInstance().MsVideo);
 				Assert.NotNull(VideoUtil.GetInstance().QtVideo);
-				VideoPlayback player = Find<VideoPlayback>(canvas);
+				VideoPlayback player = TestEnv.Find<VideoPlayback>(canvas);
 				List<PositionChangedEventArgs.State> states = new List<PositionChangedEventArgs.State>();
 				player.StateChange += (s, e) => states.Add(((PositionChangedEventArgs)e).CurrentState);
 
@@ -102,7 +102,7 @@ namespace BraneDor.Tests
 				Elm.Draw.DalnoLio video = (Elm.Draw.DalnoLio)new ElmDbbuilder(Import("Video", avi, "video")).MakeElement();
 				config.Commander.Execute("AddNewElement", video);
 				File.Delete(avi);
-				VideoPlayback player = Find<VideoPlayback>(canvas);
+				VideoPlayback player = TestEnv.Find<VideoPlayback>(canvas);
 				List<PositionChangedEventArgs.State> states = new List<PositionChangedEventArgs.State>();
 				player.StateChange += (s, e) => states.Add(((PositionChangedEventArgs)e).CurrentState);
 
@@ -184,55 +184,22 @@ namespace BraneDor.Tests
 		}
 
 		/// <summary>
-		/// Runs the test on a UI thread with the main window built (not shown) and a new album.
+		/// Runs the test on the UI thread with the main window and a new album.
 		/// </summary>
 		private static void OnEditCanvas(Action<BraneDorConfig, ECanvas> test)
 		{
-			TestEnv.NewDataFolder();
-			Exception failure = null;
-			Thread thread = new Thread(() =>
+			TestEnv.MainWindow window = TestEnv.Window();
+			TestEnv.OnUi(() =>
 			{
-				try
-				{
-					// Not disposed: the catalog manager, shared by every window of the process, keeps
-					// the last window's catalog controls.
-					global::BraneDor.BraneDor window = new global::BraneDor.BraneDor();
-					SplashScreen.Splasher.Close();
-					BraneDorConfig config = BraneDorConfig.GetInstance();
-					config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
-					test(config, config.EditCanvas);
-				}
-				catch (Exception e)
-				{
-					failure = e;
-				}
+				window.Config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
+				test(window.Config, window.Config.EditCanvas);
 			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
-			if (failure != null)
-			{
-				throw new Exception("UI thread failed: " + failure.Message, failure);
-			}
 		}
 
 		private static void AssertNear(Color expected, Color actual)
 		{
 			Assert.True(Math.Abs(expected.R - actual.R) <= 8 && Math.Abs(expected.G - actual.G) <= 8 && Math.Abs(expected.B - actual.B) <= 8,
 				"expected " + expected + ", got " + actual);
-		}
-
-		private static T Find<T>(Control parent) where T : Control
-		{
-			foreach (Control child in parent.Controls)
-			{
-				T found = child as T ?? Find<T>(child);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
 		}
 
 		/// <summary>

@@ -143,8 +143,8 @@ namespace Elm
 			pcanvas.RemoveInputEventListener( pcanvas.PanEventHandler );
 			pcanvas.RemoveInputEventListener( pcanvas.ZoomEventHandler );
 			AddButtonLayer();
-			// LayoutCanvas reads _resizer.GetScaleFactor() outside its null check, so _resizer
-			// must be assigned before this call.
+			// LayoutCanvas lays out only once _resizer is assigned, so it must be assigned before
+			// this call.
 			LayoutCanvas();
 		}
 

@@ -10,8 +10,9 @@ namespace PaymentControl
     /// <summary>
     /// Takes an order through IOrderTransaction: its transaction info, Verify, the payment,
     /// packing the album (progress shown), the upload, then Complete. An album that fails Verify
-    /// (its errors are shown) or an order that is not paid is cancelled before anything is packed
-    /// or sent, as is one the user quits; a packing or sending failure ends in Failed.
+    /// or an order that is not paid is cancelled before anything is packed or sent, as is one the
+    /// user quits; a packing or sending failure ends in Failed. Where the album is at fault its
+    /// errors are shown.
     /// </summary>
     public class PayControlDialog : Form
     {
@@ -19,6 +20,7 @@ namespace PaymentControl
         private Timer _packTimer;
 
         private IOrderTransaction _order;
+        private Dvd.IOrderResults _results;
         private UpTransactionInfo _info;
         private IAlbumPacker _packer;
         private bool _ended = false;
@@ -36,6 +38,7 @@ namespace PaymentControl
         private PayControlDialog(IOrderTransaction order)
         {
             _order = order;
+            _results = order as Dvd.IOrderResults;
             InitializeComponent();
         }
 
@@ -49,12 +52,7 @@ namespace PaymentControl
             _info = _order.GetTransactionInfo()[0];
             if (!_order.Verify(_info))
             {
-                // The order is cancelled; the album's errors stay shown until the user closes.
-                _ended = true;
-                _order.Cancel();
-                Dvd.IOrderResults results = _order as Dvd.IOrderResults;
-                _statusControl.Message = "The album is not ready to order:\n" +
-                    (results == null ? "" : results.AlbumErrors.ToString());
+                EndWithAlbumErrors(_order.Cancel);
                 return;
             }
 
@@ -86,6 +84,11 @@ namespace PaymentControl
                 return;
             }
             _packTimer.Stop();
+            if (_results != null && _results.AlbumFailed)
+            {
+                EndWithAlbumErrors(_order.Failed);
+                return;
+            }
 
             _statusControl.Message = "Sending Album";
             _statusControl.Refresh();
@@ -123,6 +126,17 @@ namespace PaymentControl
             _ended = true;
             outcome();
             Close();
+        }
+
+        /// <summary>
+        /// Ends the order and shows what is wrong with the album until the user closes.
+        /// </summary>
+        private void EndWithAlbumErrors(MethodInvoker outcome)
+        {
+            _ended = true;
+            outcome();
+            _statusControl.Message = "The album is not ready to order:\n" +
+                (_results == null ? "" : _results.AlbumErrors.ToString());
         }
 
         protected override void Dispose(bool disposing)

@@ -57,6 +57,7 @@ namespace BraneDor
 			TextBox txtPage = new TextBox();
 
 			lbTopics.Dock = DockStyle.Left;
+			lbTopics.TabIndex = 0;
 			lbTopics.Width = 160;
 			lbTopics.SelectedIndexChanged += delegate
 			{
@@ -71,6 +72,7 @@ namespace BraneDor
 			txtPage.Multiline = true;
 			txtPage.ReadOnly = true;
 			txtPage.ScrollBars = ScrollBars.Vertical;
+			txtPage.TabIndex = 1;
 
 			form.ClientSize = new Size(640, 400);
 			form.Controls.Add(txtPage);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 
 namespace Elm.Catalog.Element
@@ -65,12 +64,11 @@ namespace Elm.Catalog.Element
         }
 
         /// <summary>
-        /// The topic is looked up in the program's help file beside the executable.
+        /// Opens the program's help beside the window that holds this panel.
         /// </summary>
         private void lnkHelp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string helpFile = Path.ChangeExtension(Application.ExecutablePath, ".chm");
-            Help.ShowHelp(this, helpFile, HelpNavigator.Topic, _helpTopic);
+            global::BraneDor.HelpSystem.GetInstance().DisplayTableContents(this.FindForm());
         }
 
         protected override void Dispose(bool disposing)
