@@ -19,6 +19,7 @@ namespace BraneDor.Tests
 	/// elements in place, and on the edit canvas of the main window a click selects an
 	/// element, a drag moves it and a drag on a handle resizes it.
 	/// </summary>
+	[Collection(TestEnv.MainWindowCollection)]
 	public class CanvasTests
 	{
 		#region off-screen renders

@@ -188,7 +188,7 @@ namespace BraneDor.Tests
 					}
 					FieldInfo ownerField = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
 					FileDialog dialog = ownerField == null ? null : ownerField.GetValue(form) as FileDialog;
-					if (dialog != null && !_answered)
+					if (dialog != null && !_answered && form.Visible)
 					{
 						_answered = true;
 						ComboBox fileName = (ComboBox)Field(dialog, "fileNameComboBox");

@@ -17,9 +17,10 @@ namespace BraneDor.Tests
 {
 	/// <summary>
 	/// The panels and canvas parts the main window joins: the element menu, the text dialog, the
-	/// audio icon, the View tab's remote and page manager, the cover pages and Order DVD. The
-	/// tests run in the program's main window, each on a new album of its own.
+	/// audio icon, drops on the edit canvas, the View tab's remote and page manager, the cover
+	/// pages and Order DVD. The tests run in the program's main window, each on a new album.
 	/// </summary>
+	[Collection(TestEnv.MainWindowCollection)]
 	public class PanelTests
 	{
 		[Fact]
@@ -183,7 +184,7 @@ namespace BraneDor.Tests
 				int albumId = config.Model.SelectedAlbum.Id;
 				((ITabGroup)window).SelectTabPage("Page Mgr");
 				PageMgrControl manager = (PageMgrControl)window.Designer.GetBodyPanel(OperatingMode.PageManager);
-				ListView list = Find<ListView>(manager);
+				ListView list = TestEnv.Find<ListView>(manager);
 				Assert.Equal(3, list.Items.Count);
 
 				list.Items[2].Selected = true;
@@ -206,7 +207,7 @@ namespace BraneDor.Tests
 		{
 			OnWindow((window, config) =>
 			{
-				SBPixAlbum album = NewAlbum(config);
+				SBPixAlbum album = config.Model.SelectedAlbum;
 				Assert.Equal("COVER", album.CaseCoverPage.Name);
 				Assert.Equal("DVD", album.DVDCoverPage.Name);
 
@@ -231,7 +232,6 @@ namespace BraneDor.Tests
 		{
 			OnWindow((window, config) =>
 			{
-				NewAlbum(config);
 				((ITabGroup)window).SelectTabPage("CreateCover");
 				List<string> texts = new List<string>();
 				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
@@ -385,18 +385,16 @@ namespace BraneDor.Tests
 			});
 		}
 
-		private static SBPixAlbum NewAlbum(BraneDorConfig config)
+		private static void NewAlbum(BraneDorConfig config)
 		{
 			config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
-			return config.Model.SelectedAlbum;
 		}
 
 		/// <summary>
-		/// A new album of the given number of pages, each with a previous and a next arrow.
+		/// The new album made of the given number of pages, each with a previous and a next arrow.
 		/// </summary>
 		private static List<Page> NewAlbumWithArrows(BraneDorConfig config, int count)
 		{
-			NewAlbum(config);
 			for (int i = 0; i < count; i++)
 			{
 				if (i > 0)
@@ -483,19 +481,6 @@ namespace BraneDor.Tests
 			DLAlbumPage page = covers.Cast<DLAlbumPage>().Single(p => p.Name == name);
 			SBPix picture = SBPixConverter.Convert(page.PageData);
 			return picture.Elements.OfType<ElmText>().Select(t => t.Text).ToArray();
-		}
-
-		private static T Find<T>(Control parent) where T : Control
-		{
-			foreach (Control child in parent.Controls)
-			{
-				T found = child as T ?? Find<T>(child);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
 		}
 
 		private static void Collect(Control control, List<string> texts)

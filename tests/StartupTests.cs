@@ -13,6 +13,7 @@ namespace BraneDor.Tests
 	/// message loop), on a data folder that holds no album yet. A process has one main window, so
 	/// the tests share it.
 	/// </summary>
+	[Collection(TestEnv.MainWindowCollection)]
 	public class StartupTests
 	{
 		[Fact]

@@ -4,10 +4,14 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+using Xunit.Abstractions;
 using Elm;
 using Elm.DataLayer;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("BraneDor.Tests.MainWindowFirst", "BraneDor.Tests")]
 
 namespace BraneDor.Tests
 {
@@ -59,6 +63,7 @@ namespace BraneDor.Tests
 					ManualResetEvent ready = new ManualResetEvent(false);
 					Thread thread = new Thread(() =>
 					{
+						SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 						_invoker = new Control();
 						_invoker.CreateControl();
 						ready.Set();
@@ -88,6 +93,10 @@ namespace BraneDor.Tests
 		}
 	
 		static MainWindow _window;
+
+		/// <summary>The tests that work in the main window: they run first, before other tests
+		/// change the album store behind the window's album list.</summary>
+		public const string MainWindowCollection = "Main window";
 
 		/// <summary>
 		/// The main window, built once on the UI thread as Program.Main builds it, on a data folder
@@ -123,6 +132,9 @@ namespace BraneDor.Tests
 								.GetValue(window.Config.EditCanvas, null) == page.Picture;
 					});
 					_window = window;
+					// At the end of the run the window goes without its closing questions, which
+					// would wait for an answer that never comes.
+					AppDomain.CurrentDomain.DomainUnload += delegate { OnUi(() => window.Form.Dispose()); };
 				}
 				return _window;
 			}
@@ -152,6 +164,17 @@ namespace BraneDor.Tests
 				}
 			}
 			return null;
+		}
+	}
+
+	public class MainWindowFirst : ITestCollectionOrderer
+	{
+		public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+		{
+			// Before any test: Mono posts every BackgroundWorker's reports to the thread that first
+			// touched Windows Forms' synchronization context, which must be the UI thread.
+			TestEnv.OnUi(() => { });
+			return testCollections.OrderBy(c => c.DisplayName == TestEnv.MainWindowCollection ? 0 : 1);
 		}
 	}
 }

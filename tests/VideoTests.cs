@@ -21,6 +21,7 @@ namespace BraneDor.Tests
 	/// Video and audio: the still of an imported video, playing a page's video and audio on the
 	/// edit canvas through the Windows Media Player path, and a video whose file is gone.
 	/// </summary>
+	[Collection(TestEnv.MainWindowCollection)]
 	public class VideoTests
 	{
 		private static readonly Color FrameColor = Color.FromArgb(250, 128, 10);

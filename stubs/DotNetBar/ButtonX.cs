@@ -32,5 +32,20 @@ namespace DevComponents.DotNetBar
 				}
 			}
 		}
+
+		/// <summary>
+		/// Draws the face itself: the designer's buttons are only 16 pixels high, in which the
+		/// Forms button clips its text away.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			ControlPaint.DrawButton(e.Graphics, ClientRectangle, _checked ? ButtonState.Pushed : ButtonState.Normal);
+			if (Image != null)
+			{
+				e.Graphics.DrawImage(Image, 2, (Height - Image.Height) / 2);
+			}
+			TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+				TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+		}
 	}
 }

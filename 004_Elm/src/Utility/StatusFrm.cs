@@ -79,7 +79,7 @@ namespace Elm.Utility
             // The worker may have finished before the window was shown.
             if (_finished)
             {
-                this.Close();
+                this.BeginInvoke(new MethodInvoker(this.Close));
             }
         }
 
