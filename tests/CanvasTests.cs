@@ -33,8 +33,8 @@ namespace BraneDor.Tests
 			// The 648x486 page is scaled by 125/648: the marker at (300,200)-(400,300) covers
 			// about (58,39)-(77,58).
 			Bitmap bitmap = (Bitmap)thumb;
-			Assert.True(IsRed(bitmap.GetPixel(67, 48)));
-			Assert.False(IsRed(bitmap.GetPixel(50, 48)));
+			Assert.True(TestEnv.IsRed(bitmap.GetPixel(67, 48)));
+			Assert.False(TestEnv.IsRed(bitmap.GetPixel(50, 48)));
 			Assert.Equal(Color.AliceBlue.ToArgb(), bitmap.GetPixel(20, 110).ToArgb());
 		}
 
@@ -52,9 +52,9 @@ namespace BraneDor.Tests
 				Assert.Equal(ElementConfig.FinalDvdPictureSize, image.Size);
 				// The page sits 36,27 inside the 720x540 border, which is then squeezed to
 				// 720x480: the marker covers x 336-436 and y about 202-291.
-				Assert.True(IsRed(image.GetPixel(386, 246)));
-				Assert.False(IsRed(image.GetPixel(320, 246)));
-				Assert.False(IsRed(image.GetPixel(386, 185)));
+				Assert.True(TestEnv.IsRed(image.GetPixel(386, 246)));
+				Assert.False(TestEnv.IsRed(image.GetPixel(320, 246)));
+				Assert.False(TestEnv.IsRed(image.GetPixel(386, 185)));
 			}
 		}
 
@@ -128,7 +128,7 @@ namespace BraneDor.Tests
 		private static SBPix PageWithMarker(float x, float y)
 		{
 			SBPix picture = new SBPix("marker");
-			ElmImage marker = new ElmImage(Blank(100, 100, Color.Red));
+			ElmImage marker = new ElmImage(TestEnv.Blank(100, 100, Color.Red));
 			Image read = marker.Image;
 			marker.LocationF = new PointF(x, y);
 			marker.SizeF = new SizeF(100, 100);
@@ -140,25 +140,10 @@ namespace BraneDor.Tests
 
 		private static ElmButton Button(NavCommand command, float x)
 		{
-			Bitmap image = Blank(30, 20, Color.Green);
+			Bitmap image = TestEnv.Blank(30, 20, Color.Green);
 			ElmButton button = new ElmButton(new NavigateSet(command, image, image, image, image), command);
 			button.LocationF = new PointF(x, 450);
 			return button;
-		}
-
-		private static Bitmap Blank(int width, int height, Color color)
-		{
-			Bitmap bitmap = new Bitmap(width, height);
-			using (Graphics g = Graphics.FromImage(bitmap))
-			{
-				g.Clear(color);
-			}
-			return bitmap;
-		}
-
-		private static bool IsRed(Color c)
-		{
-			return c.R > 200 && c.G < 60 && c.B < 60;
 		}
 
 		/// <summary>
@@ -172,7 +157,7 @@ namespace BraneDor.Tests
 			{
 				BraneDorConfig config = window.Config;
 				config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
-				ElmImage element = new ElmImage(Blank(120, 80, Color.Red));
+				ElmImage element = new ElmImage(TestEnv.Blank(120, 80, Color.Red));
 				Image read = element.Image;
 				element.LocationF = new PointF(100, 100);
 				element.SizeF = new SizeF(120, 80);

@@ -34,7 +34,7 @@ namespace BraneDor.Tests
 					{
 						config.Commander.Execute("AddNewPage", -1);
 					}
-					elements[i] = new ElmImage(Blank(120, 80, Color.Red));
+					elements[i] = new ElmImage(TestEnv.Blank(120, 80, Color.Red));
 					Image read = elements[i].Image;
 					elements[i].LocationF = new PointF(60 + 160 * i, 100);
 					elements[i].SizeF = new SizeF(120, 80);
@@ -69,7 +69,7 @@ namespace BraneDor.Tests
 						RectangleF b = new RectangleF(elements[spot].LocationF, elements[spot].SizeF);
 						Color c = image.GetPixel((int)(origin.X + (b.X + b.Width / 2) * scale),
 							(int)(origin.Y + (b.Y + b.Height / 2) * scale));
-						Assert.True(spot == page ? IsRed(c) : c.ToArgb() == Color.White.ToArgb(),
+						Assert.True(spot == page ? TestEnv.IsRed(c) : c.ToArgb() == Color.White.ToArgb(),
 							"page " + (page + 1) + ", place of page " + (spot + 1) + "'s element: " + c);
 					}
 				}
@@ -126,21 +126,6 @@ namespace BraneDor.Tests
 
 				Assert.Equal(new[] { "Failed: is there something open in " + config.DvdOutputPath }, messages);
 			});
-		}
-
-		private static Bitmap Blank(int width, int height, Color color)
-		{
-			Bitmap bitmap = new Bitmap(width, height);
-			using (Graphics g = Graphics.FromImage(bitmap))
-			{
-				g.Clear(color);
-			}
-			return bitmap;
-		}
-
-		private static bool IsRed(Color c)
-		{
-			return c.R > 200 && c.G < 60 && c.B < 60;
 		}
 	}
 }

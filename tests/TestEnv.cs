@@ -4,6 +4,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using Xunit;
 using Xunit.Abstractions;
@@ -150,6 +151,22 @@ namespace BraneDor.Tests
 			/// <summary>The catalog the Create tab showed at start, null where the tab was hidden.</summary>
 			public string StartCatalog;
 			public bool StartPageOnEditCanvas;
+		}
+
+		/// <summary>A picture of one colour.</summary>
+		public static Bitmap Blank(int width, int height, Color color)
+		{
+			Bitmap bitmap = new Bitmap(width, height);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(color);
+			}
+			return bitmap;
+		}
+
+		public static bool IsRed(Color c)
+		{
+			return c.R > 200 && c.G < 60 && c.B < 60;
 		}
 
 		/// <summary>The first control of the type under the parent, depth first.</summary>
