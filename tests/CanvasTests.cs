@@ -117,6 +117,27 @@ namespace BraneDor.Tests
 			});
 		}
 
+		[Fact]
+		public void EditCanvas_PageWithoutBackground_SendToBackAndMoveBackwardPutTheNodeBehind()
+		{
+			OnEditCanvas((config, canvas, element) =>
+			{
+				ElmImage front = new ElmImage(TestEnv.Blank(120, 80, Color.Blue));
+				config.Commander.Execute("AddElement", front);
+				PNode layer = canvas.ElementNodeMap[element].Parent;
+				Func<bool> frontIsBehind = () =>
+					layer.IndexOfChild(canvas.ElementNodeMap[front]) < layer.IndexOfChild(canvas.ElementNodeMap[element]);
+
+				config.Commander.Execute("MoveElementToBack", front);
+				Assert.True(frontIsBehind());
+
+				config.Commander.Undo();
+				Assert.False(frontIsBehind());
+				config.Commander.Execute("MoveElementBackward", front);
+				Assert.True(frontIsBehind());
+			});
+		}
+
 		#endregion
 
 		#region helpers

@@ -115,24 +115,56 @@ namespace BraneDor.Tests
 		#region mirror
 
 		[Fact]
-		public void MirrorElement_FlipsImage_UndoFlipsBack()
+		public void MirrorElement_OfDrawnPhotoAndImage_FlipsThem_UndoFlipsBack()
 		{
-			Bitmap image = new Bitmap(2, 1);
-			image.SetPixel(0, 0, Color.Red);
-			image.SetPixel(1, 0, Color.Blue);
-			ElmImage element = new ElmImage(image);
-			_commander.Execute("AddElement", element);
+			ElmPhoto photo = new ElmPhoto();
+			photo.Image = RedThenBlue();
+			ElmImage image = new ElmImage(RedThenBlue());
+			foreach (Element element in new Element[] { photo, image })
+			{
+				_commander.Execute("AddElement", element);
 
-			_commander.Execute("MirrorElement", new object[] { element, MirrorType.MirrorX });
-			Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)element.Image).GetPixel(0, 0).ToArgb());
+				_commander.Execute("MirrorElement", new object[] { element, MirrorType.MirrorX });
+				Assert.Equal(Color.Blue.ToArgb(), LeftPixel(element));
 
-			_commander.Undo();
-			Assert.Equal(Color.Red.ToArgb(), ((Bitmap)element.Image).GetPixel(0, 0).ToArgb());
+				_commander.Undo();
+				Assert.Equal(Color.Red.ToArgb(), LeftPixel(element));
+			}
+		}
+
+		/// <summary>A picture drawn as the program draws its pictures: red, its right half blue.</summary>
+		private static Bitmap RedThenBlue()
+		{
+			Bitmap bitmap = TestEnv.Blank(2, 1, Color.Red);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.FillRectangle(Brushes.Blue, 1, 0, 1, 1);
+			}
+			return bitmap;
+		}
+
+		private static int LeftPixel(Element element)
+		{
+			Image image = element is ElmPhoto ? ((ElmPhoto)element).Image : ((ElmImage)element).Image;
+			return ((Bitmap)image).GetPixel(0, 0).ToArgb();
 		}
 
 		#endregion
 
 		#region page add / delete
+
+		[Fact]
+		public void AddNewPage_StoresTheEditsOfThePageLeft()
+		{
+			Element element = new ElmText("added");
+			element.Name = "added";
+			_commander.Execute("AddElement", element);
+
+			_commander.Execute("AddNewPage", -1);
+
+			EditModel reopened = AlbumMaker.Open(_model.SelectedAlbum.Name);
+			Assert.Contains(reopened.SelectedAlbumPage.Picture.Elements, e => e.Name == "added");
+		}
 
 		[Fact]
 		public void AddNewPage_AfterCurrent_UndoRemovesItAndReturnsToPage()
@@ -209,6 +241,8 @@ namespace BraneDor.Tests
 
 			Assert.Equal(name, _model.SelectedAlbum.Name);
 			Assert.Equal(new[] { "p0", "p1", "p2" }, _model.AlbumPages.Select(AlbumMaker.Mark));
+			Assert.NotNull(_model.SelectedAlbum.CaseCoverPage);
+			Assert.NotNull(_model.SelectedAlbum.DVDCoverPage);
 		}
 
 		[Fact]

@@ -84,6 +84,27 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void ViewModel_PagesWithoutArrows_PreviewsEachPage()
+		{
+			List<Page> pages = new List<Page>();
+			for (int i = 0; i < 2; i++)
+			{
+				Page page = new Page(0, "page " + i);
+				page.Picture = new SBPix("page " + i);
+				page.Picture.Add(new ElmText("photo " + i));
+				pages.Add(page);
+			}
+			ViewModel preview = new ViewModel();
+
+			preview.LoadAlbum(new SBPixAlbum("no arrows"), pages);
+			Assert.Same(pages[0], preview.Pages.Pick);
+			Assert.Empty(preview.Picks);
+
+			preview.Pages.Next();
+			Assert.Same(pages[1], preview.Pages.Pick);
+		}
+
+		[Fact]
 		public void PreviewLeavingEditedPage_KeepsTheEditsOfTheEditModel()
 		{
 			EditModel model = AlbumMaker.Open(AlbumMaker.Make(2));
@@ -203,8 +224,12 @@ namespace BraneDor.Tests
 			int size;
 			page.PageData = SBPixConverter.Convert(picture, out size);
 			page.PageDataSize = size;
-			page.ThumbData = Serialize.Convert(new Bitmap(8, 6), out size);
-			page.ThumbDataSize = size;
+			// Cover pages are stored without a thumbnail, as the program stores them.
+			if (name != "COVER" && name != "DVD")
+			{
+				page.ThumbData = Serialize.Convert(new Bitmap(8, 6), out size);
+				page.ThumbDataSize = size;
+			}
 			page.Status = DLStatus.DLNew;
 			return page;
 		}

@@ -228,28 +228,49 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
-		public void OrderDvdOnCoverTitle_EmptyCovers_ShowsTheAlbumErrors()
+		public void OrderDvdOnCoverTitle_EmptyCovers_ShowsTheAlbumErrors_ThenNotCompleted()
 		{
 			OnWindow((window, config) =>
 			{
 				((ITabGroup)window).SelectTabPage("CreateCover");
-				List<string> texts = new List<string>();
-				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-				timer.Interval = 200;
-				timer.Tick += delegate
-				{
-					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-					{
-						Collect(form, texts);
-						form.Close();
-					}
-				};
-				timer.Start();
-				Click(config.CoverCanvas.TitlePanel, "btnOrderDvd");
-				timer.Stop();
+
+				List<string> texts = CloseModals(form => true, () => Click(config.CoverCanvas.TitlePanel, "btnOrderDvd"));
 
 				Assert.Contains(texts, t => t.Contains("No Disk cover created."));
 				Assert.Contains(texts, t => t.Contains("No DVD Cover page created."));
+				Assert.Contains("The DVD order was not completed.", texts);
+			});
+		}
+
+		[Fact]
+		public void OrderDvd_PaidButNotSent_SaysTheOrderFailed()
+		{
+			OnWindow((window, config) =>
+			{
+				NewAlbumWithArrows(config, 1);
+				((ITabGroup)window).SelectTabPage("CreateCover");
+				Click(config.CoverCanvas.TitlePanel, "btnEditCover");
+				config.Commander.Execute("AddElement", new ElmText("case title"));
+				config.Commander.Execute("AddElement", new ElmText("case subtitle"));
+				Click(config.CoverCanvas.TitlePanel, "btnEditDisk");
+				config.Commander.Execute("AddElement", new ElmText("disc title"));
+				config.Commander.Execute("AddElement", new ElmText("disc subtitle"));
+				object webServices = global::BraneDor.Properties.Settings.Default["WebServicesURL"];
+				// Nothing answers there, so the paid order can't be sent.
+				global::BraneDor.Properties.Settings.Default["WebServicesURL"] = "http://127.0.0.1:1/";
+				PaymentService.BillingService.SetPaid("T1", "SUCCESS\ninvoice=I1");
+				try
+				{
+					List<string> texts = CloseModals(form => !(form is PaymentControl.PayControlDialog),
+						() => Click(config.CoverCanvas.TitlePanel, "btnOrderDvd"));
+
+					Assert.Contains("The DVD order failed: the album could not be sent. Please try again later.", texts);
+				}
+				finally
+				{
+					PaymentService.BillingService.SetUnpaid();
+					global::BraneDor.Properties.Settings.Default["WebServicesURL"] = webServices;
+				}
 			});
 		}
 
@@ -483,9 +504,39 @@ namespace BraneDor.Tests
 			return picture.Elements.OfType<ElmText>().Select(t => t.Text).ToArray();
 		}
 
+		/// <summary>
+		/// Runs the action while a timer closes the modal forms it opens that the filter takes,
+		/// and returns their texts.
+		/// </summary>
+		private static List<string> CloseModals(Func<Form, bool> filter, Action action)
+		{
+			List<string> texts = new List<string>();
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+			{
+				timer.Interval = 200;
+				timer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && filter(f)).ToArray())
+					{
+						Collect(form, texts);
+						form.Close();
+					}
+				};
+				timer.Start();
+				action();
+			}
+			return texts;
+		}
+
+		/// <summary>The texts of the control and its children, with a message box's message.</summary>
 		private static void Collect(Control control, List<string> texts)
 		{
 			texts.Add(control.Text ?? "");
+			FieldInfo message = control.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (message != null)
+			{
+				texts.Add((string)message.GetValue(control));
+			}
 			foreach (Control child in control.Controls)
 			{
 				Collect(child, texts);

@@ -140,6 +140,36 @@ namespace BraneDor.Tests
             Assert.Null(ElmDataModel.GetInstance().FindCategory("Scraps").FindSubCategory(sub));
         }
 
+        [Fact]
+        public void ArrowPackage_WithABrokenItem_IsNotRecorded_OnceMendedInstallsBothArrows()
+        {
+            string sub = "WebTest Arrows " + Guid.NewGuid().ToString("N");
+            string folder = TestEnv.NewFolder("package");
+            string arrows = Directory.CreateDirectory(Path.Combine(folder, "arrows")).FullName;
+            foreach (string name in new[] { "Blue", "Green" })
+            {
+                foreach (string direction in new[] { " left", " right" })
+                {
+                    foreach (string file in new[] { ".gif", "_img.png", "_highlight.png", "_select.png" })
+                    {
+                        SaveImage(Path.Combine(arrows, name + direction + file));
+                    }
+                }
+            }
+            File.WriteAllLines(Path.Combine(folder, "package.txt"), new[] { "package=Arrows " + sub, "category=Arrows",
+                "subcategory=" + sub, "item=nav|Blue|arrows", "item=nav|Green|arrows", "item=image|Star|star.png" });
+            PutZip("arrows.zip", folder);
+
+            Install(new[] { "arrows.zip" }, false);
+            Assert.DoesNotContain("Arrows " + sub, new PackageInstaller().GetInstalledPackages());
+
+            SaveImage(Path.Combine(folder, "star.png"));
+            PutZip("arrows.zip", folder);
+            Install(new[] { "arrows.zip" }, false);
+            Assert.Contains("Arrows " + sub, new PackageInstaller().GetInstalledPackages());
+            Assert.Equal(new[] { "Blue", "Green", "Star" }, CatalogItemNames("Arrows", sub).OrderBy(n => n));
+        }
+
         // ---------------------------------------------------------------- DVD order
 
         [Fact]
@@ -262,10 +292,15 @@ namespace BraneDor.Tests
                 manifest.Add("item=image|" + item + "|" + item + ".png");
             }
             File.WriteAllLines(Path.Combine(folder, "package.txt"), manifest);
+            PutZip(fileName, folder);
+            return packageName;
+        }
 
+        /// <summary>Serves the folder, zipped, as the content package of that file name.</summary>
+        private void PutZip(string fileName, string folder)
+        {
             Directory.CreateDirectory(Path.Combine(_files, "content"));
             new Zipper().CreateZipFile(Path.Combine(Path.Combine(_files, "content"), fileName), folder);
-            return packageName;
         }
 
         private static void AddScrap(string sub, string name)

@@ -139,7 +139,10 @@ namespace Elm.DataLayer {
 
 
     private byte[] CopyByteBuffer(byte[] byteBuffer) {
-      // A null buffer throws here on Length.
+      // A page without a thumbnail has a null buffer, and so has its copy.
+      if (byteBuffer == null) {
+        return null;
+      }
       byte[] newBuffer = new byte[byteBuffer.Length];
       Buffer.BlockCopy(byteBuffer, 0, newBuffer, 0, byteBuffer.Length);
       return newBuffer;

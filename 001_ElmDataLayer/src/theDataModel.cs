@@ -341,7 +341,8 @@ namespace Elm.DataLayer
             sqlReader.CommandText = " select PageThumbNail from PAGEDATA WHERE pagedataId = @pageDataId";
             sqlReader.Parameters.AddWithValue("@pageDataId", pageDataId);
             SQLiteDataReader sqlDataReader = sqlReader.ExecuteReader();
-            if (sqlDataReader.Read())
+            // Cover pages are stored without a thumbnail: null and a size of 0.
+            if (sqlDataReader.Read() && !sqlDataReader.IsDBNull(0))
             {
                 thumbDataSize = (int)(sqlDataReader.GetBytes(0, 0, null, 0, 0));
 

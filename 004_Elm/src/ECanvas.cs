@@ -947,8 +947,12 @@ namespace Elm
 					break;
 
 				case ElmTrigger.ElementOrder.BACK:
-					// this should really be in the back standing in front of the first child
-					n.MoveInFrontOf(n.Parent[0]);
+					// Behind all, or in front of the first child where that is the background,
+					// as the page orders its elements.
+					if (IsBackground(n.Parent[0]))
+						n.MoveInFrontOf(n.Parent[0]);
+					else
+						n.MoveToBack();
 					break;
 
 				case ElmTrigger.ElementOrder.UP:
@@ -962,7 +966,7 @@ namespace Elm
 
 				case ElmTrigger.ElementOrder.DOWN:
 					index = n.Parent.IndexOfChild(n);
-					if (index - 1 > 0)
+					if (index - 1 > 0 || (index == 1 && !IsBackground(n.Parent[0])))
 					{
 						PNode node2 = n.Parent[index - 1];
 						n.MoveInBackOf(node2);
@@ -972,6 +976,15 @@ namespace Elm
 				default:
 					break;
 			}
+		}
+
+		/// <summary>
+		/// The page keeps its first place for the background only (RequiredSequenceOrder 0).
+		/// </summary>
+		private bool IsBackground(PNode node)
+		{
+			Elm.Draw.Element elm = ElementNodeMap[node];
+			return elm != null && elm.RequiredSequenceOrder == 0;
 		}
 
 		private void _elementTrigger_DelElements(ElmEventArgs e)

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using SHDocVw;
@@ -179,6 +180,8 @@ namespace Payment
 
         private bool _connected = true;
 
+        private const string NOT_CONNECTED_PAGE = "NotConnected.htm";
+
         private IDownloader _downloader = null;
         private BrowseMan _browseMan;
 
@@ -293,6 +296,8 @@ namespace Payment
         // Inner methods
         private void LaunchNotConnectedPage()
         {
+            // The page ships beside the program, as the web services can't be reached.
+            _webBrowser.Navigate(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, NOT_CONNECTED_PAGE));
         }
 
         private void InitializeBrowser()

@@ -180,7 +180,12 @@ namespace UMD.HCIL.Piccolo.Nodes
 			if (string.IsNullOrEmpty(text))
 				return;
 			using (StringFormat format = NewFormat())
+			{
+				// Bounds measured for the text at one scale may be a little narrow at another.
+				if (constrainWidthToTextWidth)
+					format.FormatFlags |= StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
 				paintContext.Graphics.DrawString(text, font, textBrush, Bounds, format);
+			}
 		}
 	}
 

@@ -473,9 +473,13 @@ namespace BraneDor
 				global::BraneDor.Properties.Settings.Default.MainScreenWidth = this.Width;
 			}
 
-			// The selected album's name is stored as LastAlbum.
-			string AlbumName = _config.Model.SelectedAlbum.Name;
-			global::BraneDor.Properties.Settings.Default.LastAlbum = AlbumName;
+			// The selected album's name is stored as LastAlbum; there is none once the untitled
+			// album was deleted on closing.
+			if (_config.Model.SelectedAlbum != null)
+			{
+				string AlbumName = _config.Model.SelectedAlbum.Name;
+				global::BraneDor.Properties.Settings.Default.LastAlbum = AlbumName;
+			}
 			global::BraneDor.Properties.Settings.Default.Save();
 		}
 

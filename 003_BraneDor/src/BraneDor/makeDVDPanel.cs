@@ -191,7 +191,30 @@ namespace BraneDor
 			orderManager.OutPath = config.DvdOutputPath;
 			orderManager.SetAlbum(model.SelectedAlbum);
 			orderManager.AddPageRange(model.AlbumPages);
-			orderManager.Build();
+			ShowOrderOutcome(orderManager.Build());
+		}
+
+		/// <summary>
+		/// Tells the user how the order ended; what was wrong with an album that was not ready
+		/// has been shown in the order dialog.
+		/// </summary>
+		private static void ShowOrderOutcome(Dvd.IOrderResults results)
+		{
+			if (results.OrderComplete)
+			{
+				MessageBox.Show("Your DVD order has been sent.", Application.ProductName,
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+			else if (results.OrderFailed)
+			{
+				MessageBox.Show("The DVD order failed: the album could not be sent. Please try again later.",
+					Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			else if (results.OrderCancel)
+			{
+				MessageBox.Show("The DVD order was not completed.", Application.ProductName,
+					MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
 		}
 
 		private void ShowPage(Control page)

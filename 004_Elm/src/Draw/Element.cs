@@ -363,13 +363,16 @@ namespace Elm.Draw
         #region IMirrorable Members
 
         /// <summary>
-        /// This flips the shared image object in place, so the original and the cached image both
-        /// change. The first call also triggers the scaling side effects.
+        /// A flipped clone replaces the image, as the original and the cached image are one
+        /// object: a bitmap that has been drawn may ignore RotateFlip in place. The first call
+        /// also triggers the scaling side effects.
         /// </summary>
         public void Mirror(MirrorType mirror)
         {
             // 鏡像翻轉方式  RotateFlip.RotateNoneFlipX  絕對座標的X 軸翻轉
-            this.Image.RotateFlip(mirror.FlipType);
+            Image flipped = (Image)this.Image.Clone();
+            flipped.RotateFlip(mirror.FlipType);
+            _image = _resampledImage = flipped;
         }
 
         #endregion

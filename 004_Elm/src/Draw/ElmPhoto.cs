@@ -135,8 +135,11 @@ namespace Elm.Draw
         /// </summary>
         public void Mirror(MirrorType mirror)
         {
-            // Throws if no image was loaded.
-            Image.RotateFlip(mirror.FlipType);
+            // Throws if no image was loaded. A clone is flipped: a bitmap that has been drawn
+            // may ignore RotateFlip in place.
+            Image flipped = (Image)Image.Clone();
+            flipped.RotateFlip(mirror.FlipType);
+            Image = flipped;
         }
     }
 }

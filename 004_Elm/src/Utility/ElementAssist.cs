@@ -54,14 +54,16 @@ namespace Elm.Utility
 			
 
 			int s = 0;
-			// Needs at least two buttons, or the copy at index 1 throws; any further buttons are
-			// dropped. Unfilled slots stay null, e.g. 2 buttons, 2 videos and 1 other item give B,
-			// V, V, B, null.
-			System.Array.Copy(butto, 0, newEls, s, 1);
-			s++;
+			// The first button, the videos, then the second button; a page with fewer buttons
+			// has only those it has, and any further buttons are dropped. Unfilled slots stay
+			// null, e.g. 2 buttons, 2 videos and 1 other item give B, V, V, B, null.
+			int first = System.Math.Min(butto.Length, 1);
+			int second = System.Math.Min(butto.Length, 2) - first;
+			System.Array.Copy(butto, 0, newEls, s, first);
+			s += first;
 			System.Array.Copy(vidso, 0, newEls, s, vidso.Length);
 			s += vidso.Length;
-			System.Array.Copy(butto, 1, newEls, s, 1);
+			System.Array.Copy(butto, first, newEls, s, second);
 
 			return newEls;
 		}

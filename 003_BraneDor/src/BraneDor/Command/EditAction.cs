@@ -260,7 +260,8 @@ namespace BraneDor.Command
         /// <summary>
         /// The new page starts empty; the canvas puts the default background and buttons on an
         /// empty page when it shows it. Without an argument, or with -1, it goes after the current
-        /// page. No page is added past the album's page limit.
+        /// page. No page is added past the album's page limit. The page left is saved first, as
+        /// Next and Previous save it.
         /// </summary>
         public void AddNewPage(NCmdArgs a)
         {
@@ -269,6 +270,7 @@ namespace BraneDor.Command
             Page page = null;
             if (_model.OkToAddPage())
             {
+                _model.SavePage();
                 page = _model.AddNewPageToAlbum(index, new SBPix(""));
             }
             a.Parms["Page"] = page;

@@ -146,7 +146,7 @@ namespace Elm.Catalog.Element
             // AddItem then records an error.
             try
             {
-                string tLocation = baseLocation + @"\" + itemName + " right.gif";
+                string tLocation = Path.Combine(baseLocation, itemName + " right.gif");
 
                 NavigateSet set1 = BuildNavSet(NavCommand.Prev, itemName, baseLocation);
                 NavigateSet set2 = BuildNavSet(NavCommand.Next, itemName, baseLocation);
@@ -180,17 +180,15 @@ namespace Elm.Catalog.Element
             }
 
 
-            string folder = baseLocation + @"\";
-
             string normal = itemName + " " + direction + ".gif";
             string imageF = itemName + " " + direction + "_img.png";
             string hilite = itemName + " " + direction + "_highlight.png";
             string select = itemName + " " + direction + "_select.png";
 
-            Image tImage = Image.FromFile(folder + normal);
-            Image tImageF = Image.FromFile(folder + imageF);
-            Image tHilite = Image.FromFile(folder + hilite);
-            Image tSelect = Image.FromFile(folder + select);
+            Image tImage = Image.FromFile(Path.Combine(baseLocation, normal));
+            Image tImageF = Image.FromFile(Path.Combine(baseLocation, imageF));
+            Image tHilite = Image.FromFile(Path.Combine(baseLocation, hilite));
+            Image tSelect = Image.FromFile(Path.Combine(baseLocation, select));
 
             NavigateSet set = new NavigateSet(navCommand, tImage, tImageF, tHilite, tSelect);
 

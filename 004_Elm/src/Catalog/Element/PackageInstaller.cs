@@ -169,7 +169,13 @@ namespace Elm.Catalog.Element
                         break;
                 }
             }
-            // Recorded last, so a package whose items could not all be built is not listed.
+            // Recorded, with its items, only when all of them were built: a package with errors
+            // is not listed and can be installed once mended.
+            if (elements.Errors.Count > 0)
+            {
+                Trace.WriteLine("Package not installed: " + string.Join("; ", elements.Errors.GetErrors), "PackageInstaller");
+                return;
+            }
             elements.AddPackage(packageName);
             elements.Save();
         }
