@@ -183,6 +183,16 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void AddNewPage_AfterFirst_StoredPagesKeepNumbersFromOneInOrder()
+		{
+			_commander.Execute("AddNewPage", -1);
+
+			DLAlbumPageList pages = new DLAlbumPageList();
+			new DbAlbumPages().Read(pages, new DLAlbumPageList(), _model.SelectedAlbum.Id);
+			Assert.Equal(new[] { 1, 2, 3, 4 }, pages.Select(p => p.PageNumber));
+		}
+
+		[Fact]
 		public void PageDelete_RemovesPage_UndoBringsItBackWithItsElements()
 		{
 			_commander.Execute("PageDelete", 1);
@@ -256,6 +266,7 @@ namespace BraneDor.Tests
 			Assert.NotSame(album, _model.SelectedAlbum);
 			Assert.DoesNotContain(album, _model.Albums);
 			Assert.DoesNotContain(album.Name, StoredAlbumNames());
+			Assert.Null(ElmDataModel.GetInstance().GetAlbum(album.Id));
 		}
 
 		[Fact]

@@ -84,6 +84,39 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void AlbumMarkedForDeletion_SavedWithANewPage_LeavesNoPageRows()
+		{
+			TestEnv.NewDataFolder();
+			DLAlbum album = new DLAlbum("Deleted album " + Guid.NewGuid().ToString("N"));
+			album.Status = DLStatus.NEW;
+			album.AddPage(NewPage("Saved", new byte[] { 1 }));
+			album.Save();
+			album.AddPage(NewPage("Not yet saved", new byte[] { 2 }));
+
+			album.Status = DLStatus.DLDelete;
+			album.Save();
+
+			DLAlbumPageList pages = new DLAlbumPageList();
+			new DbAlbumPages().Read(pages, new DLAlbumPageList(), album.Id);
+			Assert.Empty(pages);
+		}
+
+		[Fact]
+		public void AlbumSaveThatFails_EndsItsTransaction()
+		{
+			TestEnv.NewDataFolder();
+			DLAlbum album = new DLAlbum("Failing album " + Guid.NewGuid().ToString("N"));
+			album.Status = DLStatus.NEW;
+			album.Save();
+
+			// Marked changed without the album info that an update writes.
+			album.Status = DLStatus.DIRTY;
+			Assert.Throws<NullReferenceException>(() => album.Save());
+
+			Assert.True(DBConnection.GetInstance().GetConnection.AutoCommit);
+		}
+
+		[Fact]
 		public void NewCategoryFromContent_IsStoredBesideTheShippedOnes()
 		{
 			TestEnv.NewDataFolder();
@@ -105,6 +138,29 @@ namespace BraneDor.Tests
 			{
 				Assert.NotNull(cats.Find(name));
 			}
+		}
+
+		[Fact]
+		public void CategoryUpdateThatFails_RollsBackItsItemsAndEndsItsTransaction()
+		{
+			TestEnv.NewDataFolder();
+			DLItem item = new DLItem("Rolled back", DLStatus.NEW);
+			item.ElementData = new byte[] { 1 };
+			item.ElementDataSize = 1;
+			item.ThumbNail = new byte[] { 2 };
+			item.ThumbNailSize = 1;
+			DLItemList items = new DLItemList();
+			items.Add(item);
+			// A new category under a name the database already holds.
+			DLCategoryList cats = new DLCategoryList();
+			cats.Add(new DLCategory(Catalogs[0], DLStatus.NEW));
+
+			Assert.ThrowsAny<Exception>(() => new DbCategories().UpdateCategories(cats, items));
+
+			Assert.True(DBConnection.GetInstance().GetConnection.AutoCommit);
+			// Read again from the database by the image id the item was given.
+			item.ElementData = null;
+			Assert.Null(item.ElementData);
 		}
 
 		static DLAlbumPage NewPage(string name, byte[] data)

@@ -125,28 +125,40 @@ namespace Elm.DataLayer
         {
             EventTimer timer = new EventTimer();
             DBConnection connection = DBConnection.GetInstance();
-            // The album row and both page lists commit together.
+            // The album row and both page lists commit together, or are rolled back together.
             connection.StartTransaction();
-            switch (album.Status)
+            try
             {
-                case DLStatus.DLNew:
-                    Insert(album);
-                    break;
-                case DLStatus.DLDelete:
-                    Delete(album);
-                    break;
-                case DLStatus.DLUpdated:
-                    Update(album);
-                    break;
+                bool deleted = album.Status == DLStatus.DLDelete;
+                switch (album.Status)
+                {
+                    case DLStatus.DLNew:
+                        Insert(album);
+                        break;
+                    case DLStatus.DLDelete:
+                        Delete(album);
+                        break;
+                    case DLStatus.DLUpdated:
+                        Update(album);
+                        break;
+                }
+                // Pages are saved after the status switch so a new album already has its id; the
+                // page rows of a deleted album went with it and are not saved again.
+                album.Status = DLStatus.DLCurrent;
+                DbAlbumPages pages = new DbAlbumPages();
+                // Pages and cover pages are saved separately but under the same album id.
+                if (!deleted)
+                {
+                    pages.Save(album.Pages, album.Id);
+                    pages.Save(album.CoverPages, album.Id);
+                }
+                connection.Commit();
             }
-            // Pages are saved after the status switch so a new album already has its id; page rows
-            // are still saved for a deleted album.
-            album.Status = DLStatus.DLCurrent;
-            DbAlbumPages pages = new DbAlbumPages();
-            // Pages and cover pages are saved separately but under the same album id.
-            pages.Save(album.Pages, album.Id);
-            pages.Save(album.CoverPages, album.Id);
-            connection.Commit();
+            catch
+            {
+                connection.Rollback();
+                throw;
+            }
             timer.LogTime("Album Save :");
         }
 

@@ -88,18 +88,26 @@ namespace Elm.DataLayer
             // Items go in first, then categories and their subcategory links, all in one
             // transaction so a failure part way leaves no half update once it is rolled back.
             connection.StartTransaction();
-            DbItems dbItems = new DbItems();
-            // Items must be inserted before the links, because InsertSubToItems links only items
-            // found in newItemList and uses their freshly assigned ids.
-            dbItems.UpdateItems(newItemList);
-            foreach (DLCategory category in catList)
+            try
             {
-                SaveCategory(category);
-                // category.Id is read after SaveCategory, so a new category already has its NextId
-                // value when its subcategories are linked.
-                dbSubs.InsertSubCategories(category.Id, category.Subcategories,newItemList);
+                DbItems dbItems = new DbItems();
+                // Items must be inserted before the links, because InsertSubToItems links only
+                // items found in newItemList and uses their freshly assigned ids.
+                dbItems.UpdateItems(newItemList);
+                foreach (DLCategory category in catList)
+                {
+                    SaveCategory(category);
+                    // category.Id is read after SaveCategory, so a new category already has its
+                    // NextId value when its subcategories are linked.
+                    dbSubs.InsertSubCategories(category.Id, category.Subcategories,newItemList);
+                }
+                connection.Commit();
             }
-            connection.Commit();
+            catch
+            {
+                connection.Rollback();
+                throw;
+            }
         }
     }
 }

@@ -48,17 +48,24 @@ namespace Elm.DataLayer
             SQLiteCommand cmd = _dbConn.CreateCommand();
             cmd.CommandText = "select catId, subId  from SubsToCats";
             SQLiteDataReader reader = cmd.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                int catId = reader.GetInt32(0);
-                int subId = reader.GetInt32(1);
-                // FindItem results are used without a check, so each catId and subId in the table
-                // must already be in the lists passed in.
-                DLSubCategory sub = subs.FindItem(subId);
-                DLCategory cat = cats.FindItem(catId);
-                cat.AddSubCategory(sub);
+                while (reader.Read())
+                {
+                    int catId = reader.GetInt32(0);
+                    int subId = reader.GetInt32(1);
+                    // FindItem results are used without a check, so each catId and subId in the
+                    // table must already be in the lists passed in.
+                    DLSubCategory sub = subs.FindItem(subId);
+                    DLCategory cat = cats.FindItem(catId);
+                    cat.AddSubCategory(sub);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+                cmd.Dispose();
+            }
         }
     }
 }

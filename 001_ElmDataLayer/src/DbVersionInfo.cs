@@ -70,14 +70,20 @@ namespace Elm.DataLayer
             SQLiteDataReader reader = cmd.ExecuteReader();
 
             // Only the first row is read; any other rows are ignored.
-            if (reader.Read())
+            try
             {
-                _dbVersion = reader.GetString(0);
-                _dbPatch = reader.GetString(1);
-                _unqiueInstallId = reader.GetString(2);
-                _password = reader.GetString(3);
+                if (reader.Read())
+                {
+                    _dbVersion = reader.GetString(0);
+                    _dbPatch = reader.GetString(1);
+                    _unqiueInstallId = reader.GetString(2);
+                    _password = reader.GetString(3);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
         }
     }
 }

@@ -558,7 +558,8 @@ namespace Elm.DataLayer
         }
 
         /// <summary>
-        /// Commit uses the transaction stored here, so StartTransaction must be called first.
+        /// Commit and Rollback use the transaction stored here, so StartTransaction must be called
+        /// first.
         /// </summary>
         public void StartTransaction()
         {
@@ -568,6 +569,11 @@ namespace Elm.DataLayer
         public void Commit()
         {
             _dbtransaction.Commit();
+        }
+
+        public void Rollback()
+        {
+            _dbtransaction.Rollback();
         }
 
         private DBConnection()
@@ -633,17 +639,22 @@ namespace Elm.DataLayer
             SQLiteCommand sqlReader = _dbConn.CreateCommand();
             sqlReader.CommandText = "select subId, itemId from ItemsToSubs";
             SQLiteDataReader reader = sqlReader.ExecuteReader();
-            while (reader.Read())
+            try
             {
-                Int32 subId = reader.GetInt32(0);
-                Int32 itemId = reader.GetInt32(1);
-                DLItem item = items.FindItem(itemId);
-                DLSubCategory sub =  subs.FindItem(subId);
-                sub.AddItem(item);
+                while (reader.Read())
+                {
+                    Int32 subId = reader.GetInt32(0);
+                    Int32 itemId = reader.GetInt32(1);
+                    DLItem item = items.FindItem(itemId);
+                    DLSubCategory sub =  subs.FindItem(subId);
+                    sub.AddItem(item);
+                }
             }
-
-
-            reader.Close();
+            finally
+            {
+                reader.Close();
+                sqlReader.Dispose();
+            }
         }
  
         DbSqlCmd _sqlInsertCmd = null;
@@ -713,11 +724,19 @@ namespace Elm.DataLayer
                     dbConnection.StartTransaction();
 
 
-                    DbItems dbItems = new DbItems();
-                    // The database update runs in a transaction while the marked items are still
-                    // in the list. They are removed from memory only after the commit.
-                    dbItems.UpdateItems(this.Id, this.Items);
-                    dbConnection.Commit();
+                    try
+                    {
+                        DbItems dbItems = new DbItems();
+                        // The database update runs in a transaction while the marked items are
+                        // still in the list. They are removed from memory only after the commit.
+                        dbItems.UpdateItems(this.Id, this.Items);
+                        dbConnection.Commit();
+                    }
+                    catch
+                    {
+                        dbConnection.Rollback();
+                        throw;
+                    }
 
                 foreach (DLItem delItem in deleteList)
                 {
@@ -961,7 +980,7 @@ namespace Elm.DataLayer
             {
                 DbAlbums dbAlbums = new DbAlbums();
                 dbAlbums.Delete(album);
-                _albums.Remove(album);
+                _albums.RemoveItem(album, albumId);
             }
         }
 
@@ -1140,9 +1159,10 @@ namespace Elm.DataLayer
         }
 
         /// <summary>
-        /// An index equal to Count appends. Every page after the inserted one is numbered with its
-        /// index and marked for update. Inserting at 1 into 3 pages numbers the pages at indices 2
-        /// and 3 as 2 and 3.
+        /// An index equal to Count appends. Pages are numbered from one, as AddPage numbers them:
+        /// the inserted page and every page after it take their index plus one, and the later pages
+        /// are marked for update. Inserting at 1 into 3 pages numbers it 2 and the pages at indices
+        /// 2 and 3 as 3 and 4.
         /// </summary>
         public void InsertPage(int pageIndex, DLAlbumPage page)
         {
@@ -1152,10 +1172,10 @@ namespace Elm.DataLayer
                 _pages.Insert(pageIndex, page);
 
                 // update logical page numbers
-                page.PageNumber = pageIndex;
+                page.PageNumber = pageIndex + 1;
                 for (int i = pageIndex+1; i < _pages.Count; i++)
                 {
-                    _pages[i].PageNumber = i;
+                    _pages[i].PageNumber = i + 1;
                     _pages[i].Status = DLStatus.DLUpdated;
                 }
 
