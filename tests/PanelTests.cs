@@ -121,6 +121,12 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void IsBaseType_OfDraggedFormatNamingATypeOutsideTheProgram_IsFalse()
+		{
+			Assert.False(Elm.TypeX.IsBaseType(typeof(Bitmap).FullName, typeof(Element).FullName));
+		}
+
+		[Fact]
 		public void DropBackground_BecomesTheBackgroundOfNewPages()
 		{
 			OnWindow((window, config) =>

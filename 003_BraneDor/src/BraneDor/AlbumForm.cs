@@ -212,9 +212,9 @@ namespace BraneDor
 
         private void SaveAsAlbum(string name)
         {
-            // The default album is renamed in place rather than copied. The empty-name check below
-            // applies only to the copy.
-            if (_config.Model.IsDefaultAlbum())
+            // The default album is renamed in place rather than copied. An empty name does
+            // neither: it skips the rename here and the copy below.
+            if (_config.Model.IsDefaultAlbum() && name.Length > 0)
             {
                 _config.Model.RenameAlbum(name);
             }
@@ -315,7 +315,10 @@ namespace BraneDor
 
         #region Text Box Control Methods
 
-        private void txtAlbumName_KeyDown(object sender, KeyEventArgs e)
+        /// <summary>
+        /// Runs once the text has changed, so the button follows the name as it now reads.
+        /// </summary>
+        private void txtAlbumName_TextChanged(object sender, EventArgs e)
         {
             if (txtAlbumName.Text.Length > 0)
             {
@@ -323,7 +326,7 @@ namespace BraneDor
             }
             else
             {
-                btnOk.Enabled = true; ;
+                btnOk.Enabled = false;
             }
         }
 
@@ -393,7 +396,7 @@ namespace BraneDor
             this.txtAlbumName.Name = "txtAlbumName";
             this.txtAlbumName.Size = new System.Drawing.Size(289, 20);
             this.txtAlbumName.TabIndex = 1;
-            this.txtAlbumName.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtAlbumName_KeyDown);
+            this.txtAlbumName.TextChanged += new System.EventHandler(this.txtAlbumName_TextChanged);
             // 
             // groupBox2
             // 
@@ -417,7 +420,7 @@ namespace BraneDor
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnOk.Location = new System.Drawing.Point(262, 283);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);

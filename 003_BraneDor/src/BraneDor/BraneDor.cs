@@ -888,13 +888,14 @@ namespace BraneDor
 		/// </summary>
 		private void ProcessAlumMenuEvent(AlbumForm.AlbumCmdType cmdType)
 		{
-			AlbumForm dlg = new AlbumForm(cmdType);
-
-			if (dlg.ShowDialog() == DialogResult.OK)
+			using (AlbumForm dlg = new AlbumForm(cmdType))
 			{
-				if (_config.Mode.CurrentMode == OperatingMode.View)
+				if (dlg.ShowDialog() == DialogResult.OK)
 				{
-                    UpdateViewModel();
+					if (_config.Mode.CurrentMode == OperatingMode.View)
+					{
+						UpdateViewModel();
+					}
 				}
 			}
 		}

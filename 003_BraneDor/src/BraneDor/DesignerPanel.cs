@@ -184,16 +184,16 @@ namespace BraneDor
             {                
                 Rectangle r = DisplayRectangle;
                 int titleH = GetCurrentTitleHeight(); 
-                // The vertical margins are added a second time, so the example's 26 becomes a
-                // title control height of 32.
-                int titleHeight = titleH + (TitleControl.Margin.Top + TitleControl.Margin.Bottom);
+                // titleH already holds the vertical margins, so the example's 26 is the title
+                // control height.
+                int titleHeight = titleH;
                 int titleWidth = r.Width - (TitleControl.Margin.Left + TitleControl.Margin.Right);
                 
                 TitleControl.Size = new Size(titleWidth, titleHeight);
                 TitleControl.Location= new Point(0, 0);
 
-                // A negative remainder is forced to 1, and zero is kept. With a 400-pixel display,
-                // titleH 26 and a title height of 32, the body is 368 high and starts at y 26.
+                // A negative remainder is forced to 1, and zero is kept. With a 400-pixel display and
+                // titleH 26, the body is 374 high and starts at y 26.
                 int bodyH = r.Height - TitleControl.Height;
                  
                 if (bodyH < 0) 

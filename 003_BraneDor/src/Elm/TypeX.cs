@@ -12,6 +12,9 @@ namespace Elm
 		{
 			System.Type baseType = System.Type.GetType(baseTypeName);
 			System.Type type = System.Type.GetType(typeName);
+			// A name that does not resolve (null) has no base types.
+			if (type == null)
+				return false;
 			if (type == baseType)
 				return true;
 			while (type.BaseType != null)
