@@ -77,7 +77,7 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
-		public void PrintFromFileMenu_AlbumWithNoPages_ShowsTheCodesMessage()
+		public void PrintFromFileMenu_AlbumWithNoPages_PrintsNothingAndShowsNoFailure()
 		{
 			TestEnv.MainWindow window = TestEnv.Window();
 			TestEnv.OnUi(() =>
@@ -124,7 +124,7 @@ namespace BraneDor.Tests
 					config.Commander.Execute("AddNewAlbum", "album " + Guid.NewGuid().ToString("N"));
 				}
 
-				Assert.Equal(new[] { "Failed: is there something open in " + config.DvdOutputPath }, messages);
+				Assert.Empty(messages);
 			});
 		}
 	}

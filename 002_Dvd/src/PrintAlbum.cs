@@ -55,14 +55,14 @@ namespace Dvd
 		private void _document_BeginPrint( object sender, PrintEventArgs e )
 		{
 			// The counter resets at the start of each print run, so the same document can be
-			// printed again.
+			// printed again. A run without pages is cancelled, so no page is asked for.
 			_pageCounter = 0;
+			e.Cancel = ( _pages.Count == 0 );
 		}
 
 		private void _document_PrintPage( object sender, PrintPageEventArgs e )
 		{
-			// An empty page list throws here, because index 0 is read before HasMorePages is
-			// checked.
+			// BeginPrint cancels a run without pages, so there is a page at the counter.
 			Page page = (Page)_pages[ _pageCounter ];
 
 			PrintPage printPage = new PrintPage( _document );
