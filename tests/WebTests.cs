@@ -99,7 +99,7 @@ namespace BraneDor.Tests
             string local = Path.Combine(TestEnv.NewFolder("upload"), "order.emm");
             File.WriteAllBytes(local, new byte[] { 1, 2, 3, 250 });
 
-            new WebUploader().Upload(local, Path.Combine(NetConf.Instance.UpLoadURL, "order.emm"));
+            new WebUploader().Upload(local, NetConf.Instance.UpLoadURL + "order.emm");
 
             Assert.Equal(new byte[] { 1, 2, 3, 250 }, File.ReadAllBytes(Path.Combine(_uploads, "order.emm")));
         }

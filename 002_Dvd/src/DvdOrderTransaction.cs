@@ -84,10 +84,10 @@ namespace Dvd
         {
             System.Diagnostics.Trace.WriteLine ( "Enter DvdOrderTransaction.UpLoad id=" + info.TransactionId );
             string fileName = _results.ArchiveFileName;
-            // Path.Combine is used on the upload URL, so the file name is joined with a backslash
-            // separator.
-            string webFileName = Path.Combine ( NetConf.Instance.UpLoadURL,
-                Path.GetFileName ( fileName ) );
+            // UpLoadURL ends with a slash, so the file name is appended as the last part of the
+            // address.
+            string webFileName = NetConf.Instance.UpLoadURL +
+                Path.GetFileName ( fileName );
             AddFileForUpload ( fileName, webFileName );
             System.Diagnostics.Trace.WriteLine ( "Exit DvdOrderTransaction.UpLoad" );
         }
