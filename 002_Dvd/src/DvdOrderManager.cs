@@ -183,8 +183,10 @@ namespace Dvd
 
 		private void CreateAlbumCoverThumb()
 		{
-			Image thumbnail = PageBuilder.MakeCoverThumbnail( CoverPage );
-			thumbnail.Save( GetDisplayImageFullPathName(), System.Drawing.Imaging.ImageFormat.Jpeg );
+			using( Image thumbnail = PageBuilder.MakeCoverThumbnail( CoverPage ) )
+			{
+				thumbnail.Save( GetDisplayImageFullPathName(), System.Drawing.Imaging.ImageFormat.Jpeg );
+			}
 		}
 
 		private void CreateCover( PageBuilder pageBuilder )
@@ -420,10 +422,11 @@ namespace Dvd
 			}
 			catch( Exception exception )
 			{
-				// Any exception is recorded here, so RunWorkerCompleted sees no error. Callers
-				// must check the result's errors instead.
+				// Any exception is recorded here, so RunWorkerCompleted sees no error. Its result is
+				// still the build result, whose errors callers must check.
 				_buildResult.Errors.AddErrorMessage( exception.Message );
 				_buildResult.Exception = exception;
+				e.Result = _buildResult;
 			}
 		}
 
@@ -465,8 +468,7 @@ namespace Dvd
 				CleanupFiles( _buildResult );
 			}
 
-			// The result is set only when InnerDoWork finishes normally. If it throws, e.Result
-			// stays unset.
+			// If InnerDoWork throws, the caller sets the same result once it has recorded the error.
 			e.Result = _buildResult;
 		}
 	}
