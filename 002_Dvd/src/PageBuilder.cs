@@ -417,9 +417,9 @@ namespace Dvd
             Image image;
             image = this.MakeImage ();
             image = ResizeImage ( image );
-            // These images are not disposed after saving, unlike the JPEGs saved through
-            // SaveImageAndDispose.
+            // Saved as PNG here, since SaveImageAndDispose always writes a JPEG.
             image.Save ( ClearNavigationFullFileName, ImageFormat.Png );
+            image.Dispose ();
         }
 
         private void SaveNavigateFocusImage ( Page page )
@@ -436,6 +436,7 @@ namespace Dvd
             image = this.MakeImage ();
             image = ResizeImage ( image );
             image.Save ( FocusNavigationFullFileName, ImageFormat.Png );
+            image.Dispose ();
         }
 
         private void SaveNavigateSelectImage ( Page page )
@@ -452,6 +453,7 @@ namespace Dvd
             image = this.MakeImage ();
             image = ResizeImage ( image );
             image.Save ( SelectNavigationFullFileName, ImageFormat.Png );
+            image.Dispose ();
         }
 
         private void SaveAudio ( SBPix picture, string audioFullName)
@@ -612,13 +614,16 @@ namespace Dvd
         }
 
         /// <summary>
-        /// Resize the bordered image to the final DVD picture size.
+        /// Resize the bordered image to the final DVD picture size. The bordered image is disposed,
+        /// so the caller must not use it afterwards.
         /// </summary>
         /// <param name="image"></param>
         /// <returns></returns>
         private Image ResizeImage ( Image image )
         {
-            return new Bitmap ( image, ElementConfig.FinalDvdPictureSize );
+            Image resized = new Bitmap ( image, ElementConfig.FinalDvdPictureSize );
+            image.Dispose ();
+            return resized;
         }
 
         /// <summary>

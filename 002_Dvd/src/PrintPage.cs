@@ -46,10 +46,12 @@ namespace Dvd
         /// </summary>
         public void Print( Graphics g )
         {
-            Image image = MakeImage( _page );
-            Rectangle bounds = GetFinalBounds( image.Size );
+            using( Image image = MakeImage( _page ) )
+            {
+                Rectangle bounds = GetFinalBounds( image.Size );
 
-            g.DrawImage( image, bounds.X, bounds.Y, bounds.Width, bounds.Height );
+                g.DrawImage( image, bounds.X, bounds.Y, bounds.Width, bounds.Height );
+            }
         }
 
         public Rectangle GetFinalBounds( Size imageSize )
