@@ -103,6 +103,12 @@ namespace DalnoLio
 				// Listeners are added before Play so the rate change from starting playback raises
 				// VideoStart.
 				addMovieEventListeners(axQTControl1.Movie);
+				// A file the control cannot open leaves it without a movie.
+				if ( axQTControl1.Movie == null )
+				{
+					OnVideoError("The video " + fileName + " cannot be played.");
+					return;
+				}
 				// Set before Play so a stop event raised from the rate change can still clear it.
 				_playing = true;
 				axQTControl1.Movie.Play(1);
@@ -186,7 +192,7 @@ namespace DalnoLio
 				_qtVideo = new QtVideo(axQTControl1);
 			} 
 
-			_qtVideo.QtControl.QuickTimeInitialize();
+			RunOnUiThread(new MethodInvoker(_qtVideo.QtControl.QuickTimeInitialize));
 
 			Bitmap returnValue = null;
 			string fileNameToUse = this.GetFileNameToUse();
@@ -207,7 +213,7 @@ namespace DalnoLio
 			}
 			 
 			// Clears the movie loaded for the still so the control no longer holds the video.
-			axQTControl1.URL = ""; 
+			RunOnUiThread(delegate { axQTControl1.URL = ""; });
 			return returnValue;
 		}
 
@@ -216,7 +222,7 @@ namespace DalnoLio
             // Names rotate through seven files: the counter is compared before incrementing, so 0
             // to 6 are used, then it wraps to 0. The counter is static and shared by all
             // instances.
-            string returnValue = @"C:\thumbQT" + _fileCountId.ToString() +".jpg";
+            string returnValue = ApplicationX.ApplicationCommonData + "thumbQT" + _fileCountId.ToString() +".jpg";
             System.IO.File.Delete(returnValue);
             
             if (_fileCountId++ > 5)
@@ -282,6 +288,20 @@ namespace DalnoLio
 				tmpBitmap.Save(outfile); 
 				tmpBitmap.Dispose();
 			}
+		}
+
+		/// <summary>
+		/// Runs a call on the control on the UI thread, which owns it. Off that thread the call is
+		/// queued there, after the work already queued, such as a still image.
+		/// </summary>
+		private void RunOnUiThread(MethodInvoker call)
+		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(call);
+				return;
+			}
+			call();
 		}
 
 		#region QtPlayback
