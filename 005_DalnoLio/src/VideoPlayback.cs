@@ -265,7 +265,7 @@ namespace DalnoLio
 		private void axMediaPlayer_PositionChange(object sender, _WMPOCXEvents_PositionChangeEvent e)
 		{
 			AxWMPLib.AxWindowsMediaPlayer player = sender as AxWMPLib.AxWindowsMediaPlayer;
-			double duration = e.newPosition;
+			double duration = player.currentMedia.duration;
 			double curPos = e.newPosition;
 
 			if (PositionChanged != null)

@@ -106,6 +106,14 @@ namespace AxWMPLib
 			}
 		}
 
+		/// <summary>
+		/// The media opened through URL, or null when none is.
+		/// </summary>
+		public IWMPMedia currentMedia
+		{
+			get { return _url.Length > 0 ? new WMPMedia(_url) : null; }
+		}
+
 		public IWMPControls Ctlcontrols
 		{
 			get { return _controls; }

@@ -1,6 +1,6 @@
 // Stand-in for the Windows Media Player type library (WMPLib), which these machines lack.
 // It holds only the members the program calls: the play states, the error queue and the media
-// item handed to the MediaError event.
+// items (the one handed to the MediaError event and the player's current one).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,7 @@ namespace WMPLib
 	{
 		string getAttributeName(int index);
 		string getItemInfo(string name);
+		double duration { get; }
 	}
 
 	/// <summary>
@@ -92,7 +93,7 @@ namespace WMPLib
 
 	/// <summary>
 	/// A media item: its attributes are the source URL, the title and the file type taken from the
-	/// URL.
+	/// URL; its duration is the playing time its header states.
 	/// </summary>
 	internal class WMPMedia : IWMPMedia
 	{
@@ -107,6 +108,11 @@ namespace WMPLib
 		public string getAttributeName(int index)
 		{
 			return (index >= 0 && index < _attributeNames.Length) ? _attributeNames[index] : "";
+		}
+
+		public double duration
+		{
+			get { return AxWMPLib.MediaLength.Seconds(_url); }
 		}
 
 		public string getItemInfo(string name)
