@@ -97,6 +97,8 @@ namespace DalnoLio {
 			Font drawFont = new Font("Arial", 10);
 			Brush drawBrush = Brushes.Red;
 			g.FillRectangle(drawBrush, new RectangleF(0.0f, 0.0f, b.Width, b.Height)); 
+			drawFont.Dispose();
+			g.Dispose();
 			return b;
 		}	   
 		public string GetVideoInfoAsString() {
