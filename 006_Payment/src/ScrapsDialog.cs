@@ -274,6 +274,9 @@ namespace Payment
             catch (Exception ex)
             {
                 Trace.WriteLine("Exception: " + ex.Message);
+                // Nothing is downloading, so the user is told and the dialog ends.
+                StockDialog.ShowError("The download could not be started:\n" + ex.Message);
+                OnExitRequest();
             }
         }
 
