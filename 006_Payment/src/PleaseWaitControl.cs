@@ -104,9 +104,16 @@ namespace Payment
             // A missing resource makes the Bitmap copy throw. The result is sized from the picture
             // box's Size.
             Bitmap thumb = ImageTransform.BitmapThumbnail(image, _backgroundPictureBox.Size);
+            image.Dispose();
 
             _backgroundPictureBox.BackColor = Color.White;
+            // The picture replaced is one this method made before.
+            Image previous = _backgroundPictureBox.Image;
             _backgroundPictureBox.Image = thumb;
+            if (previous != null)
+            {
+                previous.Dispose();
+            }
         }
 
         public void Start() {
