@@ -145,6 +145,15 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void PictureInfoFile_HoldingAnotherKindOfData_IsRefused()
+		{
+			string path = Path.Combine(TestEnv.NewFolder("defaults"), "DefaultPicture.dat");
+			Serialize.ToFile(path, new SBPix("page"));
+
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => DefaultPictureInfo.FromFile(path));
+		}
+
+		[Fact]
 		public void Remote_StepsThroughThreePagePreviewByItsArrows()
 		{
 			OnWindow((window, config) =>

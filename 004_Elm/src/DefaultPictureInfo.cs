@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Elm.Draw;
@@ -76,6 +79,7 @@ namespace Elm
             using (FileStream fs = new FileStream(fileName, FileMode.Open))
             {
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new PictureInfoBinder();
                 pictureInfo = (DefaultPictureInfo)bf.Deserialize(fs);
 
 
@@ -86,6 +90,25 @@ namespace Elm
 
             return pictureInfo;
 
+        }
+
+        /// <summary>
+        /// Admits only the types that ToFile writes, so a file holding any other type is refused
+        /// before that type is made.
+        /// </summary>
+        private sealed class PictureInfoBinder : SerializationBinder
+        {
+            private static readonly Type[] _types = { typeof(DefaultPictureInfo), typeof(ElmBackImage),
+                typeof(ElmNavigate), typeof(NavigateSet), typeof(NavigateSet[]), typeof(List<NavigateSet>),
+                typeof(NavCommand), typeof(Bitmap), typeof(Point), typeof(Size), typeof(PointF), typeof(SizeF) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (Array.IndexOf(_types, type) < 0)
+                    throw new SerializationException("A picture info file may not hold " + typeName);
+                return type;
+            }
         }
 	}
 }
