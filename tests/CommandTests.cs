@@ -196,6 +196,25 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void PastePage_GoesIntoTheAlbumToo()
+		{
+			_model.CopyPage(0);
+			_model.PastePage(1);
+
+			Assert.Equal(_model.AlbumPages, _model.SelectedAlbum.Pix);
+			Assert.Equal(4, StoredPageCount());
+		}
+
+		[Fact]
+		public void ReorderPages_MovesThePageInTheAlbumToo()
+		{
+			_model.ReorderPages(0, 2, 1);
+
+			Assert.Equal(new[] { "p1", "p2", "p0" }, _model.AlbumPages.Select(AlbumMaker.Mark));
+			Assert.Equal(_model.AlbumPages, _model.SelectedAlbum.Pix);
+		}
+
+		[Fact]
 		public void PageChange_DropsUndoOfThePageLeft()
 		{
 			Element element = new ElmText("added");
@@ -229,6 +248,20 @@ namespace BraneDor.Tests
 			Assert.Same(before, _model.SelectedAlbum);
 			Assert.DoesNotContain(_model.Albums, a => a.Name == name);
 			Assert.DoesNotContain(name, StoredAlbumNames());
+		}
+
+		[Fact]
+		public void SavePage_OfNewAlbumWithoutCoverPages_StoresTheEdits()
+		{
+			_commander.Execute("AddNewAlbum", "new-" + Guid.NewGuid().ToString("N"));
+			Element element = new ElmText("added");
+			element.Name = "added";
+			_commander.Execute("AddElement", element);
+
+			_model.SavePage();
+
+			EditModel reopened = AlbumMaker.Open(_model.SelectedAlbum.Name);
+			Assert.Contains(reopened.SelectedAlbumPage.Picture.Elements, e => e.Name == "added");
 		}
 
 		[Fact]

@@ -165,11 +165,12 @@ namespace Elm
                 tmp.Add(this.Items[i + startPage]);
             }
 
-            // Works on Items directly, so InsertItem and RemoveItem, and with them the album copy
-            // and the store, are not touched.
+            // Works on Items directly, so InsertItem and RemoveItem, and with them the store, are
+            // not touched; the album copy is moved alike.
             for (int i = 0; i < numPages; i++)
             {
                 this.Items.Remove(tmp[i]);
+                _albums.Pick.Remove(tmp[i]);
             }
             // An index past the end after removal turns into an append.
             if (this.Items.Count < newIndex)
@@ -179,6 +180,7 @@ namespace Elm
             for (int i = 0; i < numPages; i++)
             {
                 this.Items.Insert(newIndex + i, tmp[i]);
+                _albums.Pick.InsertItem(newIndex + i, tmp[i]);
             }
             ReorderDBPages();
             this.Pick = this.Items[newIndex];
@@ -238,10 +240,10 @@ namespace Elm
                 // Cloned again on each paste so repeated pastes give independent pages.
                 Page p = _copyPage.Clone();
                 p.Name = "Paste Page " + newPageIndex;
-                // The store page goes in first and base.InsertItem is called directly, which keeps
-                // the override from also inserting into the album and saving.
+                // The store page goes in first; the override then inserts into the album too and
+                // saves it.
                 this.InsertDatabaseBase(newPageIndex, p);
-                base.InsertItem(newPageIndex, p);
+                this.InsertItem(newPageIndex, p);
             }
             et.LogTime("Paste Page");
         }
@@ -462,7 +464,7 @@ namespace Elm
 
             // Only the case cover is checked; the disc cover's changes are not saved here.
             page = _albums.Pick.CaseCoverPage;
-            if (page.Dirty)
+            if (page != null && page.Dirty)
             {
                 SavePage(page);
                 changed = true;
