@@ -118,6 +118,27 @@ namespace BraneDor.Tests
 			});
 		}
 
+		[Fact]
+		public void VideoCarryingItsData_FileAndVideoFolderGone_KeepsTheData()
+		{
+			string avi = NewAvi("kept", null);
+			// As a library item loaded with its data is made.
+			Elm.Draw.DalnoLio video = new Elm.Draw.DalnoLio(new VideoSource(avi));
+			video.VideoData = File.ReadAllBytes(avi);
+			File.Delete(avi);
+			string folder = Path.Combine(TestEnv.NewDataFolder(), "video");
+			Directory.Delete(folder, true);
+			try
+			{
+				Assert.False(video.IsValid());
+				Assert.NotNull(video.VideoData);
+			}
+			finally
+			{
+				Directory.CreateDirectory(folder);
+			}
+		}
+
 		#region test plumbing
 
 		/// <summary>

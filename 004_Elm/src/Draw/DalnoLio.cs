@@ -170,10 +170,15 @@ namespace Elm.Draw
             // the exported file must stay.
             if (_videoData != null && _videoData.Length > 0)
             {
-                _source.Filename = ExportBinaryData(VideoSource.Filename, "video", _videoData);
-                _fileSize = _videoData.Length;
-                _videoData = null;
-                fResult = true;
+                string exported = ExportBinaryData(VideoSource.Filename, "video", _videoData);
+                // A failed write gives null and keeps the bytes for the next try.
+                if (exported != null)
+                {
+                    _source.Filename = exported;
+                    _fileSize = _videoData.Length;
+                    _videoData = null;
+                    fResult = true;
+                }
             }
 
             return fResult;

@@ -227,18 +227,22 @@ namespace Elm.Draw
             {
                 try
                 {
-                    FileStream fs = File.Open(newPathname, FileMode.Create);
-                    BinaryWriter bw = new BinaryWriter(fs);
-                    bw.Write(binData, 0, binData.Length);
-                    bw.Close();
+                    using (FileStream fs = File.Open(newPathname, FileMode.Create))
+                    {
+                        BinaryWriter bw = new BinaryWriter(fs);
+                        bw.Write(binData, 0, binData.Length);
+                        bw.Close();
+                    }
                 }
                 catch
                 {
                     // 如果当前文件正在使用， 写文件就会捕获到异常
+                    // The caller then keeps its bytes.
+                    newPathname = null;
                 }
             }
 
-            // The path is returned even when the write was skipped or failed.
+            // The path is returned even when the write was skipped; null when it failed.
             return newPathname;
         }
 

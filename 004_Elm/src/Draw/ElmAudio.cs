@@ -73,13 +73,17 @@ namespace Elm.Draw {
 
     /// <summary>
     /// Export happens only when the file is missing or its size changed, and only if audio bytes
-    /// are present; the bytes are then dropped, so it runs at most once.
+    /// are present; the bytes are dropped once written out, so it succeeds at most once.
     /// </summary>
     private void ValidateData() {
       if (!IsValid() && _audioData != null && _audioData.Length > 0) {
-        _fileLocation = ExportBinaryData(_fileLocation, "audio", _audioData);
-        _fileSize = _audioData.Length;
-        _audioData = null;
+        string exported = ExportBinaryData(_fileLocation, "audio", _audioData);
+        // A failed write gives null and keeps the bytes for the next try.
+        if (exported != null) {
+          _fileLocation = exported;
+          _fileSize = _audioData.Length;
+          _audioData = null;
+        }
       }
     }
 
