@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -10,6 +11,7 @@ using Elm;
 using Elm.Catalog.Element;
 using Elm.DataLayer;
 using Elm.Draw;
+using Elm.Utility;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
@@ -55,6 +57,41 @@ namespace BraneDor.Tests
 				}
 			}
 			Assert.NotNull(stored.Pages[0].ThumbData);
+		}
+
+		[Fact]
+		public void Export_ReferencedFileGone_Fails()
+		{
+			string audio = NewAudioFile();
+			DLAlbum source = NewThreePageAlbum(audio);
+			File.Delete(audio);
+
+			Assert.ThrowsAny<IOException>(() => Export(source));
+		}
+
+		[Fact]
+		public void Export_CancelledWhileRunning_WritesNoArchive()
+		{
+			DLAlbum source = NewThreePageAlbum(NewAudioFile());
+			source.FlushPages();
+			string exportRoot = Path.Combine(TestEnv.NewDataFolder(), "EMM-Export");
+			int before = Zips(exportRoot).Count();
+
+			bool done = CancelWhileStoreIsBusy(() => new ExportAlbum().Export("CCC", ElmDataModel.GetInstance().GetAlbum(source.Id)));
+
+			Assert.False(done);
+			Assert.Equal(before, Zips(exportRoot).Count());
+		}
+
+		[Fact]
+		public void Import_CancelledWhileRunning_SaysDoneOnlyWhenItAddedTheAlbum()
+		{
+			string zip = Export(NewThreePageAlbum(NewAudioFile()));
+			ImportAlbum importer = new ImportAlbum();
+
+			bool done = CancelWhileStoreIsBusy(() => importer.Import(zip));
+
+			Assert.Equal(done, importer.Album != null);
 		}
 
 		[Fact]
@@ -170,6 +207,38 @@ namespace BraneDor.Tests
 			TestEnv.OnUi(() => done = importer.Import(zip));
 			Assert.True(done);
 			return importer;
+		}
+
+		/// <summary>
+		/// Runs the export or import on the UI thread while another connection holds the database,
+		/// so the work waits for it; the user closes the progress window, which cancels, and the
+		/// database is let go.
+		/// </summary>
+		private static bool CancelWhileStoreIsBusy(Func<bool> work)
+		{
+			string db = Path.Combine(Path.Combine(TestEnv.NewDataFolder(), "data"), "Elmdata.db");
+			using (SQLiteConnection other = new SQLiteConnection("data source=" + db))
+			{
+				other.Open();
+				new SQLiteCommand("BEGIN EXCLUSIVE", other).ExecuteNonQuery();
+				return TestEnv.OnUi(() =>
+				{
+					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+					timer.Tick += (s, e) =>
+					{
+						Form status = Application.OpenForms.OfType<StatusFrm>().FirstOrDefault();
+						if (status != null)
+						{
+							timer.Stop();
+							status.Close();
+							new SQLiteCommand("ROLLBACK", other).ExecuteNonQuery();
+						}
+					};
+					timer.Start();
+					try { return work(); }
+					finally { timer.Dispose(); }
+				});
+			}
 		}
 
 		private static IEnumerable<string> Zips(string root)

@@ -67,15 +67,18 @@ namespace Elm
             // Create references item map
             string mapPath = Path.ChangeExtension(_outFileName, ".map");
             Serialize.ToFile(mapPath, _itemMap);
+            // A cancelled export stops before the archive is made and leaves no folder behind.
+            if (worker.CancellationPending)
+            {
+                e.Cancel = true;
+                DeletePath(_outDir);
+                return;
+            }
             Zipper zipper = new Zipper();
             zipper.CreateZipFile(_zipFileName, _tempDir);
             DeletePath(_tempDir);
             
             worker.ReportProgress(100);
-            if (worker.CancellationPending)
-            {
-                e.Cancel = true;
-            }
         }
 
         private void DeletePath(string path)
@@ -88,6 +91,8 @@ namespace Elm
         {
             foreach (DLAlbumPage page in dlAlbum.Pages)
             {
+                if (_backgroundWorker.CancellationPending)
+                    break;
                 SBPix pd = SBPixConverter.Convert(page.PageData);
                 // Reading the thumbnail loads it too, so the export carries it.
                 byte[] thumb = page.ThumbData;
@@ -125,6 +130,10 @@ namespace Elm
             }
             catch
             {
+                // The export fails, leaving no folder behind, rather than leave out a file that
+                // the map lists.
+                DeletePath(_outDir);
+                throw;
             }
         }
     }

@@ -96,21 +96,23 @@ namespace Elm
                 string albumName = "Import_Album_" + now.ToShortDateString() + "_" + now.ToShortTimeString();
                 dlatemp.Name = albumName;
 
-                // Add to album store
-                ElmDataModel data = ElmDataModel.GetInstance();
-                data.AddAlbum(dlatemp);
-                _album = dlatemp;
+                // Add to album store, unless the import is cancelled by now
+                if (bw.CancellationPending == true)
+                {
+                    e.Cancel = true;
+                }
+                else
+                {
+                    ElmDataModel data = ElmDataModel.GetInstance();
+                    data.AddAlbum(dlatemp);
+                    _album = dlatemp;
+                }
             }
 
             // Clean up all temparary files.
             FileX.StrongDelete(path);
             FileX.StrongDelete(mapName);
             bw.ReportProgress(100);
-
-            if (bw.CancellationPending == true)
-            {
-                e.Cancel = true;
-            }
         }
 
         /// <summary>

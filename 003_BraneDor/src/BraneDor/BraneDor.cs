@@ -971,6 +971,7 @@ namespace BraneDor
 
 		/// <summary>
 		/// The album is saved first, so the data-layer copy fetched by Id includes current edits.
+		/// Any exception during export is reduced to one message.
 		/// </summary>
 		private void exportMenuItem_Click(object sender, EventArgs e)
 		{
@@ -983,7 +984,14 @@ namespace BraneDor
 			DLAlbum dlAlbum = dataModel.GetAlbum(album.Id);
 
             ExportAlbum ea = new ExportAlbum();
-            ea.Export("CCC", dlAlbum);
+            try
+            {
+                ea.Export("CCC", dlAlbum);
+            }
+            catch
+            {
+                MessageBox.Show("Export Failed");
+            }
 		}
 
 		/// <summary>
