@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Elm;
 using Elm.Catalog.Core;
 using Elm.Catalog.Element;
+using Elm.DataLayer;
 using Elm.Draw;
 using Xunit;
 
@@ -109,7 +110,83 @@ namespace BraneDor.Tests
 			});
 		}
 
+		[Fact]
+		public void AddItem_Photo_RecordsTheByteSizeOfItsThumbnail()
+		{
+			TestEnv.OnUi(() =>
+			{
+				string picture = NewPicture(TestEnv.NewFolder("thumbsize"));
+				AddElements importer = new AddElements { ElmSubCategory = MyPhotos() };
+
+				DLItem item = importer.AddItem(Path.GetFileName(picture), "photo", picture, "");
+
+				Assert.Equal(item.ThumbNail.Length, item.ThumbNailSize);
+			});
+		}
+
+		[Fact]
+		public void ListBoxCatalog_ItemDraggedOver_IsOfferedACopy()
+		{
+			TestEnv.OnUi(() =>
+			{
+				DragEventArgs args = DragArgs(NewCatalogItem());
+
+				DragEvent(new ListBoxCatalogControl<IElm>(), "OnDragEnter", args);
+
+				Assert.Equal(DragDropEffects.Copy, args.Effect);
+			});
+		}
+
+		[Fact]
+		public void ListBoxCatalog_ItemDropped_IsListed()
+		{
+			TestEnv.OnUi(() =>
+			{
+				ListBoxCatalogControl<IElm> control = new ListBoxCatalogControl<IElm>();
+				ElmSubCategoryItem item = NewCatalogItem();
+
+				DragEvent(control, "OnDragDrop", DragArgs(item));
+
+				Assert.Equal(new object[] { item }, TestEnv.Find<ListBox>(control).Items.Cast<object>());
+			});
+		}
+
+		[Fact]
+		public void ListBoxCatalog_ItemDropped_StaysWhenTheCatalogIsShownAgain()
+		{
+			TestEnv.OnUi(() =>
+			{
+				ListBoxCatalogControl<IElm> control = new ListBoxCatalogControl<IElm>();
+				Catalog<IElm> catalog = new Catalog<IElm>();
+				control.Catalog = catalog;
+				ElmSubCategoryItem item = NewCatalogItem();
+
+				control.OnDrop(Point.Empty, item);
+				control.Catalog = catalog;
+
+				Assert.Equal(new ICatalogItem<IElm>[] { item }, catalog.Items);
+				Assert.Equal(new object[] { item }, TestEnv.Find<ListBox>(control).Items.Cast<object>());
+			});
+		}
+
 		#region test plumbing
+
+		private static ElmSubCategoryItem NewCatalogItem()
+		{
+			return new ElmSubCategoryItem { Name = "dropped", Thumbbuilder = new Elm.Tools.FixedThumbBuilder(TestEnv.Blank(20, 20, Color.Red)) };
+		}
+
+		private static DragEventArgs DragArgs(object data)
+		{
+			return new DragEventArgs(new DataObject(data), 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+		}
+
+		/// <summary>Raises a drag event on the control's list box as a drag over it would.</summary>
+		private static void DragEvent(Control control, string method, DragEventArgs args)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(TestEnv.Find<ListBox>(control), new object[] { args });
+		}
 
 		/// <summary>Records the last command it is asked to run.</summary>
 		private class RecordingCommander : ICommander

@@ -25,16 +25,10 @@ namespace Elm.Tools
         {
             Image retBmp = null;
             // Throws if dataBytes is null; Image.FromStream throws ArgumentException when the
-            // bytes are not a recognised image format.
-            using (MemoryStream ms = new MemoryStream(dataBytes, 0, dataBytes.Length))
-            {
-                ms.Write(dataBytes, 0, dataBytes.Length);
-                retBmp = Image.FromStream(ms, true);
-
-                // Cleanup the memory stream
-                ms.Close();
-                ms.Dispose();   
-            }
+            // bytes are not a recognised image format. The stream stays open for the image's
+            // lifetime, as GDI+ reads the image from it when it is drawn or saved.
+            MemoryStream ms = new MemoryStream(dataBytes, 0, dataBytes.Length);
+            retBmp = Image.FromStream(ms, true);
 
             // Height and Width are copied from the decoded image so callers see the real pixel
             // size.

@@ -113,6 +113,8 @@ namespace Elm.Catalog.Core
 					// Disarming here means OnDragStart runs only once per press.
 					_checkForDragging = false;
 					OnDragStart(sender, e);
+					// The drag loop takes the mouse-up that ends the drag, so OnMouseUp never sees it.
+					_dragging = false;
 				}
 			}
 		}
@@ -164,8 +166,8 @@ namespace Elm.Catalog.Core
 			{
 				for (int i = 0; i < formats.Length; i++)
 				{
-					// The interface check uses the short Name here but FullName in GetBaseData, so
-					// both may not match the same format.
+					// The short Name, as in GetBaseData: GetInterface finds no generic interface by
+					// its FullName.
 					if (TypeX.ImplementsInterface(formats[i], baseType.Name))
 					{
 						send = true;
@@ -200,7 +202,7 @@ namespace Elm.Catalog.Core
 			{
 				for (int i = 0; i < formats.Length; i++)
 				{
-					if (TypeX.ImplementsInterface(formats[i], baseType.FullName))
+					if (TypeX.ImplementsInterface(formats[i], baseType.Name))
 					{
 						item = data.GetData(formats[i]);
 						break;

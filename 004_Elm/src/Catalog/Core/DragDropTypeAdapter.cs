@@ -82,7 +82,7 @@ namespace Elm.Catalog.Core
             {
                 U data = (U)GetBaseData(e.Data, typeof(U));
                 Point p = Control.PointToClient(new Point(e.X, e.Y));
-                e.Effect = _allowDrop(p, data) ? DragDropEffects.Copy : DragDropEffects.None;
+                e.Effect = (_allowDrop == null || _allowDrop(p, data)) ? DragDropEffects.Copy : DragDropEffects.None;
             }
             else
             {

@@ -60,11 +60,15 @@ namespace Elm.Catalog.Core
 			data = _adapter.GetItemAt(p);
 		}
 		/// <summary>
-		/// A dropped item is added to the catalog shown in this list, even when the drag started in
-		/// this same list.
+		/// A dropped item is added to the catalog shown in this list, when there is one, and to the
+		/// list.
 		/// </summary>
 		public void OnDrop(Point p, ICatalogItem<T> data)
 		{
+			if (_adapter.Catalog != null)
+			{
+				_adapter.Catalog.Add(data);
+			}
 			_adapter.Add(data);
 		}
 		public Catalog<T> Catalog

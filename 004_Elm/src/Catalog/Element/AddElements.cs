@@ -415,6 +415,7 @@ namespace Elm.Catalog.Element
             FramedThumbBuilder builder = new FramedThumbBuilder(ElementConfig.DefaultThumbSize);
             Image image = builder.MakeThumbnail(bitmap);
             byte[] data = this.CreateByteArray(image, out size);
+            image.Dispose();
             bitmap.Dispose();
             return data;            
         }
@@ -437,12 +438,11 @@ namespace Elm.Catalog.Element
             byte[] data;
             MemoryStream stream = new MemoryStream();
 
-            // byteSize stays 0 here whatever the JPEG length is.
-            byteSize = 0;
             using (stream)
             {
                 thumb.Save(stream, ImageFormat.Jpeg);
                 data = stream.ToArray();
+                byteSize = data.Length;
                 stream.Close();
                 stream.Dispose();
             }

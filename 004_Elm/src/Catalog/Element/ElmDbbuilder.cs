@@ -34,8 +34,8 @@ namespace Elm.Catalog.Element
         {
             IElm el;
             el = ElementConvert.Convert(_dlItem.ElementData);
-            // The serialized data is released once converted; calling MakeElement again would
-            // convert null.
+            // The serialized data is released once converted; the item reads it from the database
+            // again when MakeElement runs again.
             _dlItem.ElementData = null;
 
             if (el is ElmPhoto)
