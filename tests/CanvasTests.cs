@@ -58,6 +58,42 @@ namespace BraneDor.Tests
 			}
 		}
 
+		[Fact]
+		public void Thumbnail_OnACanvasSetAfterwards_ShowsTheButtons()
+		{
+			PicThumbMaker maker = new PicThumbMaker();
+			maker.Canvas = new PCanvas();
+
+			Bitmap thumb = (Bitmap)maker.MakeThumbnail(PageWithMarker(300, 200));
+
+			// The Prev button at (10,450)-(40,470) covers about (2,87)-(8,91).
+			Color button = thumb.GetPixel(5, 89);
+			Assert.True(button.G > 100 && button.R < 60 && button.B < 60);
+		}
+
+		[Fact]
+		public void LoadOuterBack_AfterThePage_LeavesThePageInFront()
+		{
+			PCanvas canvas = new PCanvas();
+			PicRenderFactory render = new PicRenderFactory(canvas);
+			render.Load(PageWithMarker(300, 200));
+
+			render.LoadOuterBack();
+
+			Bitmap image = (Bitmap)canvas.Camera.ToImage(125, 125, Brushes.White);
+			Assert.True(TestEnv.IsRed(image.GetPixel(67, 48)));
+		}
+
+		[Fact]
+		public void ParseElementsOfType_TakesElementsOfDerivedTypes_NotOfBaseTypes()
+		{
+			ElmDieCut dieCut = new ElmDieCut(TestEnv.Blank(10, 10, Color.Red));
+
+			Element[] images = Elm.Utility.ElementAssist.ParseElementsOfType(new Element[] { dieCut, new Element() }, typeof(ElmImage));
+
+			Assert.Equal(new Element[] { dieCut }, images);
+		}
+
 		#endregion
 
 		#region edit canvas

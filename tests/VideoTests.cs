@@ -13,6 +13,7 @@ using Elm.Catalog.Core;
 using Elm.Catalog.Element;
 using Elm.DataLayer;
 using Elm.Draw;
+using Elm.Piccolo;
 using Xunit;
 
 namespace BraneDor.Tests
@@ -39,6 +40,38 @@ namespace BraneDor.Tests
 			Assert.Equal(avi, video.VideoSource.Filename);
 			Bitmap still = (Bitmap)video.VideoSource.Image;
 			AssertNear(FrameColor, still.GetPixel(still.Width / 2, still.Height / 2));
+		}
+
+		[Fact]
+		public void LoadImage_AfterSetFile_TakesTheStillOfTheNewFile()
+		{
+			Elm.Draw.DalnoLio video = (Elm.Draw.DalnoLio)new ElmDbbuilder(Import("Video", NewAvi("first", null), "video")).MakeElement();
+			string movie = Path.Combine(TestEnv.NewFolder("movie"), "clip.mov");
+			File.WriteAllBytes(movie, new byte[256]);
+
+			video.SetFile(movie);
+			video.LoadImage();
+
+			// A movie without QuickTime has the red placeholder as its still.
+			Bitmap still = (Bitmap)video.VideoSource.Image;
+			Assert.True(TestEnv.IsRed(still.GetPixel(still.Width / 2, still.Height / 2)));
+		}
+
+		[Fact]
+		public void PicVideo_HighlightTurnedOffWhileOff_StaysOff()
+		{
+			PicVideo node = new PicVideo(new VideoSource("clip.mov"));
+
+			node.Highlight = false;
+
+			Assert.False(node.Highlight);
+		}
+
+		[Fact]
+		public void MediaHeader_MarshalsItsTableOfAHundredEntries()
+		{
+			// The 16-byte magic number, then 100 entries of a 64-character name and an offset.
+			Assert.Equal(16 + 100 * (64 + 4), System.Runtime.InteropServices.Marshal.SizeOf(typeof(MediaHeader)));
 		}
 
 		[Fact]

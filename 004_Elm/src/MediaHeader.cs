@@ -13,7 +13,7 @@ namespace Elm
 		/// Tells the marshaller to lay the field out as an inline array of 100 entries.
 		/// </summary>
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=100)]
-		public TableEntry Table;
+		public TableEntry[] Table;
 	}
 
 	public struct TableEntry

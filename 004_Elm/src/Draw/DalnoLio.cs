@@ -62,8 +62,10 @@ namespace Elm.Draw
         // Scale image
         private System.Drawing.Image LoadAndScaleImage(string fileName)
         {
-            System.Drawing.Image original = VideoSource.Image;
-            return ScaleImage(original);
+            using (System.Drawing.Image original = VideoUtil.GetInstance().MakeStillImage(fileName))
+            {
+                return ScaleImage(original);
+            }
         }
 
         protected System.Drawing.Image ScaleImage(System.Drawing.Image original)

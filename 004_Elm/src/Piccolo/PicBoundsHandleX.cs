@@ -294,8 +294,10 @@ namespace Elm.Piccolo
         private void SnapImage()
         {
             Bitmap bmp = new Bitmap((int)_node.Width, (int)_node.Height);
-            Graphics g = Graphics.FromImage(bmp);
-            g.DrawString(_node.Text, _node.Font, Brushes.LightGray, new Point(0, 0));
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.DrawString(_node.Text, _node.Font, Brushes.LightGray, new Point(0, 0));
+            }
 
             _textOutline = new PImage(bmp);
             _node.AddChild(_textOutline);
@@ -321,6 +323,7 @@ namespace Elm.Piccolo
             if (IsEnabled())
             {
                 _node.RemoveChild(_textOutline);
+                ((PImage)_textOutline).Image.Dispose();
                 UpdateTextSize(_node);
                 SetConstraints(true);
                 _node.Text = _text;
@@ -407,7 +410,7 @@ namespace Elm.Piccolo
         {
             int count = 0;
             string[] lines = text.Split('\n');
-            if (lines[lines.Length - 1].Length == 0)
+            if (lines.Length > 1 && lines[lines.Length - 1].Length == 0)
                 count = lines.Length - 1;
             else
                 count = lines.Length;

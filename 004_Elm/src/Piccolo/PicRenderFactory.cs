@@ -43,7 +43,13 @@ namespace Elm.Piccolo
         public PCanvas Canvas
         {
             get { return _canvas; }
-            set { _canvas = value; }
+            set
+            {
+                // The button layer moves to the new canvas's camera.
+                _canvas.Camera.LayersReference.Remove(_buttonLayer);
+                _canvas = value;
+                _canvas.Camera.AddLayer(_buttonLayer);
+            }
         }
 
         public NavigateLayer NavigateLayer
@@ -110,14 +116,14 @@ namespace Elm.Piccolo
 
             node = new PNode();
             node.Bounds = new RectangleF(0, 0, GetOuterBackWidth(), GetOuterBackHeight()); 
-            node.MoveToBack();
             _canvas.Layer.AddChild(node);
+            node.MoveToBack();
 
             PPath rect = PPath.CreateRectangle(0,0,2000,1000);
             rect.Brush = Brushes.AliceBlue;			
             rect.Pen =new Pen(Brushes.BurlyWood);
-            rect.MoveToBack();
             _canvas.Layer.AddChild(rect);
+            rect.MoveToBack();
         }
 
         private int GetOuterBackWidth()

@@ -75,9 +75,7 @@ namespace Elm.Piccolo
             get { return _highlight; }
             set 
             {
-                // Toggles whatever value is assigned, so setting true twice turns the highlight
-                // off.
-                _highlight = (_highlight == true) ? false : true ;
+                _highlight = value;
                 Image = (_highlight == true) ? MakeHighlightImage() : _source.Image;
             }
         }

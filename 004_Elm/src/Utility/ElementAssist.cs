@@ -95,9 +95,8 @@ namespace Elm.Utility
 			System.Collections.ArrayList al = new System.Collections.ArrayList();
 			foreach (Element el in elements)
 			{
-				// Picks an element only when its runtime type is the given type or a base of it,
-				// so instances of classes derived from that type are left out.
-				if (el.GetType().IsAssignableFrom(type))
+				// Picks an element whose runtime type is the given type or derives from it.
+				if (type.IsAssignableFrom(el.GetType()))
 				{
 					al.Add(el);
 				}
