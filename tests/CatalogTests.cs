@@ -109,6 +109,20 @@ namespace BraneDor.Tests
 			});
 		}
 
+		[Fact]
+		public void ImageThumbBuilder_ReportsTheSizeOfItsThumb()
+		{
+			Elm.Tools.ImageThumbBuilder builder = new Elm.Tools.ImageThumbBuilder(TestEnv.Blank(100, 80, Color.Red));
+
+			Assert.Equal(new Size(builder.Width, builder.Height), builder.Thumb.Size);
+		}
+
+		[Fact]
+		public void OnlineContentAssistant_HasItsAudioAndScrapsAreas()
+		{
+			Assert.Equal(new[] { "audio", "scraps" }, new Elm.Content.OnlineContentAssistant().ContentAreaNames);
+		}
+
 		#region test plumbing
 
 		/// <summary>Records the last command it is asked to run.</summary>

@@ -4,7 +4,7 @@ namespace Elm.Content
 	{
 		ContentAreaCollection _areas;
 		
-		public void ContentAreaCollection()
+		public OnlineContentAssistant()
 		{
 			RefreshContent();
 		}
@@ -22,6 +22,8 @@ namespace Elm.Content
 		{
 			ContentArea[] areas = new ContentArea[2];
 			ContentItem[] audios = new ContentItem[2];
+			audios[0] = new ContentItem();
+			audios[1] = new ContentItem();
 			audios[0].CodeName = "audio-nature-1";
 			audios[0].DisplayName = "Sounds of Nature One";
 			audios[1].CodeName = "audio-nature-2";
@@ -34,6 +36,7 @@ namespace Elm.Content
 			ContentItem[] scraps = new ContentItem[20];
 			for (int i = 0; i < 20; i++ )
 			{
+				scraps[i] = new ContentItem();
 				// Scrap names reuse the audio code-name pattern, so scraps 1 and 2 share code
 				// names with the audio items.
 				scraps[i].CodeName = "audio-nature-" + (i + 1);

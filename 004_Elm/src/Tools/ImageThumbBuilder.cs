@@ -6,22 +6,23 @@ namespace Elm.Tools
     public class ImageThumbBuilder : ThumbBuilder
     {
         Image _image;
-        int _width;
-        int _height;
 
         public ImageThumbBuilder(Image image)
         {
             _image = image;
-            _width = 32;
-            _height = 32;
+            Width = 32;
+            Height = 32;
         }
 
         public override Image Thumb
         {
             get
             {
-                ThumbMaker tm = new ThumbMaker(_width, _height);
-                return new Bitmap(tm.MakeThumb(_image));
+                ThumbMaker tm = new ThumbMaker(Width, Height);
+                using (Bitmap thumb = tm.MakeThumb(_image))
+                {
+                    return new Bitmap(thumb);
+                }
             }
         }
 

@@ -71,7 +71,10 @@ namespace Elm.Tools
 			thumb 				= bitmap.GetThumbnailImage(_width, _height, thumbnailCallback, IntPtr.Zero);
 
 			// Copied into a new Bitmap so the result is always a Bitmap.
-			return new Bitmap(thumb);
+			using (thumb)
+			{
+				return new Bitmap(thumb);
+			}
 		}
 
 		/// <summary>
@@ -92,7 +95,10 @@ namespace Elm.Tools
 			image = Image.FromFile(fileName);
 
 			// Thumbnails made from files are always 64 by 64.
-			return MakeThumb(image, 64, 64);
+			using (image)
+			{
+				return MakeThumb(image, 64, 64);
+			}
 		}
 
 		public static Bitmap DefaultThumb(int width, int height)
@@ -109,6 +115,7 @@ namespace Elm.Tools
 			//
 			brush 		= new SolidBrush(Color.Red);
 			graphics.FillRectangle(brush, 0, 0, width, height);
+			brush.Dispose();
 
 			// Draw an ellipse to make it look like a Ball
 			//
@@ -116,6 +123,8 @@ namespace Elm.Tools
 			// The ellipse is centered at half the size: for 64 by 64 it is drawn at 16,16 with
 			// size 32 by 32.
 			graphics.FillEllipse(brush, width / 4, height / 4, width / 2, height / 2);
+			brush.Dispose();
+			graphics.Dispose();
 
 			return default_bitmap;
 		}
