@@ -121,6 +121,44 @@ namespace BraneDor.Tests
 		}
 
 		[Fact]
+		public void DropImage_TheNewElementIsSelected()
+		{
+			OnWindow((window, config) =>
+			{
+				ElmImage image = new ElmImage(Blank(30, Color.Red));
+
+				config.EditCanvas.OnDrop(config.EditCanvas.ToClient(new Point(300, 225)), Dragged(image));
+
+				Assert.Equal(new Elm.Draw.Element[] { image }, config.Model.SelectedElements);
+			});
+		}
+
+		[Fact]
+		public void EditTitlePanel_PreferredHeightHoldsItsLowerPanel()
+		{
+			OnWindow((window, config) =>
+			{
+				Control title = config.EditCanvas.TitlePanel;
+				Assert.True(title.Controls["LowerPanel"].Bottom <= title.GetPreferredSize(Size.Empty).Height);
+			});
+		}
+
+		[Fact]
+		public void NewPageButton_OnlyALeftClickReleasedOnItAddsAPage()
+		{
+			OnWindow((window, config) =>
+			{
+				Control image = config.EditCanvas.TitlePanel.Controls.Find("btnNewPage", true).Single().Controls["image"];
+
+				PressAndRelease(image, MouseButtons.Right, new Point(10, 10));
+				PressAndRelease(image, MouseButtons.Left, new Point(200, 10));
+				Assert.Single(config.Model.AlbumPages);
+				PressAndRelease(image, MouseButtons.Left, new Point(10, 10));
+				Assert.Equal(2, config.Model.AlbumPages.Count());
+			});
+		}
+
+		[Fact]
 		public void DropBackground_BecomesTheBackgroundOfNewPages()
 		{
 			OnWindow((window, config) =>
@@ -475,6 +513,13 @@ namespace BraneDor.Tests
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
 			Invoke(wheel, "OnMouseDown", e);
 			Invoke(wheel, "OnMouseUp", e);
+		}
+
+		/// <summary>Presses a button at (10,10) of the control and releases it at the given point.</summary>
+		private static void PressAndRelease(Control control, MouseButtons button, Point release)
+		{
+			Invoke(control, "OnMouseDown", new MouseEventArgs(button, 1, 10, 10, 0));
+			Invoke(control, "OnMouseUp", new MouseEventArgs(button, 1, release.X, release.Y, 0));
 		}
 
 		private static void Click(Control parent, string buttonName)

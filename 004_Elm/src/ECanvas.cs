@@ -273,8 +273,8 @@ namespace Elm
 				PNode node = ElementNodeMap[elm];
 				if(node != null)
 				{
-					_selectionEventHandler.Select(node);
 					_selectionEventHandler.UnselectAll();
+					_selectionEventHandler.Select(node);
 				}
 			}
 			else

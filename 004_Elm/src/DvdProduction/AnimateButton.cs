@@ -65,6 +65,8 @@ namespace DvdProduction
 			// image mouse down is triggered when the left mouse button is pressed
 			// and the cursor is within the container.
 			// when this happens, the display image should be changed to the "down" image.
+			if (e.Button != MouseButtons.Left)
+				return;
 			image.Image = _downImage;
 			// Refresh repaints at once rather than waiting for the next paint cycle, so the
 			// pressed image shows while the button is held.
@@ -76,11 +78,15 @@ namespace DvdProduction
 			// image mouse up is triggered when the left mouse button is released
 			// and the cursor is within the container.
 			// when this happens, the display image should be changed to the "up" image.
+			if (e.Button != MouseButtons.Left)
+				return;
 			image.Image = _upImage;
 			// The up image is restored and painted before the select event fires, so handlers
-			// always see the button released.
+			// always see the button released. A release after the cursor left the button
+			// selects nothing.
 			image.Refresh();
-			OnButtonSelect();
+			if (image.ClientRectangle.Contains(e.Location))
+				OnButtonSelect();
 		}
 
 		/// <summary>

@@ -13,8 +13,8 @@ namespace Elm.Utility
     {
 
         /// <summary>
-        /// Width is the parent's display width; height is the sum of visible child heights, margins
-        /// not included.
+        /// Width is the parent's display width; height is the sum of visible child heights and the
+        /// top margins that Layout puts above them.
         /// </summary>
         public Size GetSize(Control parent)
         {
@@ -43,6 +43,7 @@ namespace Elm.Utility
             {
                 if (childControl.Visible)
                 {
+                    sumHeights += childControl.Margin.Top;
                     if (childControl.AutoSize)
                     {
                         // AutoSize children count at their preferred height for the parent's size,
