@@ -24,9 +24,12 @@ namespace Elm
             e.DrawFocusRectangle();
 
             // Draws the same text for every item regardless of its content. The font and brush are
-            // created on each draw and are not disposed.
-            e.Graphics.DrawString("Test",
-                new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold), new SolidBrush(Color.Red), e.Bounds);
+            // created on each draw and disposed after it.
+            using (Font font = new Font(FontFamily.GenericSansSerif, 14, FontStyle.Bold))
+            using (SolidBrush brush = new SolidBrush(Color.Red))
+            {
+                e.Graphics.DrawString("Test", font, brush, e.Bounds);
+            }
         }
 
         private void MeasureItemHandler(Object sender, MeasureItemEventArgs e)

@@ -920,8 +920,10 @@ namespace Elm
 				// and shadow are drawn just outside the page. This is skipped in video mode.
 				Rectangle r = _resizer.NewBoundry;
 				Console.WriteLine( "EPCanvas=" + r );
-				Pen p = new Pen( Color.Gray, 1.0f );
-				e.Graphics.DrawRectangle( p, r );
+				using ( Pen p = new Pen( Color.Gray, 1.0f ) )
+				{
+					e.Graphics.DrawRectangle( p, r );
+				}
 				DrawDropShadow( e.Graphics, r, Color.DimGray );
 			}	
 			base.OnPaint (e);
@@ -946,7 +948,7 @@ namespace Elm
 			// corner.
 			RectangleF bottom = new RectangleF( r.Left + dh, r.Bottom, r.Right - r.Left - dh + dx, dy );
 			g.FillRectangle( brush, bottom );
-
+			brush.Dispose();
 		}
 
 		protected Resizer _resizer;

@@ -59,8 +59,10 @@ namespace Elm
             if (_highlight)
             {
                 Graphics g = paintContext.Graphics;
-                SolidBrush p = new SolidBrush(Color.Green);
-                g.FillRectangle(p, 0, 0, this.FullBounds.Width, this.FullBounds.Height);
+                using (SolidBrush p = new SolidBrush(Color.Green))
+                {
+                    g.FillRectangle(p, 0, 0, this.FullBounds.Width, this.FullBounds.Height);
+                }
             }
         }
 

@@ -11,7 +11,9 @@ namespace Elm.DotNetBar
         public DnbContextMenu()
         {
             _menu = new ButtonItem();
-            // Each instance adds another subscription to the shared DotNetBar manager's ItemClick.
+            // The handler is static and taken off before it is added, so the shared DotNetBar
+            // manager holds one ItemClick subscription and no menu instance.
+            this.GetDotNetBarManager().ItemClick -= new EventHandler(DnbElementMenu_ItemClick);
             this.GetDotNetBarManager().ItemClick += new EventHandler(DnbElementMenu_ItemClick);
         }
 
@@ -69,7 +71,7 @@ namespace Elm.DotNetBar
         }
 
         #endregion
-        private void DnbElementMenu_ItemClick(object sender, EventArgs e)
+        private static void DnbElementMenu_ItemClick(object sender, EventArgs e)
         {
         }
 

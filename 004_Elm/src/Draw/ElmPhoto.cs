@@ -104,9 +104,11 @@ namespace Elm.Draw
         /// <param name="fileName"></param>
         private Image LoadAndScaleImage(String fileName)
         {
-            // The original bitmap keeps the file open while it is alive.
-            Bitmap original = new Bitmap(fileName);
-            return ScaleImage(original);
+            // The original bitmap keeps the file open while it is alive, so it goes once scaled.
+            using (Bitmap original = new Bitmap(fileName))
+            {
+                return ScaleImage(original);
+            }
         }
 
         /// <summary>

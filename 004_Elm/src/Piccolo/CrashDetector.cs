@@ -217,6 +217,7 @@ namespace Elm.Piccolo
 
         private bool IsCrash(PNode testNode)
         {
+            _timer.Start();
             bool retVal = false;
             CrashBounds testBounds = new CrashBounds(testNode);
 
@@ -239,6 +240,7 @@ namespace Elm.Piccolo
                 RectangleF viewBounds = _canvas.PCanvas.Camera.ViewBounds;
                 retVal = testBounds.IsOutOfBounds(viewBounds);
             }
+            _timer.Stop();
             return retVal;
         }
 

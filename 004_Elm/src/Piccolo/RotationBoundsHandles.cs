@@ -43,8 +43,9 @@ namespace Elm.Piccolo
             _brush = Brushes.Black;
             _pen = new Pen(_brush);
 
-            // Builds the arrow path once up front so the handle has a shape before the first drag.
-            NewCurvedArrow();
+            // Builds the arrow path once up front and releases it; the handle's shape comes from
+            // CreatePath.
+            NewCurvedArrow().Dispose();
 
             this.Brush = Brushes.Transparent;
             this.Pen = new Pen(Brushes.Black, 2);
@@ -88,7 +89,7 @@ namespace Elm.Piccolo
                 Rotation(this, new RotationHandlerArgs(_node, RotationState.Start, _node.Rotation));
             }
 
-            NewCurvedArrow();
+            NewCurvedArrow().Dispose();
             _drag = true;
         }
 
@@ -111,7 +112,7 @@ namespace Elm.Piccolo
                 Rotation(this, new RotationHandlerArgs(_node, RotationState.Rotating, _node.Rotation));
             }
 
-            NewCurvedArrow();
+            NewCurvedArrow().Dispose();
         }
 
         public override void OnEndHandleDrag(Object sender, PointF point, PInputEventArgs e)
@@ -126,7 +127,7 @@ namespace Elm.Piccolo
 
             _drag = false;
 
-            NewCurvedArrow();
+            NewCurvedArrow().Dispose();
         }
 
         #endregion

@@ -71,10 +71,12 @@ namespace Elm.Utility
             resizer.AvailableBoundry = new System.Drawing.Rectangle(0, 0, _size.Width, _size.Height);
             System.Drawing.Rectangle newBoundry = resizer.NewBoundry;
             Bitmap newImage = GetNewImage();
-            Graphics g = GetGraphics(newImage);
-            DrawBackground(g);
-            DrawImage(g, image, newBoundry);
-            DrawBorder(g);
+            using (Graphics g = GetGraphics(newImage))
+            {
+                DrawBackground(g);
+                DrawImage(g, image, newBoundry);
+                DrawBorder(g);
+            }
             return newImage;
         }
         private System.Drawing.Rectangle GetBoundry()
@@ -87,12 +89,17 @@ namespace Elm.Utility
         /// </summary>
         private void DrawBorder(Graphics g)
         {
-            Pen pen = new Pen(_borderColor, 1);
-            g.DrawRectangle(pen, GetBoundry());
+            using (Pen pen = new Pen(_borderColor, 1))
+            {
+                g.DrawRectangle(pen, GetBoundry());
+            }
         }
         private void DrawBackground(Graphics g)
         {
-            g.FillRectangle(new SolidBrush(_backColor), GetBoundry());
+            using (SolidBrush brush = new SolidBrush(_backColor))
+            {
+                g.FillRectangle(brush, GetBoundry());
+            }
         }
         /// <summary>
         /// High-quality bicubic interpolation and pixel offset matter here because the picture is
