@@ -5,7 +5,7 @@ namespace Elm.DataLayer
 {
     /// <summary>
     /// Makes the program's database from the schema and first rows shipped with the program
-    /// (data/Elmdata.sql, embedded in the program as the resource Elm.DataLayer.Elmdata.sql).
+    /// (Elmdata.sql beside this file, embedded in the program as the resource Elm.DataLayer.Elmdata.sql).
     /// </summary>
     public static class DbSchema
     {
