@@ -72,10 +72,10 @@ namespace Payment
         {
             Trace.WriteLine("Enter ClickButtonByName(name)", "AutomateBrowser");
             // The name is passed on as an element id, so the button must carry that id.
-            return ClickButtonByName123(_document, name);
+            return ClickButtonByName(_document, name);
         }
 
-        public static bool ClickButtonByName123(HtmlDocument document, string name)
+        public static bool ClickButtonByName(HtmlDocument document, string name)
         {
             bool result = false;
             Trace.WriteLine("Enter ClickButtonByName(document,name)", "AutomateBrowser");
