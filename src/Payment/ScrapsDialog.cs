@@ -24,30 +24,30 @@ namespace Payment
             InitializeComponent();
         }
 
-        public static void LaunchCatalog( IDownloader _downloader, System.Drawing.Rectangle rect, Form owner)
+        public static void LaunchCatalog( IDownloader downloader, System.Drawing.Rectangle rect, Form owner)
         {
-            ScrapsDialog.Launch( _downloader, NetConf.Instance.CatalogURL, rect, owner);
+            ScrapsDialog.Launch( downloader, NetConf.Instance.CatalogURL, rect, owner);
         }
 
-        public static void LaunchScrapsCatalog(IDownloader _downloader, System.Drawing.Rectangle rect, Form owner)
+        public static void LaunchScrapsCatalog(IDownloader downloader, System.Drawing.Rectangle rect, Form owner)
         {
-            ScrapsDialog.Launch(_downloader, NetConf.Instance.ScrapsCatalogURL, rect, owner);
+            ScrapsDialog.Launch(downloader, NetConf.Instance.ScrapsCatalogURL, rect, owner);
         }
 
-        public static void LaunchAudioCatalog(IDownloader _downloader, System.Drawing.Rectangle rect, Form owner)
+        public static void LaunchAudioCatalog(IDownloader downloader, System.Drawing.Rectangle rect, Form owner)
         {
-            ScrapsDialog.Launch(_downloader, NetConf.Instance.AudioCatalogURL, rect, owner);
+            ScrapsDialog.Launch(downloader, NetConf.Instance.AudioCatalogURL, rect, owner);
         }
     
-        public static void Launch( IDownloader _downloader, String url, System.Drawing.Rectangle rect, Form owner)
+        public static void Launch( IDownloader downloader, String url, System.Drawing.Rectangle rect, Form owner)
         {
-            ScrapsDialog control = new ScrapsDialog();
-            control._scrapsControl.URL = url;
-            control._scrapsControl.Downloader = _downloader;
+            ScrapsDialog dialog = new ScrapsDialog();
+            dialog._scrapsControl.URL = url;
+            dialog._scrapsControl.Downloader = downloader;
 
-			control.InitializeDialogAndLaunchBrowser(rect, owner);
+			dialog.InitializeDialogAndLaunchBrowser(rect, owner);
 
-            control.ShowDialog(owner);
+            dialog.ShowDialog(owner);
         }
 
         private void InitializeDialogAndLaunchBrowser(System.Drawing.Rectangle rect, Form owner)
