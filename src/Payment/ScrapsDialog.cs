@@ -253,16 +253,16 @@ namespace Payment
             try
             {
                 Trace.WriteLine("Enter: ReadyFromBrowser(1)", "ScrapsControl");
-                string shipperPath = DataFinder.FindShipper(_browseMan);
+                string shipper = DataFinder.FindShipper(_browseMan);
                 Trace.WriteLine("Past ReadyFromBrowser", "ScrapsControl");
-                if (string.IsNullOrEmpty(shipperPath))
+                if (string.IsNullOrEmpty(shipper))
                 {
                     Trace.WriteLine("No shipper found");
                     _downloadFiles = new string[0];
                 }
                 else
                 {
-                    ShipperReader reader = new ShipperReader(shipperPath);
+                    ShipperReader reader = new ShipperReader(shipper);
                     _downloadFiles = reader.GetDownloadFiles();
                     Trace.WriteLine("Found shipper w/" + _downloadFiles.Length + " files to download.");
                 }
