@@ -148,7 +148,7 @@ namespace Payment
 
             HtmlElement elm = GetHtmlElementByName(elementName);
             System.Diagnostics.Trace.WriteLine("Found element = " + (elm != null));
-            if (elm != (HtmlElement) null)
+            if (elm != null)
             {
                 return elm.GetAttribute(attributeName);
             }
