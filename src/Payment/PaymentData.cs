@@ -83,17 +83,15 @@ namespace Payment
         //..........................................................
         private void InitializeMap(char delim)
         {
-            string rawData = _rawData;
-
             string lineItem;
 
             string lValue;
             string rValue;
 
             // Items without '=' are skipped, including empty pieces left by a trailing delimiter.
-            foreach( string keyValue in rawData.Split(delim) )
+            foreach( string keyValue in _rawData.Split(delim) )
             {
-                lineItem = keyValue.ToString();
+                lineItem = keyValue;
                 if( lineItem.IndexOf("=") > -1 ) // Split at the first '=' only.
                 {
                     // Only the first '=' splits, so "a=b=c" gives key "a" and value "b=c", and
