@@ -30,9 +30,7 @@ namespace Elm.DataLayer
             /// </summary>
             public T FindItem(int Id)
             {
-                T rvResult = default(T);
-                rvResult = (T)_itemMap[Id];
-                return rvResult;
+                return (T)_itemMap[Id];
             }
 
             public void  RemoveItem(T obj, int id)
