@@ -332,7 +332,7 @@ namespace Elm.DataLayer
 
         public byte[] ReadThumbData(int pageDataId, out int thumbDataSize)
         {
-            byte[] pageData = null;
+            byte[] thumbData = null;
             thumbDataSize = 0;
 
             SQLiteCommand sqlReader = this._dbConn.CreateCommand();
@@ -344,12 +344,12 @@ namespace Elm.DataLayer
             {
                 thumbDataSize = (int)(sqlDataReader.GetBytes(0, 0, null, 0, 0));
 
-                pageData = new byte[thumbDataSize];
-                thumbDataSize = (int)sqlDataReader.GetBytes(0, 0, pageData, 0, thumbDataSize);
+                thumbData = new byte[thumbDataSize];
+                thumbDataSize = (int)sqlDataReader.GetBytes(0, 0, thumbData, 0, thumbDataSize);
             }
 
             sqlDataReader.Close();
-            return pageData;
+            return thumbData;
         }
 
     }
