@@ -221,10 +221,10 @@ namespace Elm.DataLayer
         private Int32 GetNextTableId()
         {
             Int32 rvResult = 1;
-            SQLiteCommand sqlReader = _dbConn.CreateCommand();
-            sqlReader.CommandText = "select seq from SQLITE_SEQUENCE where name = @name";
-            sqlReader.Parameters.AddWithValue("@name", _tableName);
-            SQLiteDataReader reader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = _dbConn.CreateCommand();
+            sqlCmd.CommandText = "select seq from SQLITE_SEQUENCE where name = @name";
+            sqlCmd.Parameters.AddWithValue("@name", _tableName);
+            SQLiteDataReader reader = sqlCmd.ExecuteReader();
 
             if (reader.Read() && !reader.IsDBNull(0))
             {
@@ -312,10 +312,10 @@ namespace Elm.DataLayer
             byte[] pageData = null;
             pageDataSize = 0;
 
-            SQLiteCommand sqlReader = this._dbConn.CreateCommand();
-            sqlReader.CommandText = " select PageData from PAGEDATA WHERE pagedataId = @pageDataId";
-            sqlReader.Parameters.AddWithValue("@pageDataId", pageDataId);
-            SQLiteDataReader sqlDataReader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = this._dbConn.CreateCommand();
+            sqlCmd.CommandText = " select PageData from PAGEDATA WHERE pagedataId = @pageDataId";
+            sqlCmd.Parameters.AddWithValue("@pageDataId", pageDataId);
+            SQLiteDataReader sqlDataReader = sqlCmd.ExecuteReader();
             if (sqlDataReader.Read())
             {
                 // GetBytes with a null buffer returns the blob length. That length sizes the array
@@ -335,10 +335,10 @@ namespace Elm.DataLayer
             byte[] thumbData = null;
             thumbDataSize = 0;
 
-            SQLiteCommand sqlReader = this._dbConn.CreateCommand();
-            sqlReader.CommandText = " select PageThumbNail from PAGEDATA WHERE pagedataId = @pageDataId";
-            sqlReader.Parameters.AddWithValue("@pageDataId", pageDataId);
-            SQLiteDataReader sqlDataReader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = this._dbConn.CreateCommand();
+            sqlCmd.CommandText = " select PageThumbNail from PAGEDATA WHERE pagedataId = @pageDataId";
+            sqlCmd.Parameters.AddWithValue("@pageDataId", pageDataId);
+            SQLiteDataReader sqlDataReader = sqlCmd.ExecuteReader();
             // Cover pages are stored without a thumbnail: null and a size of 0.
             if (sqlDataReader.Read() && !sqlDataReader.IsDBNull(0))
             {
@@ -634,9 +634,9 @@ namespace Elm.DataLayer
         /// </summary>
         public void Read(ListClass<DLSubCategory> subs, DLItemList items)
         {
-            SQLiteCommand sqlReader = _dbConn.CreateCommand();
-            sqlReader.CommandText = "select subId, itemId from ItemsToSubs";
-            SQLiteDataReader reader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = _dbConn.CreateCommand();
+            sqlCmd.CommandText = "select subId, itemId from ItemsToSubs";
+            SQLiteDataReader reader = sqlCmd.ExecuteReader();
             try
             {
                 while (reader.Read())
@@ -651,7 +651,7 @@ namespace Elm.DataLayer
             finally
             {
                 reader.Close();
-                sqlReader.Dispose();
+                sqlCmd.Dispose();
             }
         }
  
