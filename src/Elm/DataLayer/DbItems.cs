@@ -55,15 +55,15 @@ namespace Elm.DataLayer
         {
             // Links are removed first, then the item, then its image, so no link row points at a
             // missing item in between.
-            DbSqlCmd cmd = new DbSqlCmd(_dbConn, 1, "Delete from ItemsToSubs where ItemId = ?");
-            cmd.AddParam(item.Id);
-            cmd.ExecuteNonQuery();
-            DbSqlCmd cmd1 = new DbSqlCmd(_dbConn, 1, "Delete from Items where ItemId = ?");
-            cmd1.AddParam(item.Id);
-            cmd1.ExecuteNonQuery();
-            DbSqlCmd cmd2 = new DbSqlCmd(_dbConn, 1, "Delete from ImageData where imageId = ?");
-            cmd2.AddParam(item.ImageId);
-            cmd2.ExecuteNonQuery();
+            DbSqlCmd deleteLinksCmd = new DbSqlCmd(_dbConn, 1, "Delete from ItemsToSubs where ItemId = ?");
+            deleteLinksCmd.AddParam(item.Id);
+            deleteLinksCmd.ExecuteNonQuery();
+            DbSqlCmd deleteItemCmd = new DbSqlCmd(_dbConn, 1, "Delete from Items where ItemId = ?");
+            deleteItemCmd.AddParam(item.Id);
+            deleteItemCmd.ExecuteNonQuery();
+            DbSqlCmd deleteImageCmd = new DbSqlCmd(_dbConn, 1, "Delete from ImageData where imageId = ?");
+            deleteImageCmd.AddParam(item.ImageId);
+            deleteImageCmd.ExecuteNonQuery();
         }
 
         /// <summary>
