@@ -70,9 +70,9 @@ namespace Elm.DataLayer
              public DLCategory Find(string name)
             {
                 DLCategory rvResult = null;
-                if (_hashMap.Contains(name))
+                if (_nameMap.Contains(name))
                 {
-                    rvResult = (DLCategory)_hashMap[name];
+                    rvResult = (DLCategory)_nameMap[name];
                 }
                 return rvResult;
             }
@@ -82,11 +82,11 @@ namespace Elm.DataLayer
                 base.AddItem(obj, Id);
                 // Runs after the id entry is written. A duplicate name therefore throws after the
                 // item is already in the list and the id map.
-                _hashMap.Add(obj.Name, obj);
+                _nameMap.Add(obj.Name, obj);
             }
 
             #region internal data members
-                System.Collections.Hashtable _hashMap = new System.Collections.Hashtable(); //dl category objects by name
+                System.Collections.Hashtable _nameMap = new System.Collections.Hashtable(); //dl category objects by name
             #endregion
 
     }
