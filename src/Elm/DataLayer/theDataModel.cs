@@ -421,11 +421,11 @@ namespace Elm.DataLayer
         /// <summary>
         /// Removes page rows only. The matching PAGEDATA rows are left in place.
         /// </summary>
-        public void Delete(int ablumdId)
+        public void Delete(int albumId)
         {
             SQLiteCommand sqlCmd = new SQLiteCommand(this._dbConn);
             sqlCmd.CommandText = "DELETE from ALBUMPAGES WHERE albumId = @albumId";
-            sqlCmd.Parameters.AddWithValue("@albumId", ablumdId);
+            sqlCmd.Parameters.AddWithValue("@albumId", albumId);
             sqlCmd.ExecuteNonQuery();
         }
 
