@@ -30,9 +30,7 @@ namespace Elm.DataLayer
             /// </summary>
             public T FindItem(int Id)
             {
-                T rvResult = default(T);
-                rvResult = (T)_itemMap[Id];
-                return rvResult;
+                return (T)_itemMap[Id];
             }
 
             public void  RemoveItem(T obj, int id)
@@ -72,9 +70,9 @@ namespace Elm.DataLayer
              public DLCategory Find(string name)
             {
                 DLCategory rvResult = null;
-                if (_hashMap.Contains(name))
+                if (_nameMap.Contains(name))
                 {
-                    rvResult = (DLCategory)_hashMap[name];
+                    rvResult = (DLCategory)_nameMap[name];
                 }
                 return rvResult;
             }
@@ -84,11 +82,11 @@ namespace Elm.DataLayer
                 base.AddItem(obj, Id);
                 // Runs after the id entry is written. A duplicate name therefore throws after the
                 // item is already in the list and the id map.
-                _hashMap.Add(obj.Name, obj);
+                _nameMap.Add(obj.Name, obj);
             }
 
             #region internal data members
-                System.Collections.Hashtable _hashMap = new System.Collections.Hashtable(); //dl category objects by name
+                System.Collections.Hashtable _nameMap = new System.Collections.Hashtable(); //dl category objects by name
             #endregion
 
     }
@@ -223,10 +221,10 @@ namespace Elm.DataLayer
         private Int32 GetNextTableId()
         {
             Int32 rvResult = 1;
-            SQLiteCommand sqlReader = _dbConn.CreateCommand();
-            sqlReader.CommandText = "select seq from SQLITE_SEQUENCE where name = @name";
-            sqlReader.Parameters.AddWithValue("@name", _tableName);
-            SQLiteDataReader reader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = _dbConn.CreateCommand();
+            sqlCmd.CommandText = "select seq from SQLITE_SEQUENCE where name = @name";
+            sqlCmd.Parameters.AddWithValue("@name", _tableName);
+            SQLiteDataReader reader = sqlCmd.ExecuteReader();
 
             if (reader.Read() && !reader.IsDBNull(0))
             {
@@ -314,10 +312,10 @@ namespace Elm.DataLayer
             byte[] pageData = null;
             pageDataSize = 0;
 
-            SQLiteCommand sqlReader = this._dbConn.CreateCommand();
-            sqlReader.CommandText = " select PageData from PAGEDATA WHERE pagedataId = @pageDataId";
-            sqlReader.Parameters.AddWithValue("@pageDataId", pageDataId);
-            SQLiteDataReader sqlDataReader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = this._dbConn.CreateCommand();
+            sqlCmd.CommandText = " select PageData from PAGEDATA WHERE pagedataId = @pageDataId";
+            sqlCmd.Parameters.AddWithValue("@pageDataId", pageDataId);
+            SQLiteDataReader sqlDataReader = sqlCmd.ExecuteReader();
             if (sqlDataReader.Read())
             {
                 // GetBytes with a null buffer returns the blob length. That length sizes the array
@@ -334,24 +332,24 @@ namespace Elm.DataLayer
 
         public byte[] ReadThumbData(int pageDataId, out int thumbDataSize)
         {
-            byte[] pageData = null;
+            byte[] thumbData = null;
             thumbDataSize = 0;
 
-            SQLiteCommand sqlReader = this._dbConn.CreateCommand();
-            sqlReader.CommandText = " select PageThumbNail from PAGEDATA WHERE pagedataId = @pageDataId";
-            sqlReader.Parameters.AddWithValue("@pageDataId", pageDataId);
-            SQLiteDataReader sqlDataReader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = this._dbConn.CreateCommand();
+            sqlCmd.CommandText = " select PageThumbNail from PAGEDATA WHERE pagedataId = @pageDataId";
+            sqlCmd.Parameters.AddWithValue("@pageDataId", pageDataId);
+            SQLiteDataReader sqlDataReader = sqlCmd.ExecuteReader();
             // Cover pages are stored without a thumbnail: null and a size of 0.
             if (sqlDataReader.Read() && !sqlDataReader.IsDBNull(0))
             {
                 thumbDataSize = (int)(sqlDataReader.GetBytes(0, 0, null, 0, 0));
 
-                pageData = new byte[thumbDataSize];
-                thumbDataSize = (int)sqlDataReader.GetBytes(0, 0, pageData, 0, thumbDataSize);
+                thumbData = new byte[thumbDataSize];
+                thumbDataSize = (int)sqlDataReader.GetBytes(0, 0, thumbData, 0, thumbDataSize);
             }
 
             sqlDataReader.Close();
-            return pageData;
+            return thumbData;
         }
 
     }
@@ -423,11 +421,11 @@ namespace Elm.DataLayer
         /// <summary>
         /// Removes page rows only. The matching PAGEDATA rows are left in place.
         /// </summary>
-        public void Delete(int ablumdId)
+        public void Delete(int albumId)
         {
             SQLiteCommand sqlCmd = new SQLiteCommand(this._dbConn);
             sqlCmd.CommandText = "DELETE from ALBUMPAGES WHERE albumId = @albumId";
-            sqlCmd.Parameters.AddWithValue("@albumId", ablumdId);
+            sqlCmd.Parameters.AddWithValue("@albumId", albumId);
             sqlCmd.ExecuteNonQuery();
         }
 
@@ -636,9 +634,9 @@ namespace Elm.DataLayer
         /// </summary>
         public void Read(ListClass<DLSubCategory> subs, DLItemList items)
         {
-            SQLiteCommand sqlReader = _dbConn.CreateCommand();
-            sqlReader.CommandText = "select subId, itemId from ItemsToSubs";
-            SQLiteDataReader reader = sqlReader.ExecuteReader();
+            SQLiteCommand sqlCmd = _dbConn.CreateCommand();
+            sqlCmd.CommandText = "select subId, itemId from ItemsToSubs";
+            SQLiteDataReader reader = sqlCmd.ExecuteReader();
             try
             {
                 while (reader.Read())
@@ -653,7 +651,7 @@ namespace Elm.DataLayer
             finally
             {
                 reader.Close();
-                sqlReader.Dispose();
+                sqlCmd.Dispose();
             }
         }
  
