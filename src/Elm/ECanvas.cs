@@ -414,7 +414,7 @@ namespace Elm
 		/// Initialize the Default Picture withe the given DefaultPictureInfo. 
 		/// Adds default an default background element, if available.
 		/// </summary>
-		public void InitializePicture(SBPix picture, DefaultPictureInfo _defaultPictureInfo)
+		public void InitializePicture(SBPix picture, DefaultPictureInfo defaultPictureInfo)
 		{
 			if(picture == null)
 			{
@@ -428,15 +428,15 @@ namespace Elm
 				throw new InvalidOperationException(message);
 			}
 
-			if(_defaultPictureInfo == null)
+			if(defaultPictureInfo == null)
 			{
 				string message = "_defaultPictureInfo must be initialize";
 				throw new InvalidOperationException(message);
 			}
 
-			if(_defaultPictureInfo.Navigate != null)
+			if(defaultPictureInfo.Navigate != null)
 			{
-				foreach(NavigateSet set in _defaultPictureInfo.Navigate.NavigateSets)
+				foreach(NavigateSet set in defaultPictureInfo.Navigate.NavigateSets)
 				{
 					ElmButton button = new ElmButton(set, set.Command);
 					ButtonInfo.LocateButton(button, ButtonInfo.CurrentLocation);
@@ -444,9 +444,9 @@ namespace Elm
 				}
 			}
 
-            if (_defaultPictureInfo.Background != null)
+            if (defaultPictureInfo.Background != null)
             {
-                picture.Add(_defaultPictureInfo.Background);
+                picture.Add(defaultPictureInfo.Background);
             }
 		}
 
