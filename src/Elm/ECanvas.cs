@@ -492,17 +492,17 @@ namespace Elm
 			if(node != null)
 			{
 				// this should really be protected and accessed via an interface
-				PNode nnode = GetCanvasFactory().MakeDraw(e);
+				PNode newNode = GetCanvasFactory().MakeDraw(e);
 
 				PNode parent = node.Parent;
 				int index = node.Parent.IndexOfChild(node);
 
-				parent.AddChild(index, nnode);
+				parent.AddChild(index, newNode);
 				parent.RemoveChild(node);
 
-				this.ReplacePNode(node, nnode);
+				this.ReplacePNode(node, newNode);
 
-				PText ptext = nnode as PText;
+				PText ptext = newNode as PText;
 				if(ptext != null)
 				{
 					String size = ptext.Font.Size.ToString();
@@ -578,9 +578,9 @@ namespace Elm
 
 		private void NormalizePosition(PNode node)
 		{
-			float dv1 = node.Offset.X;
-			float dv2 = node.Offset.Y;
-			node.Offset = new PointF(node.Bounds.X + dv1, node.Bounds.Y + dv2);
+			float offsetX = node.Offset.X;
+			float offsetY = node.Offset.Y;
+			node.Offset = new PointF(node.Bounds.X + offsetX, node.Bounds.Y + offsetY);
 			node.Bounds = new RectangleF(0, 0, node.Bounds.Width, node.Bounds.Height);
 		}
 
@@ -670,7 +670,7 @@ namespace Elm
 		}
 		#endregion
 
-		#region ConField Methods
+		#region EPCanvas Methods
 
 		protected override void AddElement(Elm.Draw.Element elm)
 		{
@@ -1017,7 +1017,7 @@ namespace Elm
 		private void _elementTrigger_ResizeElement(ElmEventArgs e)
 		{
 			Elm.Draw.Element element = e.Elm;
-			PNode node = (PNode)ElementNodeMap[element];
+			PNode node = ElementNodeMap[element];
 			RectangleF bounds = this.NodeToElementBounds(node);
 			System.Drawing.Rectangle roundbound = System.Drawing.Rectangle.Round(bounds);
 			if ((roundbound.Location != element.LocationF) || (roundbound.Size != element.SizeF))
@@ -1142,17 +1142,16 @@ namespace Elm
 		private PNode GetPNodeAtLocation(PointF pt)
 		{
 			Point loc = Point.Ceiling(pt);
-			Point cLoc = loc;
 
 			PNode n = null;
 
 			foreach (PNode node in this.ElementNodeMap.Nodes)
 			{
 				RectangleF bounds = node.LocalToGlobal(node.Bounds);
-				Console.WriteLine("Pt: " + cLoc + "  " + bounds);
-				if (bounds.Contains(cLoc))
+				Console.WriteLine("Pt: " + loc + "  " + bounds);
+				if (bounds.Contains(loc))
 				{
-					Console.WriteLine("** Pt: " + cLoc + "  " + bounds);
+					Console.WriteLine("** Pt: " + loc + "  " + bounds);
 					n = node;
 					break;
 				}
