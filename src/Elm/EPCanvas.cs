@@ -166,7 +166,7 @@ namespace Elm
 		{
 			get 
 			{ 
-				return ( PNode ) ElementNodeMap[ _backgroundElement ];
+				return ElementNodeMap[ _backgroundElement ];
 			}
 		}
 		Element _backgroundElement;
@@ -259,7 +259,7 @@ namespace Elm
 		}
 
 		/// <summary>
-		/// the current MD of the canvas.
+		/// the current display mode of the canvas.
 		/// </summary>
 		protected DisplayMode CurrentDisplayMode
 		{
@@ -471,8 +471,7 @@ namespace Elm
 			int marginX = ( ClientRectangle.Size.Width - s.Width) / 2;
 			int marginY = ( ClientRectangle.Size.Height - s.Height) / 2;
 			Point p = new Point( marginX, marginY );
-			Rectangle r = new Rectangle( p, s );
-			return r;
+			return new Rectangle( p, s );
 		}
 
 		private void ResetCanvas()
@@ -677,7 +676,7 @@ namespace Elm
 		public float ToCanvasF( float val )
 		{
 			float zoomLevel = _resizer.GetScaleFactor();
-			return ( float ) (val / zoomLevel );
+			return val / zoomLevel;
 		}
 
 		/// <summary>
