@@ -831,9 +831,9 @@ namespace Elm
 		{
 			// The flag comparison keeps the handler from being subscribed twice. Set PageTrigger
 			// before enabling, since the handler binds to whichever trigger is set at that moment.
-			if ( _pageEventTrigger != enable )
+			if ( _pageEventTriggerEnabled != enable )
 			{
-				_pageEventTrigger= enable;
+				_pageEventTriggerEnabled= enable;
 				if ( enable )
 				{
 					AddPageEventTriggers();
@@ -844,7 +844,7 @@ namespace Elm
 				}
 			}
 		}
-		bool _pageEventTrigger;
+		bool _pageEventTriggerEnabled;
 
 		private void AddPageEventTriggers()
 		{
