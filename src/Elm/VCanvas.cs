@@ -191,7 +191,7 @@ namespace Elm
 			try
 			{
 				// An element with no node in the map is skipped silently.
-				PNode node = ElementNodeMap[elm] as PNode;
+				PNode node = ElementNodeMap[elm];
 		
 				if (node != null)
 				{
