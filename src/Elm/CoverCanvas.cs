@@ -20,8 +20,8 @@ namespace Elm
     public class CoverCanvas : ECanvas, ICoverMode
     {
         private CoverTitlePanel _titlePanel;
-        private PLayer _guideLayer;
-        private PLayer _coverLayer;
+        private PLayer _diskGuideLayer;
+        private PLayer _coverGuideLayer;
 
         #region Properties
 
@@ -189,7 +189,7 @@ namespace Elm
 
         private bool IsCoverEnabled()
         {
-            return _coverLayer.Visible;
+            return _coverGuideLayer.Visible;
         }
 
         #region Enable/Disable Guide Layers
@@ -200,14 +200,14 @@ namespace Elm
         /// </summary>
         private void EnableCoverGuide()
         {
-            _guideLayer.Visible = false;
-            _coverLayer.Visible = true;
+            _diskGuideLayer.Visible = false;
+            _coverGuideLayer.Visible = true;
         }
 
         private void EnableDiskGuide()
         {
-            _coverLayer.Visible = false;
-            _guideLayer.Visible = true;
+            _coverGuideLayer.Visible = false;
+            _diskGuideLayer.Visible = true;
         }
 
         private void SetDiskCanvasSize()
@@ -223,20 +223,20 @@ namespace Elm
         private void AddDiskGuideLayer()
         {
             // Each layer is created only once, but every call adds it to the camera again.
-            if (_guideLayer == null)
+            if (_diskGuideLayer == null)
             {
-                _guideLayer = CreateDiskGuideLayer();
+                _diskGuideLayer = CreateDiskGuideLayer();
             }
-            pcanvas.Camera.AddLayer(_guideLayer);
+            pcanvas.Camera.AddLayer(_diskGuideLayer);
         }
 
         private void AddCoverGuideLayer()
         {
-            if (_coverLayer == null)
+            if (_coverGuideLayer == null)
             {
-                _coverLayer = CreateCoverGuideLayer();
+                _coverGuideLayer = CreateCoverGuideLayer();
             }
-            pcanvas.Camera.AddLayer(_coverLayer);
+            pcanvas.Camera.AddLayer(_coverGuideLayer);
         }
 
         private PLayer CreateCoverGuideLayer()
