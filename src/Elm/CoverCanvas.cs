@@ -242,15 +242,13 @@ namespace Elm
         private PLayer CreateCoverGuideLayer()
         {
             CoverGuideBuilder builder = new CoverGuideBuilder();
-            PLayer guideLayer = builder.BuildGuide();
-            return guideLayer;
+            return builder.BuildGuide();
         }
 
         private PLayer CreateDiskGuideLayer()
         {
             DiskGuideBuilder builder = new DiskGuideBuilder();
-            PLayer guideLayer = builder.BuildGuide();
-            return guideLayer;
+            return builder.BuildGuide();
         }
 
         #endregion
