@@ -15,7 +15,6 @@ namespace Elm
 		private Control _iconControl = null;
 
 		private string _audioImageResourceName = "Elm.Resources.EditTitleAudioIcon.gif";
-		// 3.8
 		private string _iconName = "EditTitlePanel.AudioIcon";
 		private string _audioName = "";
 
@@ -25,7 +24,6 @@ namespace Elm
 		/// </summary>
 		public EditTitlePanel( ECanvas ecanvas ) : base( true )
 		{
-			// 3.8
 			_ecanvas = ecanvas;
 
 			NavigateControl nav = NavigateControl;
@@ -41,8 +39,6 @@ namespace Elm
 
 			IPopupMenu menu = GetAudioContextMenu();
 
-			// 3.9 Use IconTray's AddIcon w/ popup menu!
-			// 3.8
 			_iconControl = this.IconTray.AddIcon( _iconName, icon, menu );
 
 			this._iconControl.KeyPress +=
@@ -76,7 +72,6 @@ namespace Elm
 		/// </summary>
 		public void EnableAudio( bool enable )
 		{
-			// 3.8
 			this.IconTray.EnableIcon( _iconName, enable );
 
 			if ( !enable )
@@ -104,17 +99,17 @@ namespace Elm
 
 			Image icon;
 
-			// 3.9 Start Play Now
+			// Start Play Now
 			icon = Elm.Properties.Resources.GreenFlag;
 			menu.AddTextMenuItem( "Play", "Play", icon,
 				new EventHandler( OnAudioPlay ), false );
 
-			// 3.9 Stop Play Now
+			// Stop Play Now
 			icon = Elm.Properties.Resources.RedFlag;
 			menu.AddTextMenuItem( "Stop", "Stop", icon,
 				new EventHandler( OnStopAudioPlay ), false );
 
-			// 3.9 Remove This Audio
+			// Remove This Audio
 			icon = Elm.Properties.Resources.Delete;
 			menu.AddTextMenuItem( "Delete", "Delete", icon,
 				new EventHandler( OnDeleteAudio ), false );
