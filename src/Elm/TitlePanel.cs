@@ -164,7 +164,6 @@ namespace Elm
 			UpperPanel.Controls.Add(_iconTray);
 			//navigate
 			_navigate.Name = "UpperPanel-NavigateControl";
-			Size size = _navigate.Size;
 			UpperPanel.Controls.Add(_navigate);
 		}
 		//================= Lower Panel ========================
