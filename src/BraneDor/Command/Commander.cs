@@ -32,7 +32,7 @@ namespace BraneDor.Command
             Add("RemoveAudioElement", _action.RemoveAudioElement, _action.UndoRemoveAudioElement);
             Add("CopyElements", _action.CopyElements, null);
             Add("SelectElements", _action.SelectElements, null);
-            Add("MoveElementToFont", _action.MoveElementToFont, _action.UndoMoveElementOrder);
+            Add("MoveElementToFont", _action.MoveElementToFront, _action.UndoMoveElementOrder);
             Add("MoveElementToBack", _action.MoveElementToBack, _action.UndoMoveElementOrder);
             Add("MoveElementForeward", _action.MoveElementForeward, _action.UndoMoveElementOrder);
             Add("MoveElementBackward", _action.MoveElementBackward, _action.UndoMoveElementOrder);

@@ -101,7 +101,7 @@ namespace BraneDor.Command
             _model.SelectElements(Elements(a.Args));
         }
 
-        public void MoveElementToFont(NCmdArgs a)
+        public void MoveElementToFront(NCmdArgs a)
         {
             Element elm = KeepOrder(a);
             _model.MoveElementToFront(elm);
