@@ -507,12 +507,12 @@ namespace BraneDor
 		}
 		#endregion
 
-		#region BringToFontToolStripMenuItem_Click
+		#region BringToFrontToolStripMenuItem_Click
 		/// <summary>
 		/// This handler and the three below act only when exactly one element is selected. With
 		/// none or several selected, nothing happens.
 		/// </summary>
-		private void bringToFontToolStripMenuItem_Click(object sender, EventArgs e)
+		private void bringToFrontToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Element[] elements = _config.Model.SelectedElements;
 			if (elements.Length == 1)
@@ -530,7 +530,7 @@ namespace BraneDor
 			}
 		}
 
-		private void moveToFrontToolStripMenuItem_Click(object sender, 
+		private void moveForwardToolStripMenuItem_Click(object sender, 
 			EventArgs e)
 		{
 			Element[] elements = _config.Model.SelectedElements;
@@ -540,7 +540,7 @@ namespace BraneDor
 			}
 		}
 
-		private void moveToBackToolStripMenuItem_Click(object sender, 
+		private void moveBackwardToolStripMenuItem_Click(object sender, 
 			EventArgs e)
 		{
 			Element[] elements = _config.Model.SelectedElements;
@@ -1108,10 +1108,10 @@ namespace BraneDor
 		private System.Windows.Forms.ToolStripMenuItem DeletePageStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem DeleteElementtoolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-		private System.Windows.Forms.ToolStripMenuItem bringToFontToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem bringToFrontToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem sendToBackToolStripMenuItem1;
-		private System.Windows.Forms.ToolStripMenuItem moveToFrontToolStripMenuItem1;
-		private System.Windows.Forms.ToolStripMenuItem moveToBackToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem moveForwardToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem moveBackwardToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
 		private System.Windows.Forms.ToolStripMenuItem PagemanagerStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem DVDCoverStripMenuItem;
@@ -1335,10 +1335,10 @@ namespace BraneDor
 			this.MirrorElementStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.FlipStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-			this.bringToFontToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.bringToFrontToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.sendToBackToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.moveToFrontToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.moveToBackToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.moveForwardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.moveBackwardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
 			this.undoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.ViewStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1610,10 +1610,10 @@ namespace BraneDor
 			this.MirrorElementStripMenuItem,
 			this.FlipStripMenuItem,
 			this.toolStripSeparator4,
-			this.bringToFontToolStripMenuItem1,
+			this.bringToFrontToolStripMenuItem,
 			this.sendToBackToolStripMenuItem1,
-			this.moveToFrontToolStripMenuItem1,
-			this.moveToBackToolStripMenuItem1,
+			this.moveForwardToolStripMenuItem,
+			this.moveBackwardToolStripMenuItem,
 			this.toolStripSeparator5,
 			this.undoToolStripMenuItem});
 			this.editToolStripMenuItem1.Name = "editToolStripMenuItem1";
@@ -1683,12 +1683,12 @@ namespace BraneDor
 			this.toolStripSeparator4.Name = "toolStripSeparator4";
 			this.toolStripSeparator4.Size = new System.Drawing.Size(157, 6);
 			// 
-			// bringToFontToolStripMenuItem1
+			// bringToFrontToolStripMenuItem
 			// 
-			this.bringToFontToolStripMenuItem1.Name = "bringToFontToolStripMenuItem1";
-			this.bringToFontToolStripMenuItem1.Size = new System.Drawing.Size(160, 22);
-			this.bringToFontToolStripMenuItem1.Text = "Bring To Front";
-			this.bringToFontToolStripMenuItem1.Click += new System.EventHandler(this.bringToFontToolStripMenuItem_Click);
+			this.bringToFrontToolStripMenuItem.Name = "bringToFrontToolStripMenuItem";
+			this.bringToFrontToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+			this.bringToFrontToolStripMenuItem.Text = "Bring To Front";
+			this.bringToFrontToolStripMenuItem.Click += new System.EventHandler(this.bringToFrontToolStripMenuItem_Click);
 			// 
 			// sendToBackToolStripMenuItem1
 			// 
@@ -1697,19 +1697,19 @@ namespace BraneDor
 			this.sendToBackToolStripMenuItem1.Text = "Send To Back";
 			this.sendToBackToolStripMenuItem1.Click += new System.EventHandler(this.sendToBackToolStripMenuItem_Click);
 			// 
-			// moveToFrontToolStripMenuItem1
+			// moveForwardToolStripMenuItem
 			// 
-			this.moveToFrontToolStripMenuItem1.Name = "moveToFrontToolStripMenuItem1";
-			this.moveToFrontToolStripMenuItem1.Size = new System.Drawing.Size(160, 22);
-			this.moveToFrontToolStripMenuItem1.Text = "Move Forward";
-			this.moveToFrontToolStripMenuItem1.Click += new System.EventHandler(this.moveToFrontToolStripMenuItem_Click);
+			this.moveForwardToolStripMenuItem.Name = "moveForwardToolStripMenuItem";
+			this.moveForwardToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+			this.moveForwardToolStripMenuItem.Text = "Move Forward";
+			this.moveForwardToolStripMenuItem.Click += new System.EventHandler(this.moveForwardToolStripMenuItem_Click);
 			// 
-			// moveToBackToolStripMenuItem1
+			// moveBackwardToolStripMenuItem
 			// 
-			this.moveToBackToolStripMenuItem1.Name = "moveToBackToolStripMenuItem1";
-			this.moveToBackToolStripMenuItem1.Size = new System.Drawing.Size(160, 22);
-			this.moveToBackToolStripMenuItem1.Text = "Move Backward";
-			this.moveToBackToolStripMenuItem1.Click += new System.EventHandler(this.moveToBackToolStripMenuItem_Click);
+			this.moveBackwardToolStripMenuItem.Name = "moveBackwardToolStripMenuItem";
+			this.moveBackwardToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+			this.moveBackwardToolStripMenuItem.Text = "Move Backward";
+			this.moveBackwardToolStripMenuItem.Click += new System.EventHandler(this.moveBackwardToolStripMenuItem_Click);
 			// 
 			// toolStripSeparator5
 			// 
