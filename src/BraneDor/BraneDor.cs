@@ -748,7 +748,7 @@ namespace BraneDor
 			makeDVDPanel1.CreateDVD();
 		}
 
-		private void toolStripMenuItem1_Click(object sender, EventArgs e)
+		private void loadPhotosMenuItem_Click(object sender, EventArgs e)
 		{
             createPanelControl.LoadPictures();
 		}
@@ -1502,7 +1502,7 @@ namespace BraneDor
 			this.loadPhotosMenuItem.Name = "loadPhotosMenuItem";
 			this.loadPhotosMenuItem.Size = new System.Drawing.Size(202, 22);
 			this.loadPhotosMenuItem.Text = "Load Photos ...";
-			this.loadPhotosMenuItem.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+			this.loadPhotosMenuItem.Click += new System.EventHandler(this.loadPhotosMenuItem_Click);
 			// 
 			// loadVideosMenuItem
 			// 
