@@ -443,7 +443,7 @@ namespace BraneDor
 			if(BraneDorConfig.GetInstance().AdvancedFeatures)
 			{
 				this.exportMenuItem.Visible = true;
-				this.importlStripMenuItem.Visible = true;
+				this.importStripMenuItem.Visible = true;
 				this.toolStripSeparator7.Visible = true;
 			}
 		}
@@ -998,7 +998,7 @@ namespace BraneDor
 		/// <summary>
 		/// Only .zip files are offered. Any exception during import is reduced to one message.
 		/// </summary>
-		private void importlStripMenuItem_Click(object sender, EventArgs e)
+		private void importStripMenuItem_Click(object sender, EventArgs e)
 		{
 			OpenFileDialog dlg = new OpenFileDialog();
 			dlg.Filter = "Import Files (*.zip)|*.zip";
@@ -1147,7 +1147,7 @@ namespace BraneDor
 		private System.Windows.Forms.ToolStripMenuItem pageSetupToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem printPreviewToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exportMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem importlStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem importStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
 		private System.Windows.Forms.ToolStripMenuItem SaveStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem LoadAudioMenuItem;
@@ -1318,7 +1318,7 @@ namespace BraneDor
 			this.DownloadScrapsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
 			this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.importlStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.importStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
 			this.pageSetupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.printPreviewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1446,7 +1446,7 @@ namespace BraneDor
 			this.DownloadScrapsMenuItem,
 			this.toolStripMenuItem1,
 			this.exportMenuItem,
-			this.importlStripMenuItem,
+			this.importStripMenuItem,
 			this.toolStripSeparator7,
 			this.pageSetupToolStripMenuItem,
 			this.printPreviewToolStripMenuItem,
@@ -1550,13 +1550,13 @@ namespace BraneDor
 			this.exportMenuItem.Visible = false;
 			this.exportMenuItem.Click += new System.EventHandler(this.exportMenuItem_Click);
 			// 
-			// importlStripMenuItem
+			// importStripMenuItem
 			// 
-			this.importlStripMenuItem.Name = "importlStripMenuItem";
-			this.importlStripMenuItem.Size = new System.Drawing.Size(202, 22);
-			this.importlStripMenuItem.Text = "Import Album ...";
-			this.importlStripMenuItem.Visible = false;
-			this.importlStripMenuItem.Click += new System.EventHandler(this.importlStripMenuItem_Click);
+			this.importStripMenuItem.Name = "importStripMenuItem";
+			this.importStripMenuItem.Size = new System.Drawing.Size(202, 22);
+			this.importStripMenuItem.Text = "Import Album ...";
+			this.importStripMenuItem.Visible = false;
+			this.importStripMenuItem.Click += new System.EventHandler(this.importStripMenuItem_Click);
 			// 
 			// toolStripSeparator7
 			// 
