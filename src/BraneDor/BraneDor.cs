@@ -864,29 +864,29 @@ namespace BraneDor
 		#region MenuProcessing
 		private void newAlbumStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.New);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.New);
 		}
 
 		private void openAlbumStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.Open);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.Open);
 		}
 
 		private void SaveAsStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.SaveAs);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.SaveAs);
 		}
 
 		private void DeleteAlbumMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.Delete);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.Delete);
 		}
 
 		/// <summary>
 		/// Covers new, open, save-as and delete. The preview is reloaded at once only in View mode.
 		/// Other modes pick up the change when View is next entered through BraneDor_ModeChange.
 		/// </summary>
-		private void ProcessAlumMenuEvent(AlbumForm.AlbumCmdType cmdType)
+		private void ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType cmdType)
 		{
 			using (AlbumForm dlg = new AlbumForm(cmdType))
 			{
