@@ -85,13 +85,13 @@ namespace BraneDor
 			// Each operating mode gets its own canvas and title panel. The designer shows the pair
 			// that matches the current mode.
 			Designer.SetPanel(OperatingMode.View, _config.ViewCanvas, 
-				((EPCanvas)_config.ViewCanvas).TitlePanel);
+				_config.ViewCanvas.TitlePanel);
 
 			Designer.SetPanel(OperatingMode.Edit, _config.EditCanvas, 
-				((EPCanvas)_config.EditCanvas).TitlePanel);
+				_config.EditCanvas.TitlePanel);
 
 			Designer.SetPanel(OperatingMode.CoverEdit, _config.CoverCanvas, 
-				((EPCanvas)_config.CoverCanvas).TitlePanel);
+				_config.CoverCanvas.TitlePanel);
 
 
 			// Subscription order is call order. The designer swaps panels first, then
@@ -124,7 +124,7 @@ namespace BraneDor
             Debug.WriteLine("Loading Catalogs");
 			LoadCatalogs();
 
-			((EPCanvas)_config.EditCanvas).PageTrigger = 
+			_config.EditCanvas.PageTrigger = 
 				_config.Model.PageCollectionTrigger;
 
 			// The edit and cover canvases share the model's element and page triggers. Only one of
@@ -132,13 +132,13 @@ namespace BraneDor
 			// start that is the edit canvas.
 			_config.EditCanvas.ElementTrigger = _config.Model.ElementTrigger;
             _config.EditCanvas.EnableElementTrigger(true);
-			((EPCanvas)_config.EditCanvas).EnablePageTrigger(true);
+			_config.EditCanvas.EnablePageTrigger(true);
 
-			((EPCanvas)_config.CoverCanvas).PageTrigger = 
+			_config.CoverCanvas.PageTrigger = 
 				_config.Model.PageCollectionTrigger;
 
-			((ECanvas)_config.CoverCanvas).ElementTrigger = _config.Model.ElementTrigger;
-			((ECanvas)_config.CoverCanvas).EnableElementTrigger(false);
+			_config.CoverCanvas.ElementTrigger = _config.Model.ElementTrigger;
+			_config.CoverCanvas.EnableElementTrigger(false);
 
             Trace.WriteLine("Triggers complete");
 
@@ -206,18 +206,18 @@ namespace BraneDor
 			if(mode ==  OperatingMode.CoverEdit)
 			{
                 config.EditCanvas.EnableElementTrigger(false);
-				((EPCanvas)config.EditCanvas).EnablePageTrigger(false);
+				config.EditCanvas.EnablePageTrigger(false);
 
-				((ECanvas)config.CoverCanvas).EnableElementTrigger(true);
-				((EPCanvas)config.CoverCanvas).EnablePageTrigger(true);
+				config.CoverCanvas.EnableElementTrigger(true);
+				config.CoverCanvas.EnablePageTrigger(true);
 			}
 			else
 			{
 				config.EditCanvas.EnableElementTrigger(true);
-				((EPCanvas)config.EditCanvas).EnablePageTrigger(true);
+				config.EditCanvas.EnablePageTrigger(true);
 
-				((ECanvas)config.CoverCanvas).EnableElementTrigger(false);
-				((EPCanvas)config.CoverCanvas).EnablePageTrigger(false);
+				config.CoverCanvas.EnableElementTrigger(false);
+				config.CoverCanvas.EnablePageTrigger(false);
 				// Needed after CoverEdit so the model works on album pages again rather than the
 				// cover.
 				config.Model.EditAlbumPages();
@@ -252,7 +252,7 @@ namespace BraneDor
 		private void InitCommander()
 		{
             Debug.WriteLine("InitCommander");
-			((EPCanvas)_config.EditCanvas).Commander = Commander;
+			_config.EditCanvas.Commander = Commander;
             Debug.WriteLine("InitCommander finished");
 		}
 
