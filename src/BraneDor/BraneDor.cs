@@ -145,8 +145,6 @@ namespace BraneDor
 			// Must run after _config exists, because Commander reads _config.Commander.
 			InitCommander();
 
-            SBPixAlbum album = _config.Model.SelectedAlbum;
-
 			// The model refreshes before the panels add their default controls.
 			_config.Model.OnRefresh();
 
@@ -275,8 +273,7 @@ namespace BraneDor
 		/// </summary>
 		private TabItem FindTab(string name)
 		{
-			TabItem item = (TabItem)_tabMap[name];
-			return item;
+			return (TabItem)_tabMap[name];
 		}
 
 		private void LoadCatalogs()
@@ -477,8 +474,7 @@ namespace BraneDor
 			// album was deleted on closing.
 			if (_config.Model.SelectedAlbum != null)
 			{
-				string AlbumName = _config.Model.SelectedAlbum.Name;
-				global::BraneDor.Properties.Settings.Default.LastAlbum = AlbumName;
+				global::BraneDor.Properties.Settings.Default.LastAlbum = _config.Model.SelectedAlbum.Name;
 			}
 			global::BraneDor.Properties.Settings.Default.Save();
 		}
