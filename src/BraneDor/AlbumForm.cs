@@ -76,8 +76,6 @@ namespace BraneDor
         {
             BraneDorConfig config = BraneDorConfig.GetInstance();
 
-            int albumCount = config.Model.AlbumCount;
-
             // Binding with DisplayMember "Name" lets the list be searched by album name. If the
             // selected album's name is not found, the index is -1 and the selection is cleared.
             lbAlbums.DataSource = config.Model.Albums;
@@ -109,8 +107,7 @@ namespace BraneDor
                     break;
 
                 case AlbumCmdType.New:
-                    string newAlbumName = txtAlbumName.Text;
-                    NewAlbum(newAlbumName);
+                    NewAlbum(txtAlbumName.Text);
                     break;
 
                 case AlbumCmdType.Open:
@@ -118,8 +115,7 @@ namespace BraneDor
                     break;
 
                 case AlbumCmdType.SaveAs:
-                    string saveAsName = txtAlbumName.Text;
-                    SaveAsAlbum(saveAsName);
+                    SaveAsAlbum(txtAlbumName.Text);
                     break;
 
                 default:
@@ -286,7 +282,7 @@ namespace BraneDor
             if (index >= 0)
             {
               List<SBPixAlbum> albums = new List<SBPixAlbum>(_config.Model.Albums);
-                album = (SBPixAlbum)albums[index];
+                album = albums[index];
             }
 
             return album;
