@@ -96,7 +96,7 @@ namespace BraneDor
 
             if (activeButton != null)
             {
-                mapName = ((Control) activeButton).Tag.ToString();
+                mapName = activeButton.Tag.ToString();
             }
 
             DisplayControl(mapName);
@@ -110,7 +110,7 @@ namespace BraneDor
         private void ScrapsControlButtonClick(object sender, EventArgs e)
         {
             ButtonX button = (ButtonX)sender;
-            DisplayControl (((Control)button).Tag.ToString());   
+            DisplayControl (button.Tag.ToString());   
         }
 
         /// <summary>

@@ -235,7 +235,7 @@ namespace BraneDor
 		{
 			if (!_coverCanvasWired)
 			{
-				CoverCanvas coverCanvas = (CoverCanvas)BraneDorConfig.GetInstance().CoverCanvas;
+				CoverCanvas coverCanvas = BraneDorConfig.GetInstance().CoverCanvas;
 				coverCanvas.OrderDvd += new EventHandler(CoverCanvas_OrderDvd);
 				_coverCanvasWired = true;
 			}
