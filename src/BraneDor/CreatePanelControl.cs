@@ -308,8 +308,7 @@ namespace BraneDor
         {
             if (_activeControl.Tag == null)
             {
-                string errMessage = "tag is null " + _activeControl.ToString();
-                throw new ArgumentException(errMessage);
+                throw new ArgumentException("tag is null " + _activeControl.ToString());
             }
             return _activeControl.Tag.ToString();
         }

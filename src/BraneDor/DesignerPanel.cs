@@ -186,10 +186,9 @@ namespace BraneDor
                 int titleH = GetCurrentTitleHeight(); 
                 // titleH already holds the vertical margins, so the example's 26 is the title
                 // control height.
-                int titleHeight = titleH;
                 int titleWidth = r.Width - (TitleControl.Margin.Left + TitleControl.Margin.Right);
                 
-                TitleControl.Size = new Size(titleWidth, titleHeight);
+                TitleControl.Size = new Size(titleWidth, titleH);
                 TitleControl.Location= new Point(0, 0);
 
                 // A negative remainder is forced to 1, and zero is kept. With a 400-pixel display and
