@@ -85,13 +85,13 @@ namespace BraneDor
 			// Each operating mode gets its own canvas and title panel. The designer shows the pair
 			// that matches the current mode.
 			Designer.SetPanel(OperatingMode.View, _config.ViewCanvas, 
-				((EPCanvas)_config.ViewCanvas).TitlePanel);
+				_config.ViewCanvas.TitlePanel);
 
 			Designer.SetPanel(OperatingMode.Edit, _config.EditCanvas, 
-				((EPCanvas)_config.EditCanvas).TitlePanel);
+				_config.EditCanvas.TitlePanel);
 
 			Designer.SetPanel(OperatingMode.CoverEdit, _config.CoverCanvas, 
-				((EPCanvas)_config.CoverCanvas).TitlePanel);
+				_config.CoverCanvas.TitlePanel);
 
 
 			// Subscription order is call order. The designer swaps panels first, then
@@ -124,7 +124,7 @@ namespace BraneDor
             Debug.WriteLine("Loading Catalogs");
 			LoadCatalogs();
 
-			((EPCanvas)_config.EditCanvas).PageTrigger = 
+			_config.EditCanvas.PageTrigger = 
 				_config.Model.PageCollectionTrigger;
 
 			// The edit and cover canvases share the model's element and page triggers. Only one of
@@ -132,20 +132,18 @@ namespace BraneDor
 			// start that is the edit canvas.
 			_config.EditCanvas.ElementTrigger = _config.Model.ElementTrigger;
             _config.EditCanvas.EnableElementTrigger(true);
-			((EPCanvas)_config.EditCanvas).EnablePageTrigger(true);
+			_config.EditCanvas.EnablePageTrigger(true);
 
-			((EPCanvas)_config.CoverCanvas).PageTrigger = 
+			_config.CoverCanvas.PageTrigger = 
 				_config.Model.PageCollectionTrigger;
 
-			((ECanvas)_config.CoverCanvas).ElementTrigger = _config.Model.ElementTrigger;
-			((ECanvas)_config.CoverCanvas).EnableElementTrigger(false);
+			_config.CoverCanvas.ElementTrigger = _config.Model.ElementTrigger;
+			_config.CoverCanvas.EnableElementTrigger(false);
 
             Trace.WriteLine("Triggers complete");
 
 			// Must run after _config exists, because Commander reads _config.Commander.
 			InitCommander();
-
-            SBPixAlbum album = _config.Model.SelectedAlbum;
 
 			// The model refreshes before the panels add their default controls.
 			_config.Model.OnRefresh();
@@ -206,18 +204,18 @@ namespace BraneDor
 			if(mode ==  OperatingMode.CoverEdit)
 			{
                 config.EditCanvas.EnableElementTrigger(false);
-				((EPCanvas)config.EditCanvas).EnablePageTrigger(false);
+				config.EditCanvas.EnablePageTrigger(false);
 
-				((ECanvas)config.CoverCanvas).EnableElementTrigger(true);
-				((EPCanvas)config.CoverCanvas).EnablePageTrigger(true);
+				config.CoverCanvas.EnableElementTrigger(true);
+				config.CoverCanvas.EnablePageTrigger(true);
 			}
 			else
 			{
 				config.EditCanvas.EnableElementTrigger(true);
-				((EPCanvas)config.EditCanvas).EnablePageTrigger(true);
+				config.EditCanvas.EnablePageTrigger(true);
 
-				((ECanvas)config.CoverCanvas).EnableElementTrigger(false);
-				((EPCanvas)config.CoverCanvas).EnablePageTrigger(false);
+				config.CoverCanvas.EnableElementTrigger(false);
+				config.CoverCanvas.EnablePageTrigger(false);
 				// Needed after CoverEdit so the model works on album pages again rather than the
 				// cover.
 				config.Model.EditAlbumPages();
@@ -252,7 +250,7 @@ namespace BraneDor
 		private void InitCommander()
 		{
             Debug.WriteLine("InitCommander");
-			((EPCanvas)_config.EditCanvas).Commander = Commander;
+			_config.EditCanvas.Commander = Commander;
             Debug.WriteLine("InitCommander finished");
 		}
 
@@ -275,8 +273,7 @@ namespace BraneDor
 		/// </summary>
 		private TabItem FindTab(string name)
 		{
-			TabItem item = (TabItem)_tabMap[name];
-			return item;
+			return (TabItem)_tabMap[name];
 		}
 
 		private void LoadCatalogs()
@@ -443,7 +440,7 @@ namespace BraneDor
 			if(BraneDorConfig.GetInstance().AdvancedFeatures)
 			{
 				this.exportMenuItem.Visible = true;
-				this.importlStripMenuItem.Visible = true;
+				this.importStripMenuItem.Visible = true;
 				this.toolStripSeparator7.Visible = true;
 			}
 		}
@@ -477,8 +474,7 @@ namespace BraneDor
 			// album was deleted on closing.
 			if (_config.Model.SelectedAlbum != null)
 			{
-				string AlbumName = _config.Model.SelectedAlbum.Name;
-				global::BraneDor.Properties.Settings.Default.LastAlbum = AlbumName;
+				global::BraneDor.Properties.Settings.Default.LastAlbum = _config.Model.SelectedAlbum.Name;
 			}
 			global::BraneDor.Properties.Settings.Default.Save();
 		}
@@ -507,12 +503,12 @@ namespace BraneDor
 		}
 		#endregion
 
-		#region BringToFontToolStripMenuItem_Click
+		#region BringToFrontToolStripMenuItem_Click
 		/// <summary>
 		/// This handler and the three below act only when exactly one element is selected. With
 		/// none or several selected, nothing happens.
 		/// </summary>
-		private void bringToFontToolStripMenuItem_Click(object sender, EventArgs e)
+		private void bringToFrontToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Element[] elements = _config.Model.SelectedElements;
 			if (elements.Length == 1)
@@ -530,7 +526,7 @@ namespace BraneDor
 			}
 		}
 
-		private void moveToFrontToolStripMenuItem_Click(object sender, 
+		private void moveForwardToolStripMenuItem_Click(object sender, 
 			EventArgs e)
 		{
 			Element[] elements = _config.Model.SelectedElements;
@@ -540,7 +536,7 @@ namespace BraneDor
 			}
 		}
 
-		private void moveToBackToolStripMenuItem_Click(object sender, 
+		private void moveBackwardToolStripMenuItem_Click(object sender, 
 			EventArgs e)
 		{
 			Element[] elements = _config.Model.SelectedElements;
@@ -748,7 +744,7 @@ namespace BraneDor
 			makeDVDPanel1.CreateDVD();
 		}
 
-		private void toolStripMenuItem1_Click(object sender, EventArgs e)
+		private void loadPhotosMenuItem_Click(object sender, EventArgs e)
 		{
             createPanelControl.LoadPictures();
 		}
@@ -864,29 +860,29 @@ namespace BraneDor
 		#region MenuProcessing
 		private void newAlbumStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.New);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.New);
 		}
 
 		private void openAlbumStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.Open);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.Open);
 		}
 
 		private void SaveAsStripMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.SaveAs);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.SaveAs);
 		}
 
 		private void DeleteAlbumMenuItem_Click(object sender, EventArgs e)
 		{
-			ProcessAlumMenuEvent(AlbumForm.AlbumCmdType.Delete);
+			ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType.Delete);
 		}
 
 		/// <summary>
 		/// Covers new, open, save-as and delete. The preview is reloaded at once only in View mode.
 		/// Other modes pick up the change when View is next entered through BraneDor_ModeChange.
 		/// </summary>
-		private void ProcessAlumMenuEvent(AlbumForm.AlbumCmdType cmdType)
+		private void ProcessAlbumMenuEvent(AlbumForm.AlbumCmdType cmdType)
 		{
 			using (AlbumForm dlg = new AlbumForm(cmdType))
 			{
@@ -998,7 +994,7 @@ namespace BraneDor
 		/// <summary>
 		/// Only .zip files are offered. Any exception during import is reduced to one message.
 		/// </summary>
-		private void importlStripMenuItem_Click(object sender, EventArgs e)
+		private void importStripMenuItem_Click(object sender, EventArgs e)
 		{
 			OpenFileDialog dlg = new OpenFileDialog();
 			dlg.Filter = "Import Files (*.zip)|*.zip";
@@ -1108,10 +1104,10 @@ namespace BraneDor
 		private System.Windows.Forms.ToolStripMenuItem DeletePageStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem DeleteElementtoolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-		private System.Windows.Forms.ToolStripMenuItem bringToFontToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem bringToFrontToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem sendToBackToolStripMenuItem1;
-		private System.Windows.Forms.ToolStripMenuItem moveToFrontToolStripMenuItem1;
-		private System.Windows.Forms.ToolStripMenuItem moveToBackToolStripMenuItem1;
+		private System.Windows.Forms.ToolStripMenuItem moveForwardToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem moveBackwardToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
 		private System.Windows.Forms.ToolStripMenuItem PagemanagerStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem DVDCoverStripMenuItem;
@@ -1147,7 +1143,7 @@ namespace BraneDor
 		private System.Windows.Forms.ToolStripMenuItem pageSetupToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem printPreviewToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exportMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem importlStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem importStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
 		private System.Windows.Forms.ToolStripMenuItem SaveStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem LoadAudioMenuItem;
@@ -1318,7 +1314,7 @@ namespace BraneDor
 			this.DownloadScrapsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
 			this.exportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.importlStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.importStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
 			this.pageSetupToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.printPreviewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1335,10 +1331,10 @@ namespace BraneDor
 			this.MirrorElementStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.FlipStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-			this.bringToFontToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.bringToFrontToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.sendToBackToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.moveToFrontToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-			this.moveToBackToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+			this.moveForwardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.moveBackwardToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
 			this.undoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.ViewStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1446,7 +1442,7 @@ namespace BraneDor
 			this.DownloadScrapsMenuItem,
 			this.toolStripMenuItem1,
 			this.exportMenuItem,
-			this.importlStripMenuItem,
+			this.importStripMenuItem,
 			this.toolStripSeparator7,
 			this.pageSetupToolStripMenuItem,
 			this.printPreviewToolStripMenuItem,
@@ -1502,7 +1498,7 @@ namespace BraneDor
 			this.loadPhotosMenuItem.Name = "loadPhotosMenuItem";
 			this.loadPhotosMenuItem.Size = new System.Drawing.Size(202, 22);
 			this.loadPhotosMenuItem.Text = "Load Photos ...";
-			this.loadPhotosMenuItem.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+			this.loadPhotosMenuItem.Click += new System.EventHandler(this.loadPhotosMenuItem_Click);
 			// 
 			// loadVideosMenuItem
 			// 
@@ -1550,13 +1546,13 @@ namespace BraneDor
 			this.exportMenuItem.Visible = false;
 			this.exportMenuItem.Click += new System.EventHandler(this.exportMenuItem_Click);
 			// 
-			// importlStripMenuItem
+			// importStripMenuItem
 			// 
-			this.importlStripMenuItem.Name = "importlStripMenuItem";
-			this.importlStripMenuItem.Size = new System.Drawing.Size(202, 22);
-			this.importlStripMenuItem.Text = "Import Album ...";
-			this.importlStripMenuItem.Visible = false;
-			this.importlStripMenuItem.Click += new System.EventHandler(this.importlStripMenuItem_Click);
+			this.importStripMenuItem.Name = "importStripMenuItem";
+			this.importStripMenuItem.Size = new System.Drawing.Size(202, 22);
+			this.importStripMenuItem.Text = "Import Album ...";
+			this.importStripMenuItem.Visible = false;
+			this.importStripMenuItem.Click += new System.EventHandler(this.importStripMenuItem_Click);
 			// 
 			// toolStripSeparator7
 			// 
@@ -1610,10 +1606,10 @@ namespace BraneDor
 			this.MirrorElementStripMenuItem,
 			this.FlipStripMenuItem,
 			this.toolStripSeparator4,
-			this.bringToFontToolStripMenuItem1,
+			this.bringToFrontToolStripMenuItem,
 			this.sendToBackToolStripMenuItem1,
-			this.moveToFrontToolStripMenuItem1,
-			this.moveToBackToolStripMenuItem1,
+			this.moveForwardToolStripMenuItem,
+			this.moveBackwardToolStripMenuItem,
 			this.toolStripSeparator5,
 			this.undoToolStripMenuItem});
 			this.editToolStripMenuItem1.Name = "editToolStripMenuItem1";
@@ -1683,12 +1679,12 @@ namespace BraneDor
 			this.toolStripSeparator4.Name = "toolStripSeparator4";
 			this.toolStripSeparator4.Size = new System.Drawing.Size(157, 6);
 			// 
-			// bringToFontToolStripMenuItem1
+			// bringToFrontToolStripMenuItem
 			// 
-			this.bringToFontToolStripMenuItem1.Name = "bringToFontToolStripMenuItem1";
-			this.bringToFontToolStripMenuItem1.Size = new System.Drawing.Size(160, 22);
-			this.bringToFontToolStripMenuItem1.Text = "Bring To Front";
-			this.bringToFontToolStripMenuItem1.Click += new System.EventHandler(this.bringToFontToolStripMenuItem_Click);
+			this.bringToFrontToolStripMenuItem.Name = "bringToFrontToolStripMenuItem";
+			this.bringToFrontToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+			this.bringToFrontToolStripMenuItem.Text = "Bring To Front";
+			this.bringToFrontToolStripMenuItem.Click += new System.EventHandler(this.bringToFrontToolStripMenuItem_Click);
 			// 
 			// sendToBackToolStripMenuItem1
 			// 
@@ -1697,19 +1693,19 @@ namespace BraneDor
 			this.sendToBackToolStripMenuItem1.Text = "Send To Back";
 			this.sendToBackToolStripMenuItem1.Click += new System.EventHandler(this.sendToBackToolStripMenuItem_Click);
 			// 
-			// moveToFrontToolStripMenuItem1
+			// moveForwardToolStripMenuItem
 			// 
-			this.moveToFrontToolStripMenuItem1.Name = "moveToFrontToolStripMenuItem1";
-			this.moveToFrontToolStripMenuItem1.Size = new System.Drawing.Size(160, 22);
-			this.moveToFrontToolStripMenuItem1.Text = "Move Forward";
-			this.moveToFrontToolStripMenuItem1.Click += new System.EventHandler(this.moveToFrontToolStripMenuItem_Click);
+			this.moveForwardToolStripMenuItem.Name = "moveForwardToolStripMenuItem";
+			this.moveForwardToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+			this.moveForwardToolStripMenuItem.Text = "Move Forward";
+			this.moveForwardToolStripMenuItem.Click += new System.EventHandler(this.moveForwardToolStripMenuItem_Click);
 			// 
-			// moveToBackToolStripMenuItem1
+			// moveBackwardToolStripMenuItem
 			// 
-			this.moveToBackToolStripMenuItem1.Name = "moveToBackToolStripMenuItem1";
-			this.moveToBackToolStripMenuItem1.Size = new System.Drawing.Size(160, 22);
-			this.moveToBackToolStripMenuItem1.Text = "Move Backward";
-			this.moveToBackToolStripMenuItem1.Click += new System.EventHandler(this.moveToBackToolStripMenuItem_Click);
+			this.moveBackwardToolStripMenuItem.Name = "moveBackwardToolStripMenuItem";
+			this.moveBackwardToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+			this.moveBackwardToolStripMenuItem.Text = "Move Backward";
+			this.moveBackwardToolStripMenuItem.Click += new System.EventHandler(this.moveBackwardToolStripMenuItem_Click);
 			// 
 			// toolStripSeparator5
 			// 
