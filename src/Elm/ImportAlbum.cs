@@ -15,7 +15,7 @@ namespace Elm
 	public class ImportAlbum
 	{
 
-        string _albumName = "Album.dat";
+        string _albumFileName = "Album.dat";
         int _fileRefCount;
         BackgroundWorker _backgroundWorker;
         StatusFrm _statusFrm;
@@ -75,26 +75,26 @@ namespace Elm
             bw.ReportProgress(25);
 
             // Load temp album
-            string path = outDir + _albumName;
-            DLAlbum dlatemp = (DLAlbum)Serialize.FromFile(path);
+            string path = outDir + _albumFileName;
+            DLAlbum importedAlbum = (DLAlbum)Serialize.FromFile(path);
             // Get the item map
             string mapName = System.IO.Path.ChangeExtension(path, ".map");
             _itemMap = (ItemMap)Serialize.FromFile(mapName);
 
             bw.ReportProgress(50);
 
-            if (dlatemp != null)
+            if (importedAlbum != null)
             {
                 // Change the status of all new album pages
-                MarkAsNew(dlatemp);
+                MarkAsNew(importedAlbum);
                 // Resolve file references
-                ConvertFileRefs(dlatemp, outDir);
+                ConvertFileRefs(importedAlbum, outDir);
                 bw.ReportProgress(75);
 
                 //Rename the album
                 DateTime now = DateTime.Now;
                 string albumName = "Import_Album_" + now.ToShortDateString() + "_" + now.ToShortTimeString();
-                dlatemp.Name = albumName;
+                importedAlbum.Name = albumName;
 
                 // Add to album store, unless the import is cancelled by now
                 if (bw.CancellationPending == true)
@@ -104,8 +104,8 @@ namespace Elm
                 else
                 {
                     ElmDataModel data = ElmDataModel.GetInstance();
-                    data.AddAlbum(dlatemp);
-                    _album = dlatemp;
+                    data.AddAlbum(importedAlbum);
+                    _album = importedAlbum;
                 }
             }
 
@@ -136,13 +136,13 @@ namespace Elm
 
             foreach (DLAlbumPage dlPage in dlAlbum.Pages)
             {
-                int n;
+                int dataSize;
                 SBPix pix = SBPixConverter.Convert(dlPage.PageData);
                 if (ProcessAllReferenceItems(pix, outDir) > 0)
                 {
                     // Change back to blob
-                    dlPage.PageData = SBPixConverter.Convert(pix, out n);
-                    dlPage.PageDataSize = n;
+                    dlPage.PageData = SBPixConverter.Convert(pix, out dataSize);
+                    dlPage.PageDataSize = dataSize;
                 }
             }
         }
@@ -164,10 +164,10 @@ namespace Elm
                     // a full path. As we refer the item,
                     // we need to re-direct the file to live and converted filename
                     string filePath = fileRef.FileName;
-                    string finName = (string)_itemMap.Find(filePath);
-                    if (finName != null)
+                    string newName = (string)_itemMap.Find(filePath);
+                    if (newName != null)
                     {
-                        fileRef.FileName = outDir + finName;
+                        fileRef.FileName = outDir + newName;
                     }
                     n++;
                 }
