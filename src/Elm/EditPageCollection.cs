@@ -48,12 +48,12 @@ namespace Elm
         {
             // Read before the base removal, since the index no longer refers to this page
             // afterwards.
-            Page m = this.Items[index];
+            Page page = this.Items[index];
             base.RemoveItem(index);
             // The data store page and the album's copy are removed by the same index, so all three
             // lists must share page order.
             CurrentAlbum.DeletePage(index);
-            _albums.Pick.Remove(m);
+            _albums.Pick.Remove(page);
 
             // Removing index 0 or 1 both select the first page; removing the only page leaves the
             // pick null.
@@ -159,18 +159,18 @@ namespace Elm
         /// </summary>
         public void ReorderPages(int startPage, int newIndex, int numPages)
         {
-            List<Page> tmp = new List<Page>();
+            List<Page> movedPages = new List<Page>();
             for (int i = 0; i < numPages; i++)
             {
-                tmp.Add(this.Items[i + startPage]);
+                movedPages.Add(this.Items[i + startPage]);
             }
 
             // Works on Items directly, so InsertItem and RemoveItem, and with them the store, are
             // not touched; the album copy is moved alike.
             for (int i = 0; i < numPages; i++)
             {
-                this.Items.Remove(tmp[i]);
-                _albums.Pick.Remove(tmp[i]);
+                this.Items.Remove(movedPages[i]);
+                _albums.Pick.Remove(movedPages[i]);
             }
             // An index past the end after removal turns into an append.
             if (this.Items.Count < newIndex)
@@ -179,8 +179,8 @@ namespace Elm
             }
             for (int i = 0; i < numPages; i++)
             {
-                this.Items.Insert(newIndex + i, tmp[i]);
-                _albums.Pick.InsertItem(newIndex + i, tmp[i]);
+                this.Items.Insert(newIndex + i, movedPages[i]);
+                _albums.Pick.InsertItem(newIndex + i, movedPages[i]);
             }
             ReorderDBPages();
             this.Pick = this.Items[newIndex];
@@ -195,11 +195,11 @@ namespace Elm
             int idx = 0;
             foreach (Page page in this.Items)
             {
-                DLAlbumPage tmp = page.DLPage;
+                DLAlbumPage dlPage = page.DLPage;
                 // Page numbers are rewritten from 0 in list order for all pages, not just the
                 // moved ones.
-                tmp.PageNumber = idx++;
-                dlAlbumPages.Add(tmp);
+                dlPage.PageNumber = idx++;
+                dlAlbumPages.Add(dlPage);
             }
             CurrentAlbum.UpdatePageOrder(dlAlbumPages);
 
@@ -208,18 +208,18 @@ namespace Elm
         /// <summary>
         /// Copys a page ot the Copy Page Placeholder
         /// </summary>
-        /// <param name="PageIndex"></param>
-        public void CopyCurrentPage(int PageIndex)
+        /// <param name="pageIndex"></param>
+        public void CopyCurrentPage(int pageIndex)
         {
             Page page;
             // An out of range index copies the picked page, which has to be non-null.
-            if (PageIndex < 0 || PageIndex >= this.Count)
+            if (pageIndex < 0 || pageIndex >= this.Count)
             {
                 page = this.Pick.Clone();
             }
             else
             {
-                page = this[PageIndex];
+                page = this[pageIndex];
             }
             // Stored as a clone so later edits to the source page don't change the clipboard.
             _copyPage = page.Clone();
@@ -307,8 +307,8 @@ namespace Elm
             dlPage.PageData = SBPixConverter.Convert(newPage.Picture, out dataSize);
             dlPage.PageDataSize = dataSize;
 
-            Piccolo.PicThumbMaker mk1 = new Piccolo.PicThumbMaker();
-            Image img = mk1.MakeThumbnail(newPage.Picture);
+            Piccolo.PicThumbMaker thumbMaker = new Piccolo.PicThumbMaker();
+            Image img = thumbMaker.MakeThumbnail(newPage.Picture);
             int thumbSize;
             dlPage.ThumbData = Serialize.Convert(img, out thumbSize);
             dlPage.ThumbDataSize = thumbSize;
@@ -425,8 +425,8 @@ namespace Elm
                 dlPage.PageDataSize = dataSize;
                 dlPage.PageDataDirty = true;
 
-                Piccolo.PicThumbMaker mk1 = new Piccolo.PicThumbMaker();
-                Image img = mk1.MakeThumbnail(page.Picture);
+                Piccolo.PicThumbMaker thumbMaker = new Piccolo.PicThumbMaker();
+                Image img = thumbMaker.MakeThumbnail(page.Picture);
                 int thumbSize;
                 dlPage.ThumbData = Serialize.Convert(img, out thumbSize);
                 dlPage.ThumbDataSize = thumbSize;
