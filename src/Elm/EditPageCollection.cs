@@ -129,8 +129,7 @@ namespace Elm
             // The album is saved once even when both the cover and the current page changed.
             if (coverChanged || pageChanged)
             {
-                DLAlbum dlAlbum = CurrentAlbum;
-                dlAlbum.Save();
+                CurrentAlbum.Save();
             }
             et.LogTime("Save Current time");
         }
@@ -287,9 +286,8 @@ namespace Elm
         /// <returns></returns>
         private SBPix CreateNewPicture(String name)
         {
-            Size s = new Size(ElementConfig.DefaultPictureWidth, ElementConfig.DefaultPictureHeight);
             SBPix pix = new SBPix(name);
-            pix.Size = s;
+            pix.Size = new Size(ElementConfig.DefaultPictureWidth, ElementConfig.DefaultPictureHeight);
 
             return pix;
         }
@@ -330,8 +328,7 @@ namespace Elm
                 DLAlbumList dbAlbums = model.Albums;
 
                 // Throws if _currentAlbumIndex does not match an album in the store.
-                DLAlbum dlAlbum = dbAlbums[_currentAlbumIndex];
-                return dlAlbum;
+                return dbAlbums[_currentAlbumIndex];
             }
         }
 
@@ -440,8 +437,7 @@ namespace Elm
         /// </summary>
         public void SetCaseCover()
         {
-            Page page = _albums.Pick.CaseCoverPage;
-            this.Pick = page;
+            this.Pick = _albums.Pick.CaseCoverPage;
         }
 
         /// <summary>
@@ -449,8 +445,7 @@ namespace Elm
         /// </summary>
         public void SetDiskCover()
         {
-            Page page = _albums.Pick.DVDCoverPage;
-            this.Pick = page;
+            this.Pick = _albums.Pick.DVDCoverPage;
         }
 
         /// <summary>
