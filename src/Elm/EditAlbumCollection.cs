@@ -57,10 +57,10 @@ namespace Elm
         protected override void RemoveItem(int index)
         {
             // Captured before removal so its Id can be used to delete the stored album.
-            SBPixAlbum name = this.Items[index];
+            SBPixAlbum album = this.Items[index];
             base.RemoveItem(index);
             ElmDataModel model = ElmDataModel.GetInstance();
-            model.DeleteAlbum(name.Id);
+            model.DeleteAlbum(album.Id);
         }
 
         /// <summary>
