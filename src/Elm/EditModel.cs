@@ -28,7 +28,7 @@ namespace Elm
         EditElementCollection _elementCollection;
         /// <summary>
         /// True while album pages are edited; false while a disc or case cover is shown, in which
-        /// case _curPage keeps the album page to return to.
+        /// case _lastAlbumPage keeps the album page to return to.
         /// </summary>
         bool _editingAlbumPage = true;
         List<Element> _elmSelectedList = new List<Element>();
@@ -40,7 +40,7 @@ namespace Elm
         int _maxNumPages = 200;
         int _maxAlbumSize = 200000000;
 
-        Page _curPage;
+        Page _lastAlbumPage;
         SBPixAlbumTrigger _albumTrigger = new SBPixAlbumTrigger();
         Size _newPictureSize;
         Element[] _copyElements;
@@ -618,9 +618,9 @@ namespace Elm
             if (_pageCollection.Pick != null)
             {
                 SBPix pic = _pageCollection.Pick.Picture;
-                SBPixAlbumRefreshArgs ara =
+                SBPixAlbumRefreshArgs refreshArgs =
                     new SBPixAlbumRefreshArgs(AlbumPages, SelectedAlbumPageIndex, SelectedAlbumPage,  pic);
-                _albumTrigger.OnRefresh(ara);
+                _albumTrigger.OnRefresh(refreshArgs);
             }
         }
 
@@ -737,7 +737,7 @@ namespace Elm
 
             if (_editingAlbumPage)
             { 
-                _curPage = SelectedAlbumPage;
+                _lastAlbumPage = SelectedAlbumPage;
                 _pageCollection.SetCaseCover();
                 _CoverMode = CoverModeType.Cover;
                 _editingAlbumPage = false;
@@ -756,7 +756,7 @@ namespace Elm
             _pageCollection.SaveChanges();
             if (_editingAlbumPage)
             {
-                _curPage = SelectedAlbumPage;
+                _lastAlbumPage = SelectedAlbumPage;
                 _pageCollection.SetDiskCover();
                 _CoverMode = CoverModeType.Disk;
                 _editingAlbumPage = false;
@@ -778,7 +778,7 @@ namespace Elm
             _pageCollection.SaveChanges();
             if (_editingAlbumPage == false)
             {
-                SelectedAlbumPage = _curPage;
+                SelectedAlbumPage = _lastAlbumPage;
                 _editingAlbumPage = true;
             }
         }
@@ -789,7 +789,7 @@ namespace Elm
         /// </summary>
         public void SetPagesBasedOnMode()
         {
-            _curPage = _pageCollection.Pick;
+            _lastAlbumPage = _pageCollection.Pick;
 
             if (_editingAlbumPage)
                 return;
