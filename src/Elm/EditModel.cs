@@ -101,8 +101,7 @@ namespace Elm
             int i = 0;
             foreach (Element elm in elms)
             {
-                Element newElm = elm.Clone();
-                ret[i++] = newElm;
+                ret[i++] = elm.Clone();
             }
             return ret;
         }
@@ -569,7 +568,7 @@ namespace Elm
         /// </summary>
         public int GetAlbumPercentFull()
         {
-            float percent = (float)SelectedAlbum.GetSize() / (float)_maxAlbumSize;
+            float percent = SelectedAlbum.GetSize() / (float)_maxAlbumSize;
             percent *= 100;
             return (int)percent;
         }
