@@ -21,10 +21,10 @@ namespace Elm
             Elm = elm;
         }
 
-        public ElmEventArgs(Elm.Draw.Element elm, PointF OldLocation)
+        public ElmEventArgs(Elm.Draw.Element elm, PointF oldLocation)
         {
             Elm = elm;
-            this.OldLocation = OldLocation;
+            this.OldLocation = oldLocation;
             // The new location is read from the element when the args are built, so the move must
             // already be applied.
             this.NewLocation = elm.LocationF;
@@ -119,11 +119,11 @@ namespace Elm
 
         public delegate void HandleDelElements(ElmEventArgs e);
         public event HandleDelElements DelElements;
-        public void OnDelElements(Elm.Draw.Element[] elm)
+        public void OnDelElements(Elm.Draw.Element[] elms)
         {
             if (DelElements != null)
             {
-                DelElements(new ElmEventArgs(elm));
+                DelElements(new ElmEventArgs(elms));
             }
         }
 
