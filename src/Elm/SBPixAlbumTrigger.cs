@@ -7,16 +7,16 @@ namespace Elm
     /// </summary>
     public class SBPixAlbumRefreshArgs
     {
-        public readonly IEnumerable<Page> Page;
+        public readonly IEnumerable<Page> Pages;
         public readonly int SelectedPageIndex;
         public readonly Page SelectedPage;
         public readonly SBPix Picture;
-        public SBPixAlbumRefreshArgs(IEnumerable<Page> Page, int SelectedPageIndex, Page SelectedPage, SBPix Picture)
+        public SBPixAlbumRefreshArgs(IEnumerable<Page> pages, int selectedPageIndex, Page selectedPage, SBPix picture)
         {
-            this.Page = Page;
-            this.SelectedPageIndex = SelectedPageIndex;
-            this.SelectedPage = SelectedPage;
-            this.Picture = Picture;
+            this.Pages = pages;
+            this.SelectedPageIndex = selectedPageIndex;
+            this.SelectedPage = selectedPage;
+            this.Picture = picture;
         }
     }
     public class SBPixAlbumTrigger
