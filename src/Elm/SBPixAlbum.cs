@@ -98,17 +98,12 @@ namespace Elm
         public byte[] GetAlbumInfoBlob()
         {
             int size; // Unused
-            byte[] dataPtr = Serialize.ToByteArray(this._albumInfo, out size);
-            return dataPtr;
+            return Serialize.ToByteArray(this._albumInfo, out size);
         }
 
-        private AlbumInfo Convert(byte[] dataPtr)
+        private AlbumInfo Convert(byte[] albumInfoBlob)
         {
-            AlbumInfo albumInfo = null;
-
-            albumInfo = (AlbumInfo)Serialize.FromByteArray(dataPtr);
-
-            return albumInfo;
+            return (AlbumInfo)Serialize.FromByteArray(albumInfoBlob);
         }
 
         public int PageCount
@@ -116,8 +111,8 @@ namespace Elm
             get
             {
                 // Counts pages by copying the enumeration, so each call walks all pages.
-                List<Page> Pages = new List<Page>(this.Pix);
-                return Pages.Count;
+                List<Page> pages = new List<Page>(this.Pix);
+                return pages.Count;
             }
         }
 
