@@ -8,10 +8,10 @@ namespace Elm
     public class SBPixConverter
     {
         // Convert byte to SBPix type
-        public static SBPix Convert(byte[] dataPtr)
+        public static SBPix Convert(byte[] data)
         {
             SBPix pixData = null;
-            using (MemoryStream stream = new MemoryStream(dataPtr))
+            using (MemoryStream stream = new MemoryStream(data))
             {
                 BinaryFormatter bf = new BinaryFormatter();
                 pixData = (SBPix)bf.Deserialize(stream);
