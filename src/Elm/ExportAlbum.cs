@@ -93,10 +93,10 @@ namespace Elm
             {
                 if (_backgroundWorker.CancellationPending)
                     break;
-                SBPix pd = SBPixConverter.Convert(page.PageData);
+                SBPix pix = SBPixConverter.Convert(page.PageData);
                 // Reading the thumbnail loads it too, so the export carries it.
                 byte[] thumb = page.ThumbData;
-                ProcessAllReferenceItems(pd);
+                ProcessAllReferenceItems(pix);
             }
         }
 
