@@ -152,9 +152,7 @@ namespace Elm
             }
 
             //Calculate width and height
-            Size reSizeObj = new Size((int)(size.Width * ratioWidth), (int)(size.Height * ratioWidth));
-
-            return reSizeObj;
+            return new Size((int)(size.Width * ratioWidth), (int)(size.Height * ratioWidth));
         }
 
 
@@ -171,8 +169,7 @@ namespace Elm
                 // or an exception.
                 throw new NullReferenceException(errorMessage);
             }
-            Bitmap bitmap = new Bitmap(strm);
-            return bitmap;
+            return new Bitmap(strm);
         }
 
         #endregion
