@@ -28,7 +28,7 @@ namespace Elm
         EditElementCollection _elementCollection;
         /// <summary>
         /// True while album pages are edited; false while a disc or case cover is shown, in which
-        /// case _curPage keeps the album page to return to.
+        /// case _lastAlbumPage keeps the album page to return to.
         /// </summary>
         bool _editingAlbumPage = true;
         List<Element> _elmSelectedList = new List<Element>();
@@ -40,7 +40,7 @@ namespace Elm
         int _maxNumPages = 200;
         int _maxAlbumSize = 200000000;
 
-        Page _curPage;
+        Page _lastAlbumPage;
         SBPixAlbumTrigger _albumTrigger = new SBPixAlbumTrigger();
         Size _newPictureSize;
         Element[] _copyElements;
@@ -101,8 +101,7 @@ namespace Elm
             int i = 0;
             foreach (Element elm in elms)
             {
-                Element newElm = elm.Clone();
-                ret[i++] = newElm;
+                ret[i++] = elm.Clone();
             }
             return ret;
         }
@@ -569,7 +568,7 @@ namespace Elm
         /// </summary>
         public int GetAlbumPercentFull()
         {
-            float percent = (float)SelectedAlbum.GetSize() / (float)_maxAlbumSize;
+            float percent = SelectedAlbum.GetSize() / (float)_maxAlbumSize;
             percent *= 100;
             return (int)percent;
         }
@@ -618,9 +617,9 @@ namespace Elm
             if (_pageCollection.Pick != null)
             {
                 SBPix pic = _pageCollection.Pick.Picture;
-                SBPixAlbumRefreshArgs ara =
+                SBPixAlbumRefreshArgs refreshArgs =
                     new SBPixAlbumRefreshArgs(AlbumPages, SelectedAlbumPageIndex, SelectedAlbumPage,  pic);
-                _albumTrigger.OnRefresh(ara);
+                _albumTrigger.OnRefresh(refreshArgs);
             }
         }
 
@@ -737,7 +736,7 @@ namespace Elm
 
             if (_editingAlbumPage)
             { 
-                _curPage = SelectedAlbumPage;
+                _lastAlbumPage = SelectedAlbumPage;
                 _pageCollection.SetCaseCover();
                 _CoverMode = CoverModeType.Cover;
                 _editingAlbumPage = false;
@@ -756,7 +755,7 @@ namespace Elm
             _pageCollection.SaveChanges();
             if (_editingAlbumPage)
             {
-                _curPage = SelectedAlbumPage;
+                _lastAlbumPage = SelectedAlbumPage;
                 _pageCollection.SetDiskCover();
                 _CoverMode = CoverModeType.Disk;
                 _editingAlbumPage = false;
@@ -778,7 +777,7 @@ namespace Elm
             _pageCollection.SaveChanges();
             if (_editingAlbumPage == false)
             {
-                SelectedAlbumPage = _curPage;
+                SelectedAlbumPage = _lastAlbumPage;
                 _editingAlbumPage = true;
             }
         }
@@ -789,7 +788,7 @@ namespace Elm
         /// </summary>
         public void SetPagesBasedOnMode()
         {
-            _curPage = _pageCollection.Pick;
+            _lastAlbumPage = _pageCollection.Pick;
 
             if (_editingAlbumPage)
                 return;
