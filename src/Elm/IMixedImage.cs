@@ -2,7 +2,6 @@ using System.Drawing;
 
 namespace Elm
 {
-	// 3.8
 	public interface IMixedImage
 	{
 		/// <summary>
