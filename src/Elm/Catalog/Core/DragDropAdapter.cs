@@ -22,7 +22,7 @@ namespace Elm.Catalog.Core
 		{
 			_control = control;
 			_control.MouseUp += new MouseEventHandler(OnMouseUp);
-			_control.MouseMove += new MouseEventHandler(ListViewCatalogControl_MouseMove);	
+			_control.MouseMove += new MouseEventHandler(OnMouseMove);	
 		}
 
 		protected bool Source
@@ -98,7 +98,7 @@ namespace Elm.Catalog.Core
 			_dragging = false;
 			_checkForDragging = false;
 		}
-		protected void ListViewCatalogControl_MouseMove(object sender, MouseEventArgs e)
+		protected void OnMouseMove(object sender, MouseEventArgs e)
 		{			
 			if (!_dragging && _checkForDragging)
 			{
@@ -159,7 +159,7 @@ namespace Elm.Catalog.Core
 		/// </summary>
 		protected bool GetBaseDataPresent(IDataObject data, System.Type baseType)
 		{
-			bool send = false;
+			bool present = false;
 			string[] formats = data.GetFormats(false);
 			// special case for interfaces
 			if (baseType.IsInterface)
@@ -170,7 +170,7 @@ namespace Elm.Catalog.Core
 					// its FullName.
 					if (TypeX.ImplementsInterface(formats[i], baseType.Name))
 					{
-						send = true;
+						present = true;
 						break;
 					}
 				}
@@ -182,13 +182,13 @@ namespace Elm.Catalog.Core
 				{
 					if (TypeX.IsBaseType(formats[i], baseType.ToString()))
 					{
-						send = true;
+						present = true;
 						break;
 					}
 				}
 			}
 
-			return send;
+			return present;
 		}
 		/// <summary>
 		/// Returns the data of the first matching format, or null when none matches.
