@@ -95,7 +95,6 @@ namespace Elm.Catalog.Core
             base.OnDragDrop(sender, e);
             if (_dropHandler != null && Dragging == false)
             {
-                String s1 = e.Data.GetType().ToString();
                 U data =(U)GetBaseData(e.Data, typeof(U));
                 if (data != null)
                 {
