@@ -115,10 +115,7 @@ namespace Elm.Catalog.Core
         {
             get
             {
-             
-                Catalog<IElm> cat;
-               cat = this.SelectedCatalogIndex == -1 ? null : this._list[this.SelectedCatalogIndex];
-                return cat ;
+                return this.SelectedCatalogIndex == -1 ? null : this._list[this.SelectedCatalogIndex];
             }
         }
         public string Title
