@@ -17,7 +17,7 @@ namespace Elm.Catalog.Core
             // Add a new image list
             _listView.LargeImageList = new ImageList();
             _listView.LargeImageList.ColorDepth = ColorDepth.Depth24Bit;
-            _listView.LargeImageList.ImageSize = new Size(100, 100);
+            _listView.LargeImageList.ImageSize = ElementConfig.DefaultThumbSize;
 
             _listView.MultiSelect = false;
 
@@ -63,13 +63,13 @@ namespace Elm.Catalog.Core
 
         private ICatalogItem<T> GetSelectedItem()
         {
-            ICatalogItem<T> r = null;
-            ListView.SelectedListViewItemCollection sc = _listView.SelectedItems;
-            if (sc.Count > 0)
+            ICatalogItem<T> item = null;
+            ListView.SelectedListViewItemCollection selected = _listView.SelectedItems;
+            if (selected.Count > 0)
             {
-                r = sc[0].Tag as ICatalogItem<T>;
+                item = selected[0].Tag as ICatalogItem<T>;
             }
-            return r;
+            return item;
         }
 
         public void UpdateCatalog()
@@ -120,13 +120,13 @@ namespace Elm.Catalog.Core
         #region ICatalogControlAdapter Members
         public ICatalogItem<T> GetItemAt(Point p)
         {
-            ICatalogItem<T> r = null;
+            ICatalogItem<T> item = null;
             ListViewHitTestInfo hit = _listView.HitTest(p);
             if (hit.Item != null)
             {
-                r = hit.Item.Tag as ICatalogItem<T>;
+                item = hit.Item.Tag as ICatalogItem<T>;
             }
-            return r;
+            return item;
         }
 
         #endregion
