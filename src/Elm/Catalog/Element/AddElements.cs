@@ -146,17 +146,17 @@ namespace Elm.Catalog.Element
             // AddItem then records an error.
             try
             {
-                string tLocation = Path.Combine(baseLocation, itemName + " right.gif");
+                string thumbLocation = Path.Combine(baseLocation, itemName + " right.gif");
 
-                NavigateSet set1 = BuildNavSet(NavCommand.Prev, itemName, baseLocation);
-                NavigateSet set2 = BuildNavSet(NavCommand.Next, itemName, baseLocation);
+                NavigateSet prevSet = BuildNavSet(NavCommand.Prev, itemName, baseLocation);
+                NavigateSet nextSet = BuildNavSet(NavCommand.Next, itemName, baseLocation);
 
                 List<NavigateSet> list = new List<NavigateSet>();
-                list.Add(set1);
-                list.Add(set2);
+                list.Add(prevSet);
+                list.Add(nextSet);
 
                 ElmNavigate nav = new ElmNavigate(list);
-                item = BuildDLItem(nav, itemName, tLocation, "");
+                item = BuildDLItem(nav, itemName, thumbLocation, "");
             }
             catch
             {
@@ -190,9 +190,7 @@ namespace Elm.Catalog.Element
             Image tHilite = Image.FromFile(Path.Combine(baseLocation, hilite));
             Image tSelect = Image.FromFile(Path.Combine(baseLocation, select));
 
-            NavigateSet set = new NavigateSet(navCommand, tImage, tImageF, tHilite, tSelect);
-
-            return set;
+            return new NavigateSet(navCommand, tImage, tImageF, tHilite, tSelect);
         }
 
         /// <summary>
@@ -204,7 +202,7 @@ namespace Elm.Catalog.Element
         {
             DLItem item = null;
             string key;
-            item = IsDuplicate(itemName, type, out key);
+            item = FindDuplicate(itemName, type, out key);
             
             if (item == null)
             {
@@ -240,7 +238,7 @@ namespace Elm.Catalog.Element
             return item;
         }
 
-        private DLItem IsDuplicate(string itemName, string type, out string key)
+        private DLItem FindDuplicate(string itemName, string type, out string key)
         {
             DLItem item = null;
             // Type is appended to the name so that the same name with a different type gives a
