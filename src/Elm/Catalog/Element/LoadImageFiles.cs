@@ -13,7 +13,7 @@ namespace Elm.Catalog.Element {
     private Elm.Utility.StatusFrm _statusFrm;
     private string _fileFilter;
     private string _statusDescription;
-    private string _imageType="photo";
+    private string _itemType="photo";
 
     public enum LoadType {Photo, Video, Audio};
 
@@ -43,17 +43,17 @@ namespace Elm.Catalog.Element {
         _backgroundWorker.DoWork += new DoWorkEventHandler(backgroundWorker_DoWork);
 
         _statusFrm = new Elm.Utility.StatusFrm();
-        var args = new AddElements {ElmSubCategory = elmSub};
+        var elements = new AddElements {ElmSubCategory = elmSub};
 
         // The worker starts before the status form, which drives progress and cancellation and
         // returns the outcome.
-        _backgroundWorker.RunWorkerAsync(args);
+        _backgroundWorker.RunWorkerAsync(elements);
         rc = _statusFrm.PerformWork(_backgroundWorker, _statusDescription);
 
         // Errors are shown only after a successful run; a cancelled run discards them.
-        if (rc && args.Errors.Count != 0) {
+        if (rc && elements.Errors.Count != 0) {
           FrmError frmError = new FrmError();
-          frmError.Errors = args.Errors.GetErrors;
+          frmError.Errors = elements.Errors.GetErrors;
           frmError.ShowDialog();
         }
 
@@ -64,19 +64,19 @@ namespace Elm.Catalog.Element {
 
     private void ConfigureForVideoLoad() {
       _fileFilter = "Video Files (*.AVI;*.MOV; *.MP4)|*.AVI;*.MOV;*.MP4";
-      _imageType = "video";
+      _itemType = "video";
       _statusDescription = "Loading Videos ...";
     }
 
     private void ConfigureForPhotoLoad() {
       _fileFilter = "Image Files (*.BMP;*.JPG;*.GIF;*.PNG)|*.BMP;*.JPG;*.GIF;*.PNG";
-      _imageType = "photo";
+      _itemType = "photo";
       _statusDescription = "Loading Photos ...";
     }
 
     private void ConfigureForAudioLoad() {
       _fileFilter = "Audio Files (*.MP3; *.WAV)|*.MP3; *.WAV";
-      _imageType = "audio";
+      _itemType = "audio";
       _statusDescription = "Loading Audio ...";
     }
 
@@ -94,11 +94,11 @@ namespace Elm.Catalog.Element {
 
     private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e) {
       BackgroundWorker worker = sender as BackgroundWorker;
-      var args = (AddElements) e.Argument;
+      var elements = (AddElements) e.Argument;
 
       // Read from the worker thread, so openDialog must not be replaced while a load is running.
       string[] fileNames = openDialog.FileNames;
-      int numImages = fileNames.Length;
+      int numFiles = fileNames.Length;
       int i = 0;
       string itemName;
       DLItem dlItem;
@@ -108,14 +108,14 @@ namespace Elm.Catalog.Element {
         itemName = Path.GetFileName(filePath);
 
         // A null result means the file was not added; it still counts towards progress.
-        dlItem = args.AddItem(itemName, _imageType, filePath, "");
+        dlItem = elements.AddItem(itemName, _itemType, filePath, "");
         if (dlItem != null) {
-          CreateNewSubItem(args.ElmSubCategory, dlItem);
+          CreateNewSubItem(elements.ElmSubCategory, dlItem);
         }
         
         // Computed before the increment, so the last report is below 100; with 4 files it gives 0,
         // 25, 50, 75.
-        progress = (i * 100) / numImages;
+        progress = (i * 100) / numFiles;
         worker.ReportProgress(progress);
         i++;
         // Cancellation is checked only after a file finishes, so the current file is always
@@ -127,10 +127,10 @@ namespace Elm.Catalog.Element {
 
       // Nothing is saved on cancel, yet items already added to the subcategory stay there.
       if (!worker.CancellationPending) {
-        args.Save();
+        elements.Save();
       } else {
         e.Cancel = true;
       }
     }
-  } // __END_CLASS__
+  }
 }
