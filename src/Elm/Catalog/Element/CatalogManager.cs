@@ -113,9 +113,9 @@ namespace Elm.Catalog.Element
             return subCat;
         }
 
-        public void Add(ElementCatalogPanelControl lv)
+        public void Add(ElementCatalogPanelControl panel)
         {
-            _list.Add(lv);
+            _list.Add(panel);
         }
 
         public void RefreshControl(Control control)
@@ -231,9 +231,6 @@ namespace Elm.Catalog.Element
         /// controls as required
         /// </summary>
         List<ElementCatalogPanelControl> _list = new List<ElementCatalogPanelControl>();
-
-        // The catalog control
-        private Elm.Catalog.Core.ElementCatalogPanelControl lv = null;
 
         // The active control
         private Control _activeCtrl = null;
