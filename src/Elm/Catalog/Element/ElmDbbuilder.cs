@@ -32,8 +32,7 @@ namespace Elm.Catalog.Element
 
         public IElm MakeElement()
         {
-            IElm el;
-            el = ElementConvert.Convert(_dlItem.ElementData);
+            IElm el = ElementConvert.Convert(_dlItem.ElementData);
             // The serialized data is released once converted; the item reads it from the database
             // again when MakeElement runs again.
             _dlItem.ElementData = null;
