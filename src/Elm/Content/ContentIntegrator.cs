@@ -11,11 +11,10 @@ namespace Elm.Content
         public void DoContentIntegratorWork(object sender, DoWorkEventArgs e)
         {
             string[] results = e.Argument as string[];
-            BackgroundWorker helperBW = sender as BackgroundWorker;
+            BackgroundWorker worker = sender as BackgroundWorker;
 
             //call initial progress event
-            int progress = 0;
-            helperBW.ReportProgress(progress);
+            worker.ReportProgress(0);
             e.Result = results;
         }
         
