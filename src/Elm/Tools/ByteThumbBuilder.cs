@@ -23,19 +23,18 @@ namespace Elm.Tools
 
         private Image BuildBitmap(byte[] dataBytes)
         {
-            Image retBmp = null;
             // Throws if dataBytes is null; Image.FromStream throws ArgumentException when the
             // bytes are not a recognised image format. The stream stays open for the image's
             // lifetime, as GDI+ reads the image from it when it is drawn or saved.
             MemoryStream ms = new MemoryStream(dataBytes, 0, dataBytes.Length);
-            retBmp = Image.FromStream(ms, true);
+            Image image = Image.FromStream(ms, true);
 
             // Height and Width are copied from the decoded image so callers see the real pixel
             // size.
-            this.Height = retBmp.Height;
-            this.Width = retBmp.Width;
+            this.Height = image.Height;
+            this.Width = image.Width;
 
-            return retBmp;                    
+            return image;                    
         }
     }
 }
