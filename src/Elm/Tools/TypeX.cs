@@ -42,13 +42,12 @@ namespace Elm.Tools
         }
 
         /// <summary>
-        /// False when the type name does not resolve; ifName is matched by GetInterface.
+        /// False when the type name does not resolve; interfaceName is matched by GetInterface.
         /// </summary>
-        public static bool ImplementsInterface(string typeName, string ifName)
+        public static bool ImplementsInterface(string typeName, string interfaceName)
         {
             Type type = Type.GetType(typeName);
-            bool ret = type != null && type.GetInterface(ifName) != null;
-            return ret;
+            return type != null && type.GetInterface(interfaceName) != null;
         }
     }
 }
