@@ -18,22 +18,15 @@ namespace Elm.Utility
         /// </summary>
         public Size GetSize(Control parent)
         {
-
-            Size sz
-                = new Size(
+            return new Size(
                     GetWidth(parent),
                     GetHeight(parent));
-
-
-            return sz;
         }
 
 
         private int GetWidth(Control parent)
         {
-            int maxWidth = parent.DisplayRectangle.Width;
-            return maxWidth;
-
+            return parent.DisplayRectangle.Width;
         }
 
         private int GetHeight(Control parent)
