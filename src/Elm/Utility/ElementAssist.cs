@@ -45,11 +45,11 @@ namespace Elm.Utility
 
 		private Element[] DoOrder(Element[] elements)
 		{
-			Element[] butt = ParseElmButtons(elements);
-			Element[] butto = MakeOrderedArray(butt);
+			Element[] buttons = ParseElmButtons(elements);
+			Element[] orderedButtons = MakeOrderedArray(buttons);
 
-			Element[] vids = ParseDalnoLios(elements);
-			Element[] vidso = MakeOrderedArray(vids);
+			Element[] videos = ParseDalnoLios(elements);
+			Element[] orderedVideos = MakeOrderedArray(videos);
 			Element[] newEls = new Element[elements.Length];
 			
 
@@ -57,13 +57,13 @@ namespace Elm.Utility
 			// The first button, the videos, then the second button; a page with fewer buttons
 			// has only those it has, and any further buttons are dropped. Unfilled slots stay
 			// null, e.g. 2 buttons, 2 videos and 1 other item give B, V, V, B, null.
-			int first = System.Math.Min(butto.Length, 1);
-			int second = System.Math.Min(butto.Length, 2) - first;
-			System.Array.Copy(butto, 0, newEls, s, first);
+			int first = System.Math.Min(orderedButtons.Length, 1);
+			int second = System.Math.Min(orderedButtons.Length, 2) - first;
+			System.Array.Copy(orderedButtons, 0, newEls, s, first);
 			s += first;
-			System.Array.Copy(vidso, 0, newEls, s, vidso.Length);
-			s += vidso.Length;
-			System.Array.Copy(butto, first, newEls, s, second);
+			System.Array.Copy(orderedVideos, 0, newEls, s, orderedVideos.Length);
+			s += orderedVideos.Length;
+			System.Array.Copy(orderedButtons, first, newEls, s, second);
 
 			return newEls;
 		}
