@@ -13,8 +13,8 @@ namespace Elm.DotNetBar
             _menu = new ButtonItem();
             // The handler is static and taken off before it is added, so the shared DotNetBar
             // manager holds one ItemClick subscription and no menu instance.
-            this.GetDotNetBarManager().ItemClick -= new EventHandler(DnbElementMenu_ItemClick);
-            this.GetDotNetBarManager().ItemClick += new EventHandler(DnbElementMenu_ItemClick);
+            this.GetDotNetBarManager().ItemClick -= new EventHandler(DotNetBarManager_ItemClick);
+            this.GetDotNetBarManager().ItemClick += new EventHandler(DotNetBarManager_ItemClick);
         }
 
         #region IPopupMenu Members
@@ -71,7 +71,7 @@ namespace Elm.DotNetBar
         }
 
         #endregion
-        private static void DnbElementMenu_ItemClick(object sender, EventArgs e)
+        private static void DotNetBarManager_ItemClick(object sender, EventArgs e)
         {
         }
 
