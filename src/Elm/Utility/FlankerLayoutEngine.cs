@@ -81,7 +81,7 @@ namespace Elm.Utility
                     leftControlWidth = 0;
 
                 _leftControl.Size = new Size(leftControlWidth, _centerControl.Height);
-                _leftControl.Location = new Point(displayRectangle.X + _leftControl.Margin.Left, 0); ;
+                _leftControl.Location = new Point(displayRectangle.X + _leftControl.Margin.Left, 0);
             }
 
             if (_rightControl != null)
@@ -96,7 +96,7 @@ namespace Elm.Utility
                 int rightControlLeft = centerControlLeft + centerControlWidth;
 
                 _rightControl.Size = new Size(rightControlWidth, _centerControl.Height);
-                _rightControl.Location = new Point(rightControlLeft + _rightControl.Margin.Left, 0); ;
+                _rightControl.Location = new Point(rightControlLeft + _rightControl.Margin.Left, 0);
             }
         }
 
