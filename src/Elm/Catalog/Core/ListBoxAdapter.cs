@@ -56,12 +56,12 @@ namespace Elm.Catalog.Core
             throw new Exception("The method or operation is not implemented.");
         }
 
-        public void Add(ICatalogItem<T> element)
+        public void Add(ICatalogItem<T> catalogItem)
         {
             // Thumbnail is fetched before the item is listed.
-            element.GetThumb();
+            catalogItem.GetThumb();
 
-            _listBox.Items.Add(element);
+            _listBox.Items.Add(catalogItem);
         }
 
         private void UpdateCatalog()
