@@ -120,7 +120,7 @@ namespace Dvd
 		public void SetAlbum( SBPixAlbum album )
 		{
 			_album = album;
-			AlbumName = ((Pix)_album).Name;
+			AlbumName = _album.Name;
 			CoverPage = _album.CaseCoverPage;
 			CoverDisk = _album.DVDCoverPage;
 		}
@@ -158,9 +158,7 @@ namespace Dvd
 		public string GetDisplayImageFullPathName()
 		{
 			string displayImageName = "display.jpg";
-			string fullPath = Path.Combine( TempPath, displayImageName );
-
-			return fullPath;
+			return Path.Combine( TempPath, displayImageName );
 		}
 
         public void AddPageRange(IEnumerable<Page> pages)
@@ -172,11 +170,8 @@ namespace Dvd
         {
             _buildResult = new DvdBuildResult();
             DvdOrderTransaction payment = new DvdOrderTransaction(this);
-			
-			Rectangle orderForm_Bounds = ElementConfig.AppClientRectangle;
-			Form orderForm_Owner = ElementConfig.AppMainForm;
 
-            PayControlDialog.ShowOrderDvd((IOrderTransaction)payment, orderForm_Bounds, orderForm_Owner);
+            PayControlDialog.ShowOrderDvd(payment, ElementConfig.AppClientRectangle, ElementConfig.AppMainForm);
 
             return payment.Results;
         }
@@ -286,9 +281,7 @@ namespace Dvd
 
 	    string GetTransactionFileFullPathName()
         {
-		    string fullPath = Path.Combine(WorkingPath, PaymentData.SHIPPER_FILE_NAME);
-
-            return fullPath;
+            return Path.Combine(WorkingPath, PaymentData.SHIPPER_FILE_NAME);
         }
 
 		#region Progress Methods ...
@@ -389,8 +382,7 @@ namespace Dvd
 			// The archive name comes from the transaction id and invoice number. A second build
 			// for the same order uses the same path.
 			string archiveName = "EMM_" + _info.TransactionId + "-" + _info.InvoiceNumber + ".emm";
-			string fullName = Path.Combine( _outPath, archiveName );
-			return fullName;
+			return Path.Combine( _outPath, archiveName );
 		}
 
 		private DvdBuildResult LaunchProcess()
