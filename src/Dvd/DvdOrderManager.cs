@@ -271,9 +271,9 @@ namespace Dvd
             string fullname = GetTransactionFileFullPathName();
 
             // Passing false overwrites any existing shipper file rather than appending to it.
-            using (StreamWriter sr = new StreamWriter(fullname, false))
+            using (StreamWriter writer = new StreamWriter(fullname, false))
             {
-                sr.WriteLine(message);
+                writer.WriteLine(message);
             }
 
             return fullname;
