@@ -54,7 +54,7 @@ namespace Dvd
                                                 true );
         }
 
-        private void AddFileForUpload ( string fileName, string webFileName )
+        private void UploadFile ( string fileName, string webFileName )
         {
             WebUploader uploader = new WebUploader();
             uploader.Upload ( fileName, webFileName );
@@ -88,7 +88,7 @@ namespace Dvd
             // address.
             string webFileName = NetConf.Instance.UpLoadURL +
                 Path.GetFileName ( fileName );
-            AddFileForUpload ( fileName, webFileName );
+            UploadFile ( fileName, webFileName );
             System.Diagnostics.Trace.WriteLine ( "Exit DvdOrderTransaction.UpLoad" );
         }
 
