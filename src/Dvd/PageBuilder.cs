@@ -236,12 +236,12 @@ namespace Dvd
         /// </summary>
         private void AddButtons ( Page page, DvdPage dvdPage )
         {
-            ICollection<Element> nvs = ElmUtility.GetNavigable ( page.Picture.Elements );
+            ICollection<Element> navigables = ElmUtility.GetNavigable ( page.Picture.Elements );
 
-            List<Element> elements = new List<Element> ( nvs );
+            List<Element> elements = new List<Element> ( navigables );
 
-            Element[] ia = elements.ToArray();
-            Element[] ordered = ElementAssist.OrderNavigationElements ( ia );
+            Element[] unordered = elements.ToArray();
+            Element[] ordered = ElementAssist.OrderNavigationElements ( unordered );
 
             int count = ordered.Length;
 
@@ -264,11 +264,11 @@ namespace Dvd
 
         private void AddButtonsOld ( Page page, DvdPage dvdPage )
         {
-            ICollection<Element> nvs = ElmUtility.GetNavigable ( page.Picture.Elements );
+            ICollection<Element> navigables = ElmUtility.GetNavigable ( page.Picture.Elements );
 
             int order = 0;
 
-            foreach ( Element element in nvs )
+            foreach ( Element element in navigables )
             {
                 Button b = new Button();
                 b.Name = String.Format("{0}", order );
@@ -324,24 +324,24 @@ namespace Dvd
         /// </summary>
         private DalnoLio[] GetVideoElementsInOrder ( Page page )
         {
-            DalnoLio[] ev = GetVideoElements ( page );
-            int count = ev.Length;
+            DalnoLio[] videos = GetVideoElements ( page );
+            int count = videos.Length;
             DalnoLio[] reordered = new DalnoLio[count];
 
             if ( count > 0 )
             {
-                PointF[] fa = new PointF[count];
+                PointF[] locations = new PointF[count];
 
                 for ( int index = 0; index < count; index++ )
                 {
-                    fa[index] = ev[index].LocationF;
+                    locations[index] = videos[index].LocationF;
                 }
 
-                int[] order = PointOrder.Order ( fa );
+                int[] order = PointOrder.Order ( locations );
 
                 for ( int index = 0; index < count; index++ )
                 {
-                    reordered[index] = ev[order[index]];
+                    reordered[index] = videos[order[index]];
                 }
             }
 
@@ -465,10 +465,10 @@ namespace Dvd
         {
             // Only the first audio element on the page is used; any others are ignored. A page
             // with no audio gets no Audio attribute.
-            ElmAudio earry = GetAudio ( page.Picture );
-        	if ( earry != null )
+            ElmAudio audio = GetAudio ( page.Picture );
+        	if ( audio != null )
             {
-                string sourceName = earry.FileLocation;
+                string sourceName = audio.FileLocation;
                 // The target keeps the source file name, so two pages that use the same audio file
                 // write to the same target.
                 string targetName = Path.GetFileName ( sourceName );
