@@ -193,8 +193,7 @@ namespace Dvd
         private void SaveImageAndDispose ( Image image, string fileName )
         {
             string full = Path.ChangeExtension ( fileName, ".jpg" );
-            int quality = DvdBatchConstants.JpegQuality;
-            ImageUtil.SaveJPGWithCompressionSetting ( image, full, quality );
+            ImageUtil.SaveJPGWithCompressionSetting ( image, full, DvdBatchConstants.JpegQuality );
             image.Dispose ();
         }
 
@@ -364,9 +363,7 @@ namespace Dvd
 
             // An empty page gives an empty array and never null, so callers can loop over the
             // result without checking.
-            DalnoLio[] result = (DalnoLio[]) videos.ToArray( typeof( DalnoLio ) );
-
-            return result;
+            return (DalnoLio[]) videos.ToArray( typeof( DalnoLio ) );
         }
 
 
@@ -480,8 +477,7 @@ namespace Dvd
 
         private string GetAudioTargetName ( string audioSourceFullPathName )
         {
-            string result = Path.GetFileName ( audioSourceFullPathName );
-            return result;
+            return Path.GetFileName ( audioSourceFullPathName );
         }
 
         private void SaveBatchXml ( )
@@ -587,30 +583,22 @@ namespace Dvd
 
         private Image MakeImage ()
         {
-            Image b = Canvas.Camera.ToImage(
+            return Canvas.Camera.ToImage(
                 ElementConfig.BorderedPictureWidth,
                 ElementConfig.BorderedPictureHeight, null );
-
-            return b;
         }
 
         private Image MakeCoverImage ( )
         {
-            Size size = ElementConfig.DefaultCoverSize;
-            Image b = Canvas.Camera.ToImage ( ElementConfig.DefaultCoverSize.Width, 
+            return Canvas.Camera.ToImage ( ElementConfig.DefaultCoverSize.Width, 
                 ElementConfig.DefaultCoverSize.Height, null );
-
-            return b;
         }
 
         private Image MakeDiskImage ( )
         {
-            Size size = ElementConfig.DefaultDiskSize;
-            Image b = Canvas.Camera.ToImage(
+            return Canvas.Camera.ToImage(
                 ElementConfig.DefaultDiskSize.Width,
                 ElementConfig.DefaultDiskSize.Height, null );
-
-            return b;
         }
 
         /// <summary>
@@ -644,11 +632,7 @@ namespace Dvd
             dvdPageBuilder._factory.NavigateLayer = NavigateLayer.Normal;
             dvdPageBuilder._factory.Load ( page.Picture );
 
-            Image image;
-
-            image = dvdPageBuilder.MakeCoverImage ( );
-
-            return image;
+            return dvdPageBuilder.MakeCoverImage ( );
         }
 
         /// <summary>
