@@ -60,9 +60,9 @@ namespace Dvd
             // Padding is a tenth of the page width and is used on both axes, so a 1100-wide page
             // gets 110 taken from every side, leaving 880 across.
             int paddingX = Bounds.Width / 10;
-            Rectangle gap = Bounds;
-            gap.Inflate( -paddingX, -paddingX );
-            r.AvailableBoundry = gap;
+            Rectangle available = Bounds;
+            available.Inflate( -paddingX, -paddingX );
+            r.AvailableBoundry = available;
             Rectangle finalBounds = r.NewBoundry;
 
             return finalBounds;
