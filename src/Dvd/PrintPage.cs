@@ -63,9 +63,7 @@ namespace Dvd
             Rectangle available = Bounds;
             available.Inflate( -paddingX, -paddingX );
             r.AvailableBoundry = available;
-            Rectangle finalBounds = r.NewBoundry;
-
-            return finalBounds;
+            return r.NewBoundry;
         }
 
                 public void SetPage(Page page)
@@ -85,9 +83,7 @@ namespace Dvd
 
             // The camera's current view is what becomes the image, so the output is whatever the
             // factory just loaded.
-            Image image = ((PNode)_canvas.Camera).ToImage();
-
-            return image;
+            return _canvas.Camera.ToImage();
         }
     }
 }
