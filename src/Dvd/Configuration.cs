@@ -74,9 +74,9 @@ namespace Dvd
 		/// </summary>
 		public Button Remove( int index )
 		{
-			Button _Buttons = this.ButtonCollection[index];
-			this.ButtonCollection.Remove( _Buttons );
-			return _Buttons;
+			Button button = this.ButtonCollection[index];
+			this.ButtonCollection.Remove( button );
+			return button;
 		}
 
 		/// <summary>
@@ -312,9 +312,9 @@ namespace Dvd
 		/// </summary>
 		public Video Remove( int index )
 		{
-			Video _Vidoes = this.VideoCollection[index];
-			this.VideoCollection.Remove( _Vidoes );
-			return _Vidoes;
+			Video video = this.VideoCollection[index];
+			this.VideoCollection.Remove( video );
+			return video;
 		}
 
 		public void Remove( object obj )

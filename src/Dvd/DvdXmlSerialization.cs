@@ -241,9 +241,9 @@ namespace Dvd
 	        /// </summary>
 	        public global::Dvd.DvdPage Remove(int index)
 	        {
-	            global::Dvd.DvdPage tempObj = this.DvdPageCollection[index];
-	            this.DvdPageCollection.Remove(tempObj);
-	            return tempObj;
+	            global::Dvd.DvdPage page = this.DvdPageCollection[index];
+	            this.DvdPageCollection.Remove(page);
+	            return page;
 	        }
 	        
 	        public void Remove(object obj)
