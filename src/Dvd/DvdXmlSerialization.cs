@@ -21,7 +21,7 @@ namespace Dvd
 	        
 	        public Button Add(Button obj)
 	        {
-	            base.Add(((object)(obj)));
+	            base.Add(obj);
 	            return obj;
 	        }
 	        
@@ -32,12 +32,12 @@ namespace Dvd
 	        
 	        public void Insert(int index, Button obj)
 	        {
-	            base.Insert(index, ((object)(obj)));
+	            base.Insert(index, obj);
 	        }
 	        
 	        public void Remove(Button obj)
 	        {
-	            base.Remove(((object)(obj)));
+	            base.Remove(obj);
 	        }
 	        
 	        
@@ -65,7 +65,7 @@ namespace Dvd
 	        
 	        public Video Add(Video obj)
 	        {
-	            base.Add(((object)(obj)));
+	            base.Add(obj);
 	            return obj;
 	        }
 	        
@@ -76,12 +76,12 @@ namespace Dvd
 	        
 	        public void Insert(int index, Video obj)
 	        {
-	            base.Insert(index, ((object)(obj)));
+	            base.Insert(index, obj);
 	        }
 	        
 	        public void Remove(Video obj)
 	        {
-	            base.Remove(((object)(obj)));
+	            base.Remove(obj);
 	        }
 	        
 	        
@@ -109,7 +109,7 @@ namespace Dvd
 	        
 	        public DvdPage Add(DvdPage obj)
 	        {
-	            base.Add(((object)(obj)));
+	            base.Add(obj);
 	            return obj;
 	        }
 	        
@@ -120,12 +120,12 @@ namespace Dvd
 	        
 	        public void Insert(int index, DvdPage obj)
 	        {
-	            base.Insert(index, ((object)(obj)));
+	            base.Insert(index, obj);
 	        }
 	        
 	        public void Remove(DvdPage obj)
 	        {
-	            base.Remove(((object)(obj)));
+	            base.Remove(obj);
 	        }
 	        
 	        
@@ -248,7 +248,7 @@ namespace Dvd
 	        
 	        public void Remove(object obj)
 	        {
-	            ((System.Collections.ArrayList)this.DvdPageCollection).Remove(obj);
+	            this.DvdPageCollection.Remove(obj);
 	        }
 	        
 	        [System.Xml.Serialization.XmlIgnoreAttribute()]
