@@ -80,12 +80,11 @@ namespace Dvd
 		}
 
 		/// <summary>
-		/// The cast assumes ButtonCollection derives from ArrayList; an object not in the list is
-		/// ignored rather than raising an error.
+		/// An object not in the list is ignored rather than raising an error.
 		/// </summary>
 		public void Remove( object obj )
 		{
-			((System.Collections.ArrayList)this.ButtonCollection).Remove( obj );
+			this.ButtonCollection.Remove( obj );
 		}
 
 
@@ -319,7 +318,7 @@ namespace Dvd
 
 		public void Remove( object obj )
 		{
-			((System.Collections.ArrayList)this.VideoCollection).Remove( obj );
+			this.VideoCollection.Remove( obj );
 		}
 
 
