@@ -426,7 +426,6 @@ namespace Dvd
 		{
 			BackgroundWorker worker = sender as BackgroundWorker;
 			Worker = worker;
-			DvdOrderManager orderManager = e.Argument as DvdOrderManager;
 
 			// progress
 			int progress = START_PAGE_PROGRESS;
