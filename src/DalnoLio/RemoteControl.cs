@@ -122,7 +122,7 @@ namespace DalnoLio
 		/// <summary>
 		/// Event-Handler für Pfeil-Buttons
 		/// </summary>
-		private void btnNewRight_MouseDown(object sender, MouseEventArgs e)
+		private void btn_MouseDown(object sender, MouseEventArgs e)
 		{
 			Button btn = sender as Button;
 			// The thicker border shows that the button is pressed, until MouseUp sets it back to
@@ -133,7 +133,7 @@ namespace DalnoLio
 		/// <summary>
 		/// Event-Handler für Pfeil-Buttons
 		/// </summary>
-		private void btnNewRight_MouseUp(object sender, MouseEventArgs e)
+		private void btn_MouseUp(object sender, MouseEventArgs e)
 		{
 			Button btn = sender as Button;
 			btn.FlatAppearance.BorderSize = 0;
@@ -181,8 +181,8 @@ namespace DalnoLio
 			foreach (Button btn in _map.Controls)
 			{
 				btn.Click += new EventHandler(btn_Click);
-				btn.MouseDown += new MouseEventHandler(btnNewRight_MouseDown);
-				btn.MouseUp += new MouseEventHandler(btnNewRight_MouseUp);
+				btn.MouseDown += new MouseEventHandler(btn_MouseDown);
+				btn.MouseUp += new MouseEventHandler(btn_MouseUp);
 			}
 		}
 
