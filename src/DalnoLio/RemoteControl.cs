@@ -146,7 +146,7 @@ namespace DalnoLio
 		{
 			// Polygone
 
-			imageMap1.Image = imageList1.Images[0];
+			imageMap1.Image = imageList1.Images[ImageDefault];
 			// Region keys must match the keys in _imageMap and _controlActionMap exactly.
 			// Coordinates are in pixels of the 150×150 imageMap1.
 			imageMap1.AddPolygon("Up", new Point(50, 38), new Point(64, 00), new Point(100, 38));
@@ -210,7 +210,7 @@ namespace DalnoLio
 		{
 			// Index 0 is the default wheel image, restored whenever the mouse is released over a
 			// region.
-			imageMap1.Image = imageList1.Images[0];
+			imageMap1.Image = imageList1.Images[ImageDefault];
 		}
 	}
 }
