@@ -132,10 +132,10 @@ namespace DalnoLio
 		/// <returns>Bitmap. This bitmap will be deleted by owner</returns>
 		public static Bitmap MakeStillImage(string fileName)
 		{
-			Bitmap bitmap = MakeStillImageOne(fileName);
+			Bitmap bitmap = MakeStillImageWithAviReader(fileName);
 			// The second method runs only when the first returns null, which it does on any
 			// exception from AVIReader.
-			if(bitmap==null) bitmap = MakeStillImageTwo(fileName);
+			if(bitmap==null) bitmap = MakeStillImageWithMediaDet(fileName);
 			return bitmap;
 		}
         /// <summary>
@@ -143,7 +143,7 @@ namespace DalnoLio
         /// </summary>
         /// <param name="fileName">Full path to file</param>
         /// <returns>Bitmap. This bitmap will be deleted by owner</returns>
-        public static Bitmap MakeStillImageOne(string fileName)
+        public static Bitmap MakeStillImageWithAviReader(string fileName)
         {
             try
             {
@@ -159,7 +159,7 @@ namespace DalnoLio
 		/// </summary>
 		/// <param name="fileName">Full path to file</param>
 		/// <returns>Bitmap. This bitmap will be deleted by owner</returns>
-        public static Bitmap MakeStillImageTwo(string fileName)
+        public static Bitmap MakeStillImageWithMediaDet(string fileName)
 		{
             Bitmap bitmap = null;
             
