@@ -243,10 +243,10 @@ namespace DalnoLio
 			for(int i=0 ; i<errCount ; i++)
 			{
 				WMPLib.IWMPErrorItem errItem = axMediaPlayer.Error[i];
-				string res = errItem.errorCode + " " + errItem.customUrl
+				string errorText = errItem.errorCode + " " + errItem.customUrl
 					+ " " + errItem.errorContext + " " + errItem.errorDescription
 					+ " " + errItem.remedy + " ";
-				MessageBox.Show(res);
+				MessageBox.Show(errorText);
 			}
 
 			axMediaPlayer.Ctlcontrols.stop();
@@ -254,9 +254,9 @@ namespace DalnoLio
 			{
 				PositionChangedEventArgs args = new PositionChangedEventArgs(0.0, 0.0, PositionChangedEventArgs.State.Error);
 				WMPLib.IWMPMedia media = e.pMediaObject as WMPLib.IWMPMedia;
-				string atribname = "attrib name=" + media.getAttributeName(0) + " ";
-				atribname += media.getItemInfo(media.getAttributeName(0));
-				args.Message = atribname;
+				string attributeInfo = "attrib name=" + media.getAttributeName(0) + " ";
+				attributeInfo += media.getItemInfo(media.getAttributeName(0));
+				args.Message = attributeInfo;
 				axMediaPlayer.Ctlcontrols.stop();
 				StateChange(this, args);
 			}
