@@ -264,14 +264,14 @@ namespace DalnoLio
 		/// <param name="outfile"></param>
 		public void CreateStillImage(string fileName,string outfile)
 		{
-			Bitmap tmpBitmap=null;
+			Bitmap still=null;
 			if (this.InvokeRequired)
 			{
 				// Off the UI thread the request is queued with BeginInvoke and this returns at
 				// once, so the output file appears later.
 				SetCreateStillImage del = new SetCreateStillImage(CreateStillImage);
-				object[] sender=new object[]{fileName,outfile};
-				this.BeginInvoke(del,sender);
+				object[] args=new object[]{fileName,outfile};
+				this.BeginInvoke(del,args);
 				return;
 			}
 
@@ -282,11 +282,11 @@ namespace DalnoLio
 	 
 			// When no still is produced, no file is written and the caller's polling times out
 			// with null.
-			tmpBitmap=_qtVideo.MakeStillImage(fileName);
-			if (tmpBitmap!=null)
+			still=_qtVideo.MakeStillImage(fileName);
+			if (still!=null)
 			{
-				tmpBitmap.Save(outfile); 
-				tmpBitmap.Dispose();
+				still.Save(outfile); 
+				still.Dispose();
 			}
 		}
 
@@ -470,9 +470,9 @@ namespace DalnoLio
 			{
 				case (int) QTOLibrary.QTEventIDsEnum.qtEventRateWillChange:
 					// A movie rate of 0 means playback stopped. Any other rate counts as a start.
-					string state = (e.eventObject.GetParam ( QTOLibrary.QTEventObjectParametersEnum.qtEventParamMovieRate)).ToString() ;
-					int stateInt = int.Parse(state);
-					if ( stateInt == 0)
+					string rateText = (e.eventObject.GetParam ( QTOLibrary.QTEventObjectParametersEnum.qtEventParamMovieRate)).ToString() ;
+					int rate = int.Parse(rateText);
+					if ( rate == 0)
 					{ 
 						OnVideoStop();
 					} 
