@@ -70,8 +70,7 @@ namespace DalnoLio {
 		}
 		private Bitmap QtMakeStillImage(string fileName) {
 			try {
-				Bitmap bitmap = QtVideoPlayback.MakeStillImage(fileName);
-				return bitmap;
+				return QtVideoPlayback.MakeStillImage(fileName);
 			} catch {
 				return null;
 			}
@@ -102,8 +101,7 @@ namespace DalnoLio {
 			return b;
 		}	   
 		public string GetVideoInfoAsString() {
-			string s = _qtVideo.QuickTimeInstallInfo();
-			return s;
+			return _qtVideo.QuickTimeInstallInfo();
 		}
 	}
 }
