@@ -112,8 +112,8 @@ namespace BraneDor.Tests
 				config.Commander.Execute("AddNewElement", audio);
 
 				// The canvases hand their players to VideoUtil when they start.
-				Assert.NotNull(VideoUtil.GetInstance().MsVideo);
-				Assert.NotNull(VideoUtil.GetInstance().QtVideo);
+				Assert.NotNull(VideoUtil.GetInstance().MsPlayback);
+				Assert.NotNull(VideoUtil.GetInstance().QtPlayback);
 				VideoPlayback player = TestEnv.Find<VideoPlayback>(canvas);
 				List<PositionChangedEventArgs.State> states = new List<PositionChangedEventArgs.State>();
 				player.StateChange += (s, e) => states.Add(((PositionChangedEventArgs)e).CurrentState);

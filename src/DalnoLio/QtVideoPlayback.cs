@@ -166,7 +166,7 @@ namespace DalnoLio
 			{ 
 				// Uses the shared instance from VideoUtil rather than this control. Any failure
 				// returns null.
-				QtVideoPlayback control = VideoUtil.GetInstance().QtVideo;
+				QtVideoPlayback control = VideoUtil.GetInstance().QtPlayback;
 				if ( control.Detector.Detected )
 				{
 					return control.GetStillImage(fileName);

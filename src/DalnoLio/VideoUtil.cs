@@ -6,8 +6,8 @@ using System.Diagnostics;
 namespace DalnoLio {
 	public class VideoUtil {
 		private static VideoUtil _instance;
-		private QtVideoPlayback _qtVideo;
-		private VideoPlayback _msVideo;
+		private QtVideoPlayback _qtPlayback;
+		private VideoPlayback _msPlayback;
 		private object _thisLock = new object();
 		private VideoUtil() {}
 		public static VideoUtil GetInstance() {
@@ -16,20 +16,20 @@ namespace DalnoLio {
 			}
 			return _instance;
 		}
-		public QtVideoPlayback QtVideo {
+		public QtVideoPlayback QtPlayback {
 			get {
-				return _qtVideo;
+				return _qtPlayback;
 			}
 			set {
-				_qtVideo = value;
+				_qtPlayback = value;
 			}
 		}
-		public VideoPlayback MsVideo {
+		public VideoPlayback MsPlayback {
 			get {
-				return _msVideo;
+				return _msPlayback;
 			}
 			set {
-				_msVideo = value;
+				_msPlayback = value;
 			}
 		}
 		/// <summary>
@@ -55,7 +55,7 @@ namespace DalnoLio {
 		}
 		private bool IsQt(string fileName) {
 			try {
-				return QtVideo != null && QtVideo.CanPlay(fileName);
+				return QtPlayback != null && QtPlayback.CanPlay(fileName);
 			} catch {
 				return false;
 			}
@@ -101,7 +101,7 @@ namespace DalnoLio {
 			return b;
 		}	   
 		public string GetVideoInfoAsString() {
-			return _qtVideo.QuickTimeInstallInfo();
+			return _qtPlayback.QuickTimeInstallInfo();
 		}
 	}
 }

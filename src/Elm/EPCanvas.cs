@@ -663,8 +663,8 @@ namespace Elm
 		public void InitializeVideoUtil()
 		{
 			// This publishes both player controls to the shared VideoUtil instance.
-			VideoUtil.GetInstance().MsVideo = msVideoPlayback;
-			VideoUtil.GetInstance().QtVideo = qtVideoPlayback;
+			VideoUtil.GetInstance().MsPlayback = msVideoPlayback;
+			VideoUtil.GetInstance().QtPlayback = qtVideoPlayback;
 		}
 
 		#region Coordinate ( and size) conversion utilities
