@@ -122,7 +122,7 @@ namespace DalnoLio
 		/// <summary>
 		/// Event-Handler für Pfeil-Buttons
 		/// </summary>
-		private void btnNewRight_MouseDown(object sender, MouseEventArgs e)
+		private void btn_MouseDown(object sender, MouseEventArgs e)
 		{
 			Button btn = sender as Button;
 			// The thicker border shows that the button is pressed, until MouseUp sets it back to
@@ -133,7 +133,7 @@ namespace DalnoLio
 		/// <summary>
 		/// Event-Handler für Pfeil-Buttons
 		/// </summary>
-		private void btnNewRight_MouseUp(object sender, MouseEventArgs e)
+		private void btn_MouseUp(object sender, MouseEventArgs e)
 		{
 			Button btn = sender as Button;
 			btn.FlatAppearance.BorderSize = 0;
@@ -146,7 +146,7 @@ namespace DalnoLio
 		{
 			// Polygone
 
-			imageMap1.Image = imageList1.Images[0];
+			imageMap1.Image = imageList1.Images[ImageDefault];
 			// Region keys must match the keys in _imageMap and _controlActionMap exactly.
 			// Coordinates are in pixels of the 150×150 imageMap1.
 			imageMap1.AddPolygon("Up", new Point(50, 38), new Point(64, 00), new Point(100, 38));
@@ -181,8 +181,8 @@ namespace DalnoLio
 			foreach (Button btn in _map.Controls)
 			{
 				btn.Click += new EventHandler(btn_Click);
-				btn.MouseDown += new MouseEventHandler(btnNewRight_MouseDown);
-				btn.MouseUp += new MouseEventHandler(btnNewRight_MouseUp);
+				btn.MouseDown += new MouseEventHandler(btn_MouseDown);
+				btn.MouseUp += new MouseEventHandler(btn_MouseUp);
 			}
 		}
 
@@ -210,7 +210,7 @@ namespace DalnoLio
 		{
 			// Index 0 is the default wheel image, restored whenever the mouse is released over a
 			// region.
-			imageMap1.Image = imageList1.Images[0];
+			imageMap1.Image = imageList1.Images[ImageDefault];
 		}
 	}
 }

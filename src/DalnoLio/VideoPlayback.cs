@@ -132,10 +132,10 @@ namespace DalnoLio
 		/// <returns>Bitmap. This bitmap will be deleted by owner</returns>
 		public static Bitmap MakeStillImage(string fileName)
 		{
-			Bitmap bitmap = MakeStillImageOne(fileName);
+			Bitmap bitmap = MakeStillImageWithAviReader(fileName);
 			// The second method runs only when the first returns null, which it does on any
 			// exception from AVIReader.
-			if(bitmap==null) bitmap = MakeStillImageTwo(fileName);
+			if(bitmap==null) bitmap = MakeStillImageWithMediaDet(fileName);
 			return bitmap;
 		}
         /// <summary>
@@ -143,7 +143,7 @@ namespace DalnoLio
         /// </summary>
         /// <param name="fileName">Full path to file</param>
         /// <returns>Bitmap. This bitmap will be deleted by owner</returns>
-        public static Bitmap MakeStillImageOne(string fileName)
+        public static Bitmap MakeStillImageWithAviReader(string fileName)
         {
             try
             {
@@ -159,7 +159,7 @@ namespace DalnoLio
 		/// </summary>
 		/// <param name="fileName">Full path to file</param>
 		/// <returns>Bitmap. This bitmap will be deleted by owner</returns>
-        public static Bitmap MakeStillImageTwo(string fileName)
+        public static Bitmap MakeStillImageWithMediaDet(string fileName)
 		{
             Bitmap bitmap = null;
             
@@ -243,10 +243,10 @@ namespace DalnoLio
 			for(int i=0 ; i<errCount ; i++)
 			{
 				WMPLib.IWMPErrorItem errItem = axMediaPlayer.Error[i];
-				string res = errItem.errorCode + " " + errItem.customUrl
+				string errorText = errItem.errorCode + " " + errItem.customUrl
 					+ " " + errItem.errorContext + " " + errItem.errorDescription
 					+ " " + errItem.remedy + " ";
-				MessageBox.Show(res);
+				MessageBox.Show(errorText);
 			}
 
 			axMediaPlayer.Ctlcontrols.stop();
@@ -254,9 +254,9 @@ namespace DalnoLio
 			{
 				PositionChangedEventArgs args = new PositionChangedEventArgs(0.0, 0.0, PositionChangedEventArgs.State.Error);
 				WMPLib.IWMPMedia media = e.pMediaObject as WMPLib.IWMPMedia;
-				string atribname = "attrib name=" + media.getAttributeName(0) + " ";
-				atribname += media.getItemInfo(media.getAttributeName(0));
-				args.Message = atribname;
+				string attributeInfo = "attrib name=" + media.getAttributeName(0) + " ";
+				attributeInfo += media.getItemInfo(media.getAttributeName(0));
+				args.Message = attributeInfo;
 				axMediaPlayer.Ctlcontrols.stop();
 				StateChange(this, args);
 			}

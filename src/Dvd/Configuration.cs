@@ -74,18 +74,17 @@ namespace Dvd
 		/// </summary>
 		public Button Remove( int index )
 		{
-			Button _Buttons = this.ButtonCollection[index];
-			this.ButtonCollection.Remove( _Buttons );
-			return _Buttons;
+			Button button = this.ButtonCollection[index];
+			this.ButtonCollection.Remove( button );
+			return button;
 		}
 
 		/// <summary>
-		/// The cast assumes ButtonCollection derives from ArrayList; an object not in the list is
-		/// ignored rather than raising an error.
+		/// An object not in the list is ignored rather than raising an error.
 		/// </summary>
 		public void Remove( object obj )
 		{
-			((System.Collections.ArrayList)this.ButtonCollection).Remove( obj );
+			this.ButtonCollection.Remove( obj );
 		}
 
 
@@ -312,14 +311,14 @@ namespace Dvd
 		/// </summary>
 		public Video Remove( int index )
 		{
-			Video _Vidoes = this.VideoCollection[index];
-			this.VideoCollection.Remove( _Vidoes );
-			return _Vidoes;
+			Video video = this.VideoCollection[index];
+			this.VideoCollection.Remove( video );
+			return video;
 		}
 
 		public void Remove( object obj )
 		{
-			((System.Collections.ArrayList)this.VideoCollection).Remove( obj );
+			this.VideoCollection.Remove( obj );
 		}
 
 

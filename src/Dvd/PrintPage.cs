@@ -60,12 +60,10 @@ namespace Dvd
             // Padding is a tenth of the page width and is used on both axes, so a 1100-wide page
             // gets 110 taken from every side, leaving 880 across.
             int paddingX = Bounds.Width / 10;
-            Rectangle gap = Bounds;
-            gap.Inflate( -paddingX, -paddingX );
-            r.AvailableBoundry = gap;
-            Rectangle finalBounds = r.NewBoundry;
-
-            return finalBounds;
+            Rectangle available = Bounds;
+            available.Inflate( -paddingX, -paddingX );
+            r.AvailableBoundry = available;
+            return r.NewBoundry;
         }
 
                 public void SetPage(Page page)
@@ -85,9 +83,7 @@ namespace Dvd
 
             // The camera's current view is what becomes the image, so the output is whatever the
             // factory just loaded.
-            Image image = ((PNode)_canvas.Camera).ToImage();
-
-            return image;
+            return _canvas.Camera.ToImage();
         }
     }
 }
