@@ -147,14 +147,10 @@ namespace Elm.Draw
         /// </summary>
         public Element Clone()
         {
-            Element elm = null;
-
             int size;
 
-            byte[] sblock = SerializeObject(this, out size);
-            elm = this.Convert(sblock);
-
-            return elm;
+            byte[] data = SerializeObject(this, out size);
+            return this.Convert(data);
         }
 
         static private byte[] SerializeObject(Element elm, out int usedSize)
@@ -190,13 +186,13 @@ namespace Elm.Draw
         /// <summary>
         /// 还原复制的图片数据
         /// </summary>
-        /// <param name="dataPtr"></param>
+        /// <param name="data"></param>
         /// <returns></returns>
-        private Element Convert(byte[] dataPtr)
+        private Element Convert(byte[] data)
         {
             // The bytes must hold a serialized Element, or the cast throws.
             Element elm = null;
-            using (MemoryStream stream = new MemoryStream(dataPtr))
+            using (MemoryStream stream = new MemoryStream(data))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
                 elm = (Element)formatter.Deserialize(stream);
@@ -347,7 +343,6 @@ namespace Elm.Draw
 
         private Image ScaleImage(Image orginal)
         {
-            Image scaledImage = orginal;
             int MAX_PHOTO_WIDTH = ElementConfig.DefaultPictureWidth;
             int MAX_PHOTO_HEIGHT = ElementConfig.DefaultPictureHeight;
             Size thumbnailSize = orginal.Size;
@@ -361,7 +356,7 @@ namespace Elm.Draw
             }
 
             this.SizeF = SetDefaultInsertSize(thumbnailSize);
-            return scaledImage;
+            return orginal;
         }
 
         #region IMirrorable Members
