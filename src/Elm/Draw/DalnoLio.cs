@@ -72,7 +72,6 @@ namespace Elm.Draw
         {
             // Aspect ratio is recorded before resampling, from the unscaled width and height.
             OrginalAspectRatio = (float)original.Width / (float)original.Height;
-            int desiredWidth = ElementConfig.DefaultPictureWidth;
 
             System.Drawing.Size newSize = ElementConfig.CalculateReSampleSize(original.Size);
             System.Drawing.Bitmap scaledImage = new System.Drawing.Bitmap(original, newSize);
@@ -88,8 +87,7 @@ namespace Elm.Draw
             System.Drawing.Image mouseOver = MakeHighlightImage(SizeF);
             System.Drawing.Image pressed = MakeHighlightImage(SizeF);
             System.Drawing.Image disabled = MakeHighlightImage(SizeF);
-            NavigateSet nset = new NavigateSet(NavCommand.ShowVideo, normal, mouseOver, pressed, disabled);
-            return nset;
+            return new NavigateSet(NavCommand.ShowVideo, normal, mouseOver, pressed, disabled);
         }
 
         public static System.Drawing.Image MakeClearImage(System.Drawing.SizeF size)
@@ -123,7 +121,7 @@ namespace Elm.Draw
             return nimage;
         }
 
-        #region ISelectable Members
+        #region INavigable Members
 
         public bool Pick
         {
