@@ -24,8 +24,7 @@ namespace Elm.Draw
         public virtual IElm MakeElement()
         {
             // The image source is read at build time, not when the builder is created.
-            ElmImage elmImage = new ElmImage(_imageSource.GetImage());
-            return elmImage;
+            return new ElmImage(_imageSource.GetImage());
         }
     }
 
@@ -68,8 +67,7 @@ namespace Elm.Draw
 
         public virtual IElm MakeElement()
         {
-            IElm picture = new ElmPath(_path);
-            return picture;
+            return new ElmPath(_path);
         }
     }
 
@@ -82,8 +80,7 @@ namespace Elm.Draw
 
         public override IElm MakeElement()
         {
-            ElmBackImage elmImage = new ElmBackImage(_imageSource.GetImage());
-            return elmImage;
+            return new ElmBackImage(_imageSource.GetImage());
         }
     }
 
@@ -96,8 +93,7 @@ namespace Elm.Draw
 
         public override IElm MakeElement()
         {
-            ElmFrameImage elmImage = new ElmFrameImage(_imageSource.GetImage());
-            return elmImage;
+            return new ElmFrameImage(_imageSource.GetImage());
         }
     }
 
@@ -137,8 +133,7 @@ namespace Elm.Draw
 
         public IElm MakeElement()
         {
-            DalnoLio dalnoLio = new DalnoLio(_source);
-            return dalnoLio;
+            return new DalnoLio(_source);
         }
     }
 
@@ -172,8 +167,7 @@ namespace Elm.Draw
             get
             {
                 // Turning the image 180 degrees and then flipping it on X gives a vertical flip.
-                RotateFlipType rotateFlipType = RotateFlipType.Rotate180FlipX;
-                return new MirrorType(rotateFlipType);
+                return new MirrorType(RotateFlipType.Rotate180FlipX);
             }
         }
 
