@@ -86,16 +86,16 @@ namespace Elm.Draw
         /// <returns></returns>
         public bool SetFile(String fileName)
         {
-            bool created = false;
+            bool fileSet = false;
             FileInfo fi = new System.IO.FileInfo(fileName);
             if (fi.Exists)
             {
                 // Files of 2 GB or more overflow the int cast to a wrong size.
                 this.FileSize = (int)fi.Length;
                 this.FileLocation = fileName;
-                created = true;
+                fileSet = true;
             }
-            return created;
+            return fileSet;
         }
 
         /// <summary>
