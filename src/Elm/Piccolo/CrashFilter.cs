@@ -31,7 +31,7 @@ namespace Elm.Piccolo
 		{
 			bool crash = false;
 
-			Element elem = _map[theNode] as Element;
+			Element elem = _map[theNode];
 			Draw.DalnoLio dalnoLio = elem as Draw.DalnoLio;
 
 				if (theNode != _dragNode &&

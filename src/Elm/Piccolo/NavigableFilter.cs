@@ -23,7 +23,7 @@ namespace Elm.Piccolo
 
 		public bool Accept(PNode theNode)
 		{
-			Element elem = _canvas.ElementNodeMap[theNode] as Element;
+			Element elem = _canvas.ElementNodeMap[theNode];
 			
 			if (elem is INavigable)
 			{
