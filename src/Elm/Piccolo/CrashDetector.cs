@@ -123,10 +123,10 @@ namespace Elm.Piccolo
         }
 
         /// <summary>
-        /// Dranging request . Return true if the request is ok
+        /// Dragging request. Returns true when the detector has handled the move
         /// </summary>
         /// <param name="delta"></param>
-        /// <returns>true if the new selection postion is ok. That is no chasing.</returns>
+        /// <returns>true if the detector applied the move (or undid it after a crash); false when not detecting.</returns>
         public bool DragSelection(SizeF delta)
         {
             if (!this.AreWeDetecting())
@@ -226,8 +226,8 @@ namespace Elm.Piccolo
                 // A node is skipped by reference, so it never collides with itself.
                 if (node != testNode)
                 {
-                    CrashBounds trueBounds = new CrashBounds(node);
-                    if (testBounds.IsCrash(trueBounds))
+                    CrashBounds nodeBounds = new CrashBounds(node);
+                    if (testBounds.IsCrash(nodeBounds))
                     {
                         retVal = true;
                         break;
@@ -274,8 +274,6 @@ namespace Elm.Piccolo
 
         private bool HandleDrag()
         {
-            bool retVal = false;
-            
             // The change is applied before testing because CrashBounds reads the node's current
             // geometry.
             Changer.ApplyChange();
@@ -291,8 +289,7 @@ namespace Elm.Piccolo
                 _allowCrash = false;
                 _crashWarn.Hide();
             }
-            retVal = true;
-            return retVal;
+            return true;
         }
 
         public string ToTimeString()
