@@ -237,9 +237,9 @@ namespace Elm.Piccolo
             }
 
             NewFixedTransform(ref bounds, locator.Side, dx, dy);
-            bool crashed = _crashDetector.DragBounds(bounds);
+            bool handledByDetector = _crashDetector.DragBounds(bounds);
 
-            if (!crashed && BoundsOk(bounds))
+            if (!handledByDetector && BoundsOk(bounds))
             {
                 node.Bounds = bounds;
             }

@@ -115,10 +115,10 @@ namespace Elm.Piccolo
 
         protected override void OnDrag(object sender, PInputEventArgs e)
         {
-            bool restricted = this._crashDetector.DragSelection(e.Delta);
-            // A move is skipped when the detector restricts it or when the canvas delta is zero on
+            bool handledByDetector = this._crashDetector.DragSelection(e.Delta);
+            // A move is skipped when the detector handles it or when the canvas delta is zero on
             // both axes.
-            if ((this.DraggedNode != null) && (restricted == false))
+            if ((this.DraggedNode != null) && (handledByDetector == false))
             {
                 System.Drawing.SizeF sizeF = e.CanvasDelta;
                 if (sizeF.Width != 0 || e.CanvasDelta.Height != 0)
