@@ -62,14 +62,12 @@ namespace Elm.Piccolo
 
         public float CalcNewWidth(SizeF size, float height)
         {
-            float width = size.Width * height / size.Height;
-            return width;
+            return size.Width * height / size.Height;
         }
 
         public float CalcNewHeight(SizeF size, float width)
         {
-            float height = size.Height * width / size.Width;
-            return height;
+            return size.Height * width / size.Width;
         }
 
         public void CalcNewXY(SizeF size, ref float dx, ref float dy)
@@ -118,8 +116,7 @@ namespace Elm.Piccolo
             get
             {
                 PBoundsLocator locator = (PBoundsLocator)this.Locator;
-                PNode node = locator.Node;
-                return node;
+                return locator.Node;
             }
         }
 
@@ -253,7 +250,6 @@ namespace Elm.Piccolo
 
             if (_resizingProc != null)
             {
-                PNode parent = this.Parent;
                 _resizingProc(this.Parent, new ResizingArgs(ResizeState.END));
             }
         }
