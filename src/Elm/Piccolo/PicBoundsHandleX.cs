@@ -367,8 +367,8 @@ namespace Elm.Piccolo
 
         private void UpdateTextSize(PText pt)
         {
-            float wi = pt.Bounds.Height;
-            SizeF size = new SizeF(wi, wi);
+            float height = pt.Bounds.Height;
+            SizeF size = new SizeF(height, height);
             size = _node.GlobalToLocal (size);
             float maxHeight = size.Height;
 
@@ -380,25 +380,25 @@ namespace Elm.Piccolo
             System.Drawing.Font font = tnode.Font;
 
             SizeF size = tnode.Bounds.Size;
-            int n = CountLines(_text);
-            float ew = size.Height / n;
-            System.Drawing.Font efont = new System.Drawing.Font(font.Name, ew,
+            int lineCount = CountLines(_text);
+            float lineHeight = size.Height / lineCount;
+            System.Drawing.Font fittedFont = new System.Drawing.Font(font.Name, lineHeight,
                 font.Style, GraphicsUnit.Pixel);
 
-            float textHeight = ImageX.MeasureTextHeight(_text, efont);
-            float dw = ew;
+            float textHeight = ImageX.MeasureTextHeight(_text, fittedFont);
+            float fontSize = lineHeight;
 
-            if (textHeight > ew * n)
+            if (textHeight > lineHeight * lineCount)
             {
-                while (textHeight > ew * n && dw > 1)
+                while (textHeight > lineHeight * lineCount && fontSize > 1)
                 {
-                    dw = dw - 0.1f;
+                    fontSize = fontSize - 0.1f;
 
-                    efont = new System.Drawing.Font(font.FontFamily.Name, dw, font.Style, GraphicsUnit.Pixel);
-                    textHeight = ImageX.MeasureTextHeight(_text, efont);
+                    fittedFont = new System.Drawing.Font(font.FontFamily.Name, fontSize, font.Style, GraphicsUnit.Pixel);
+                    textHeight = ImageX.MeasureTextHeight(_text, fittedFont);
                 }
             }
-            return efont;
+            return fittedFont;
         }
         
         // Not accurate
