@@ -14,13 +14,13 @@ namespace Elm.Piccolo
     public class PicFrame : PNode, IMixedImage
     {
         PNode _emptyFrame;
-        public PicFrame(Image _frame, Image _photo, Image _background)
+        public PicFrame(Image frame, Image photo, Image background)
         {
             // This must come before Photo is set, because a null photo uses this placeholder.
             _emptyFrame = this.CreateDefaultImage();
-            this.Frame = _frame;
-            this.Photo = _photo;
-            this.Background = _background;
+            this.Frame = frame;
+            this.Photo = photo;
+            this.Background = background;
             // This is the initial layout. Later bounds changes relayout through
             // PicFrame_BoundsChanged.
             this.UpdatePicFrame();
