@@ -16,12 +16,12 @@ namespace Elm.Piccolo
         /// The canvas's OnNavigate is subscribed here. The main image is always a child, while the
         /// focus image is built now but attached only while highlighted.
         /// </summary>
-        public PicViewButton(NavigateSet set, VCanvas ecanvas)
+        public PicViewButton(NavigateSet set, VCanvas canvas)
         {
             // Add our handler to the navigate event
-            Navigate += new NavigateHandler(ecanvas.OnNavigate);
-            PImage i = new PImage(set.Main);
-            this.AddChild(i);
+            Navigate += new NavigateHandler(canvas.OnNavigate);
+            PImage mainNode = new PImage(set.Main);
+            this.AddChild(mainNode);
             this._focusNode = new PImage(set.Focus);
         }
 
