@@ -14,7 +14,7 @@ namespace Elm.Piccolo
         /// <summary>Creates a locator to the east side</summary>
         public static PBoundsLocator CreateEastRotateLocator(PNode node)
         {
-            return new RotationBoundsLocator(node, Direction.EAST);
+            return new RotationBoundsLocator(node, Direction.East);
         }
 
 
