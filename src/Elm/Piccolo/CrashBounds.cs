@@ -202,15 +202,12 @@ namespace Elm.Piccolo
             PointF point = IntersectionPoint(line1, line2);
             // An empty point, which is (0,0), is treated as "no intersection", so lines actually
             // crossing at the origin are reported as not intersecting.
-            bool result = (!point.IsEmpty) ? IsPointOnLine(point, line1, line2) : false;
-
-            return result;
+            return (!point.IsEmpty) ? IsPointOnLine(point, line1, line2) : false;
         }
 
         private PointF IntersectionPoint(Line line1, Line line2)
         {
-            PointF point = line1.Intersection(line2);
-            return point;
+            return line1.Intersection(line2);
         }
 
         private bool IsPointOnLine(PointF point, Line line1, Line line2)
