@@ -63,8 +63,8 @@ namespace Elm.Piccolo
 
 			PointF p = PointF.Empty;
 
-			// Example: the line (0,0)-(2,2) against (0,2)-(2,0) gives d = 2*2 - (-2)*(-2)... with
-			// a2=-2, b2=-2, so d=-8, x=1, y=1.
+			// Example: the line (0,0)-(2,2) against (0,2)-(2,0) has a2=-2, b2=-2, c2=-4, so
+			// d = 2*(-2) - (-2)*(-2) = -8, x=1, y=1.
 			double d = ( a1 * b2 ) - ( a2 * b1 );
 
 			if ( d != 0 ) {
@@ -92,9 +92,7 @@ namespace Elm.Piccolo
 			bool b1 = ( point.X >= minX && point.X <= maxX );
 			bool b2 = ( point.Y >= minY && point.Y <= maxY );
 
-			bool ret = (b1 && b2);
-
-			return ret;
+			return (b1 && b2);
 		}
 
 		public override string ToString()
