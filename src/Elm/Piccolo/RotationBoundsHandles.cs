@@ -168,9 +168,7 @@ namespace Elm.Piccolo
             // The counter-clockwise angle is turned into a clockwise one to match the screen's
             // rotation direction; the 135 above becomes 225. Results range from 0 up to 450, which
             // RotateBy accepts as any other angle.
-            float newAngle = 360 - angle;
-
-            return newAngle;
+            return 360 - angle;
         }
 
         double ToDegrees(double radians)
