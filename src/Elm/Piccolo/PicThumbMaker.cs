@@ -6,7 +6,7 @@ using UMD.HCIL.Piccolo.Nodes;
 namespace Elm.Piccolo
 {
     /// <summary>
-    /// This class makes thumbnail image of IPicture.
+    /// This class makes a thumbnail image of a page (SBPix).
     /// </summary>
     public class PicThumbMaker
     {
