@@ -13,8 +13,8 @@ namespace Elm.Draw
     {
         string _text;
         Image _image;
-        PNode _ichild;
-        PNode _tchild;
+        PNode _imageNode;
+        PNode _textNode;
 
         /// <summary>
         /// Image and text
@@ -36,14 +36,14 @@ namespace Elm.Draw
             this.Bounds = bounds;
 
             // Brings the text to the front so it draws over the image.
-            _tchild.MoveToFront();
+            _textNode.MoveToFront();
         }     
 
         public override void LayoutChildren()
         {
             // Offset plus X puts the text's left edge at 100 and its top at 100 in parent
             // coordinates.
-            _tchild.Offset = new PointF(100 - _tchild.X, 100 - _tchild.Y);
+            _textNode.Offset = new PointF(100 - _textNode.X, 100 - _textNode.Y);
             Console.WriteLine(string.Format("Text Loc: {0} {0} {1}", 1, 2));
         }
 
@@ -52,13 +52,13 @@ namespace Elm.Draw
             // Clearing first keeps repeated Init calls from stacking children.
             this.RemoveAllChildren();
 
-            _ichild = new PImage(_image);
-            _ichild.Pickable = false;
-            this.AddChild(_ichild);
+            _imageNode = new PImage(_image);
+            _imageNode.Pickable = false;
+            this.AddChild(_imageNode);
 
-            _tchild = new PText(_text);
-            _tchild.Pickable = false;
-            this.AddChild(_tchild);
+            _textNode = new PText(_text);
+            _textNode.Pickable = false;
+            this.AddChild(_textNode);
         }
     }
 }
