@@ -56,13 +56,13 @@ namespace Elm.Piccolo
         {
             if (e.Button == MouseButtons.Right)
             {
-                System.Drawing.PointF local = e.Camera.LocalToView(e.CanvasPosition);
+                System.Drawing.PointF location = e.Camera.LocalToView(e.CanvasPosition);
 
               // Right click clears the selection before raising the menu event, so the menu works
               // on the picked node rather than the earlier selection.
               this. UnselectAll();
 
-                OnElementMenuEnable(local, e.PickedNode);
+                OnElementMenuEnable(location, e.PickedNode);
 
               
             }
