@@ -1,7 +1,7 @@
 namespace Elm.Draw
 {
 	/// <summary>
-	/// Summary description for ElementContainer.
+	/// A canvas that elements are added to.
 	/// </summary>
 	public interface ICanvas
 	{

@@ -1,7 +1,7 @@
 namespace Elm.Draw
 {
 	/// <summary>
-	/// Summary description for IBuilderFactory.
+	/// A builder of elements.
 	/// </summary>
 	public interface IElmBuilder
 	{
