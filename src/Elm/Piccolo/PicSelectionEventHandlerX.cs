@@ -56,13 +56,13 @@ namespace Elm.Piccolo
         {
             if (e.Button == MouseButtons.Right)
             {
-                System.Drawing.PointF local = e.Camera.LocalToView(e.CanvasPosition);
+                System.Drawing.PointF location = e.Camera.LocalToView(e.CanvasPosition);
 
               // Right click clears the selection before raising the menu event, so the menu works
               // on the picked node rather than the earlier selection.
               this. UnselectAll();
 
-                OnElementMenuEnable(local, e.PickedNode);
+                OnElementMenuEnable(location, e.PickedNode);
 
               
             }
@@ -115,10 +115,10 @@ namespace Elm.Piccolo
 
         protected override void OnDrag(object sender, PInputEventArgs e)
         {
-            bool restricted = this._crashDetector.DragSelection(e.Delta);
-            // A move is skipped when the detector restricts it or when the canvas delta is zero on
+            bool handledByDetector = this._crashDetector.DragSelection(e.Delta);
+            // A move is skipped when the detector handles it or when the canvas delta is zero on
             // both axes.
-            if ((this.DraggedNode != null) && (restricted == false))
+            if ((this.DraggedNode != null) && (handledByDetector == false))
             {
                 System.Drawing.SizeF sizeF = e.CanvasDelta;
                 if (sizeF.Width != 0 || e.CanvasDelta.Height != 0)
