@@ -19,8 +19,7 @@ namespace UMD.HCIL.PiccoloX.Util
 		NorthEast,
 		NorthWest,
 		SouthEast,
-		SouthWest,
-		EAST = East
+		SouthWest
 	}
 
 	/// <summary>Gives a point, in the local coordinates of the located node.</summary>
