@@ -326,7 +326,7 @@ namespace BraneDor
 		
 		#region Menus
 
-		private void cataloToolStripMenuItem_Click(object sender, EventArgs e)
+		private void catalogToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 
 		}
@@ -1063,9 +1063,9 @@ namespace BraneDor
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.SplitContainer splitContainer2;
 		private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem actionToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem demoToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem catalogToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem cataloToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem canvasDemoToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem dragDemoToolStripMenuItem;
@@ -1362,9 +1362,9 @@ namespace BraneDor
 			this.HelpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
 			this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.actionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.demoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.catalogToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.cataloToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.canvasDemoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.dragDemoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.scratchToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1418,7 +1418,7 @@ namespace BraneDor
 			this.ViewStripMenuItem,
 			this.dVDToolStripMenuItem,
 			this.helpToolStripMenuItem,
-			this.demoToolStripMenuItem});
+			this.actionToolStripMenuItem});
 			this.menuStrip.Location = new System.Drawing.Point(0, 0);
 			this.menuStrip.Name = "menuStrip";
 			this.menuStrip.Size = new System.Drawing.Size(632, 24);
@@ -1923,32 +1923,32 @@ namespace BraneDor
 			this.aboutToolStripMenuItem.Text = "About";
 			this.aboutToolStripMenuItem.Click += new System.EventHandler(this.aboutToolStripMenuItem_Click);
 			// 
+			// actionToolStripMenuItem
+			// 
+			this.actionToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.demoToolStripMenuItem});
+			this.actionToolStripMenuItem.Name = "actionToolStripMenuItem";
+			this.actionToolStripMenuItem.Size = new System.Drawing.Size(49, 20);
+			this.actionToolStripMenuItem.Text = "Action";
+			this.actionToolStripMenuItem.Visible = false;
+			// 
 			// demoToolStripMenuItem
 			// 
 			this.demoToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-			this.catalogToolStripMenuItem});
-			this.demoToolStripMenuItem.Name = "demoToolStripMenuItem";
-			this.demoToolStripMenuItem.Size = new System.Drawing.Size(49, 20);
-			this.demoToolStripMenuItem.Text = "Action";
-			this.demoToolStripMenuItem.Visible = false;
-			// 
-			// catalogToolStripMenuItem
-			// 
-			this.catalogToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-			this.cataloToolStripMenuItem,
+			this.catalogToolStripMenuItem,
 			this.canvasDemoToolStripMenuItem,
 			this.dragDemoToolStripMenuItem,
 			this.scratchToolStripMenuItem});
+			this.demoToolStripMenuItem.Name = "demoToolStripMenuItem";
+			this.demoToolStripMenuItem.Size = new System.Drawing.Size(112, 22);
+			this.demoToolStripMenuItem.Text = "Demo";
+			// 
+			// catalogToolStripMenuItem
+			// 
 			this.catalogToolStripMenuItem.Name = "catalogToolStripMenuItem";
-			this.catalogToolStripMenuItem.Size = new System.Drawing.Size(112, 22);
-			this.catalogToolStripMenuItem.Text = "Demo";
-			// 
-			// cataloToolStripMenuItem
-			// 
-			this.cataloToolStripMenuItem.Name = "cataloToolStripMenuItem";
-			this.cataloToolStripMenuItem.Size = new System.Drawing.Size(151, 22);
-			this.cataloToolStripMenuItem.Text = "Catalog";
-			this.cataloToolStripMenuItem.Click += new System.EventHandler(this.cataloToolStripMenuItem_Click);
+			this.catalogToolStripMenuItem.Size = new System.Drawing.Size(151, 22);
+			this.catalogToolStripMenuItem.Text = "Catalog";
+			this.catalogToolStripMenuItem.Click += new System.EventHandler(this.catalogToolStripMenuItem_Click);
 			// 
 			// canvasDemoToolStripMenuItem
 			// 
